@@ -1,0 +1,67 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class DanceCollectUI : MonoBehaviour
+{
+    #region Members
+    [SerializeField] private Text starText = default;
+    private LanguageTransText starTextTrasText;
+    [SerializeField] private Text progressText = default;
+    [SerializeField] private Image progressImage = default;
+
+    [SerializeField] private UI_ScrollTagList uI_ScrollTagList = default;
+    private float progressImageDefalutWidth = default;
+    #endregion
+
+    public void Awake()
+    {
+        progressImageDefalutWidth = progressImage.rectTransform.rect.width;
+        uI_ScrollTagList.TagOnEvent += SetUI;
+    }
+
+    public void SetStarText(int _star)
+    {
+        starTextTrasText = new LanguageTransText(starText,
+            _star + "성 춤 수집량",
+            "Collection of " + _star + " star dances");
+    }
+    public void SetUI(int _star)
+    {
+        _star++;
+        SetProgressImage(SetProgressText(_star), true);
+        SetStarText(_star);
+    }
+    public void SetProgressImage(float _percent, bool _isRoutine)
+    {
+        if (_isRoutine)
+        {
+            StopAllCoroutines();
+            StartCoroutine(ImageFillRoutine(_percent));
+            return;
+        }
+        RectTransform rect = progressImage.rectTransform;
+        rect.sizeDelta = new Vector2(progressImageDefalutWidth * _percent, rect.rect.height);
+    }
+
+
+    public float SetProgressText(int _star)
+    {
+        int a = DanceDataContainer.GetStarDance(_star).Count;
+        int b = DanceBoughtData.GetHadDanceCount(_star);
+        progressText.text = b + "/" + a;
+
+        return ((float)b / (float)a);
+    }
+    public IEnumerator ImageFillRoutine(float _percent)
+    {
+        float t = 0.0f;
+        RectTransform tempRect = progressImage.rectTransform;
+        while (t < 1f)
+        {
+            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefalutWidth * _percent, 0.6f), tempRect.rect.height);
+            t += Time.deltaTime;
+            yield return null;
+        }
+    }
+}

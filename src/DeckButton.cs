@@ -1,0 +1,54 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A list entry for one saved dance combination; clicking it sends a copy of its deck to listeners.
+/// </summary>
+public class DeckButton : MonoBehaviour
+{
+    [SerializeField]
+    private Text deckCountName;
+
+    [SerializeField]
+    private Text deckIndex;
+    int[] deck = new int[10];
+    
+    public static event Action<int[]> ClickDeckButtonEvent;
+
+    public void Init(int _deckCount, int[] _index)
+    {
+        // Pads single-digit numbers with a zero, e.g. 3 shows as "춤 조합 03".
+        if (_deckCount < 10)
+        {
+            deckCountName.text = "춤 조합 0" + _deckCount;
+            Debug.Log(deckCountName.text);
+        }
+        else
+        {
+            deckCountName.text = "춤 조합 " + _deckCount;
+        }
+        deck = _index;
+        SetIndexText(deck);
+    }
+    public void SetIndexText(int[] _index)
+    {
+        System.Text.StringBuilder _tmp = new System.Text.StringBuilder();
+        // Lists names up to the first -1, comma-separated with no trailing comma.
+        for(int i = 0; i < _index.Length && _index[i] != -1; i ++)
+        {
+            _tmp.Append(DanceDataContainer.SearchDance(_index[i]).name_k);
+            if (i + 1 >= _index.Length || _index[i + 1] == -1)
+                break;
+            _tmp.Append(", ");
+        }
+        deckIndex.text = _tmp.ToString();
+    }
+
+    public void ComitSavedDeck()
+    {
+        if (ClickDeckButtonEvent != null)
+            ClickDeckButtonEvent((int[])deck.Clone());
+    }
+
+}

@@ -1,0 +1,145 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DressInAppPopup : AnimationPopup
+{
+	[SerializeField]
+	private LepieDanceTest lepieObj;
+
+	[SerializeField]
+	private LepieCostumeSpawner[] lepie;
+
+	[SerializeField]
+	private Text subText;
+
+	[SerializeField]
+	private Text tittleText;
+
+	private E_InAppDress e_InAppDress;
+
+	private int[] lepieDance;
+
+	private int nowDance;
+
+	/// <summary>
+	/// A pack uses one id in each category block: hat 1001+, cloth 1251+, shoes 1501+, acc 1751+.
+	/// Example: index 1 gives 1002/1252/1502/1752.
+	/// </summary>
+	public void Init(E_InAppDress _e_InAppDree, float _cost)
+	{
+		this.lepieObj.gameObject.SetActive(true);
+		this.lepieObj.SetRepeat(0);
+		this.e_InAppDress = _e_InAppDree;
+		this.lepie[0].CostumeSpawn(E_Dress.hat, 1001 + (int)this.e_InAppDress);
+		this.lepie[1].CostumeSpawn(E_Dress.cloth, 1251 + (int)this.e_InAppDress);
+		this.lepie[2].CostumeSpawn(E_Dress.shoes, 1501 + (int)this.e_InAppDress);
+		this.lepie[3].CostumeSpawn(E_Dress.acc, 1751 + (int)this.e_InAppDress);
+		this.tittleText.text = DressInAppPopup.GetDressPackName(this.e_InAppDress);
+		if (LanguageContainer.IsNowKorea())
+		{
+			this.subText.text = string.Format("{0}$로 {1}을(를) 구매하시겠습니까?", _cost, DressInAppPopup.GetDressPackName(this.e_InAppDress));
+		}
+		else
+		{
+			this.subText.text = string.Format("Buy {1} for {0}$?", _cost, DressInAppPopup.GetDressPackName(this.e_InAppDress));
+		}
+	}
+
+	public static string GetDressPackName(E_InAppDress _e_InAppDance)
+	{
+		switch (_e_InAppDance)
+		{
+		case E_InAppDress.Box:
+		{
+			string result;
+			if (LanguageContainer.IsNowKorea())
+			{
+				result = "박스는따뜻해";
+			}
+			else
+			{
+				result = "box custom pack";
+			}
+			return result;
+		}
+		case E_InAppDress.Summer:
+		{
+			string result;
+			if (LanguageContainer.IsNowKorea())
+			{
+				result = "여름아부탁해";
+			}
+			else
+			{
+				result = "summer custom pack";
+			}
+			return result;
+		}
+		case E_InAppDress.School:
+		{
+			string result;
+			if (LanguageContainer.IsNowKorea())
+			{
+				result = "공부하기싫어";
+			}
+			else
+			{
+				result = "school custom pack";
+			}
+			return result;
+		}
+		case E_InAppDress.Sauna:
+		{
+			string result;
+			if (LanguageContainer.IsNowKorea())
+			{
+				result = "목욕하기싫어";
+			}
+			else
+			{
+				result = "sauna custom pack";
+			}
+			return result;
+		}
+		case E_InAppDress.SnowMan:
+		{
+			string result;
+			if (LanguageContainer.IsNowKorea())
+			{
+				result = "눈사람내사랑";
+			}
+			else
+			{
+				result = "snowman custom pack";
+			}
+			return result;
+		}
+		default:
+			return string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// Puts the default costume back before hiding, so the shared model does not keep the preview
+	/// outfit.
+	/// </summary>
+	public override void ClosePopup()
+	{
+		this.lepie[0].CostumeSpawn(E_Dress.hat, 0);
+		this.lepie[1].CostumeSpawn(E_Dress.cloth, 250);
+		this.lepie[2].CostumeSpawn(E_Dress.shoes, 500);
+		this.lepie[3].CostumeSpawn(E_Dress.acc, 750);
+		this.lepieObj.StopRepeat();
+		base.ClosePopup();
+		this.lepieObj.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The popup closes without waiting for the purchase result.
+	/// </summary>
+	public void Buy()
+	{
+		IapManager.Instance.BuyProductID(IapManager.Instance.costumeID[(int)this.e_InAppDress]);
+		this.ClosePopup();
+	}
+}

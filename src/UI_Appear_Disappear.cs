@@ -1,0 +1,98 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fades every listed Image and Text in, holds, then fades out and deactivates the object; it
+/// restarts each time the object is enabled.
+/// </summary>
+public class UI_Appear_Disappear : MonoBehaviour
+{
+    [SerializeField] Image []images;
+    [SerializeField] Text []texts;
+
+    [SerializeField] float appearTime;
+    [SerializeField] float waitTime;
+    [SerializeField] float disappearTime;
+
+    bool nowRoutine;
+
+    private void OnEnable()
+    {
+        StartCoroutine(Appear_Disappear_Routine());
+    }
+
+    /// <summary>
+    /// A zero appear or disappear time snaps alpha instead of running a fade, so the loops never
+    /// divide by zero.
+    /// </summary>
+    public IEnumerator Appear_Disappear_Routine()
+    {
+        if (appearTime != 0)
+        {
+            StartCoroutine(Appear());
+            // Waits on the flag Appear clears, so the hold only starts once fully faded in.
+            yield return new WaitWhile(() => { return nowRoutine; });
+        }
+        else
+        {
+            SetAlpha(1);
+        }
+        yield return new WaitForSeconds(waitTime);
+
+        if(disappearTime != 0)
+        {
+            StartCoroutine(Disappear());
+        }
+        else
+        {
+            // A zero disappear time only zeroes alpha and leaves the object active, unlike
+            // Disappear.
+            SetAlpha(0);
+
+        }
+    }
+    public IEnumerator Appear()
+    {
+        nowRoutine = true;
+        float t = 0;
+        while (t < appearTime)
+        {
+            SetAlpha(t/appearTime);
+            t += Time.deltaTime;
+            yield return null;
+        }
+        nowRoutine = false;
+    }
+    public IEnumerator Disappear()
+    {
+        nowRoutine = true;
+        float t = 0;
+        while (t < disappearTime)
+        {
+            SetAlpha(1-(t / disappearTime));
+            t += Time.deltaTime;
+            yield return null;
+        }
+        SetAlpha(0);
+        nowRoutine = false;
+        gameObject.SetActive(false);
+    }
+    /// <summary>
+    /// Keeps each element's RGB and replaces only alpha, so tints set elsewhere survive.
+    /// </summary>
+    public void SetAlpha(float _alpha)
+    {
+        for(int i = 0; i < images.Length;i++)
+        {
+            images[i].color = new Color(images[i].color.r, images[i].color.g, images[i].color.b, _alpha);
+        }
+        for (int i = 0; i < texts.Length; i++)
+        {
+            texts[i].color = new Color(texts[i].color.r, texts[i].color.g, texts[i].color.b, _alpha);
+        }
+    }
+
+
+}
