@@ -17,8 +17,8 @@ public class CheckTutorialObj : MonoBehaviour
         }
 
         // Also hidden unless more than five SeduceDance and at least one FoxDance are owned.
-        if (DanceBoughtData.GetHadDanceCount(E_DanceType.SeduceDance) <= 5 ||
-    DanceBoughtData.GetHadDanceCount(E_DanceType.FoxDance) <= 0)
+        if (DanceBoughtData.GetHadDanceCount(1) <= 5 ||
+    DanceBoughtData.GetHadDanceCount(2) <= 0)
         {
             gameObject.SetActive(false);
         }

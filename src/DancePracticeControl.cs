@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TapticPlugin;
-using TapticManager;
 using DanceBattle;
 
 /// <summary>

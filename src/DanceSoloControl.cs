@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UI;
-using Queue;
 
 /// <summary>
 /// Runs a solo lesson: countdown, three drawn dances, then shows the clear or fail result.

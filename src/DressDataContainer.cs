@@ -1,14 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public class DressData
-{
-    public int num;
-    public Sprite spr;
-    public string name;
-    public string name_e;
-}
-
 public class DressDataContainer : MonoBehaviour
 {
     [SerializeField] E_Dress e_Dress;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NewCurveDrageNote : NewDragNote
+public class NewCurveDrageNote : TutorialDrag
 {
     [SerializeField] private RectTransform dragNoteRecttransform;
     [SerializeField] private float mutiple = 1.03f;

@@ -16,7 +16,7 @@ public class RhytymGamePattern : MonoBehaviour
     private int maxScore;
 
     /*==========Private==========*/
-    private RhythmGameScore rhythmGameScore;
+    private NewRhythmScore rhythmGameScore;
     private GameObject fishBar;
     private bool isPlaying;
     private int nowNode;
@@ -25,7 +25,7 @@ public class RhytymGamePattern : MonoBehaviour
     /// <summary>
     /// 리듬 게임에 표시할 점수를 받아오는 프로퍼티
     /// </summary>
-    public RhythmGameScore RhythmGameScore
+    public NewRhythmScore RhythmGameScore
     {
         get { return rhythmGameScore; }
     }
@@ -45,7 +45,7 @@ public class RhytymGamePattern : MonoBehaviour
     /// <summary>
     /// 패턴 초기화
     /// </summary>
-    public void InitPattern(RhythmGameScore _rhythmGameScore, RectTransform _fishBar)
+    public void InitPattern(NewRhythmScore _rhythmGameScore, RectTransform _fishBar)
     {
         rhythmGameScore = _rhythmGameScore;
 

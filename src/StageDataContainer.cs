@@ -4,36 +4,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 using System.Linq;
 
-[System.Serializable]
-public class EnemyData
-{
-    public int stageNum;
-    public string time;
-    public int needScore;
-    public int winPoint;
-    public int score_gold;
-    public int score_silver;
-    public int score_bronze;
-
-    public bool isUsingMonster;
-
-    public string name;
-    public string dressType;
-    public int hat;
-    public int clothes;
-    public int pants;
-    public int acc;
-    public int skin;
-    public int eyeTail;
-    public int eyeEyes;
-    public int eyePupil;
-    public int eyeEyelash;
-    public int hair;
-    public int mouth;
-    public int tear;
-    public int freckles;
-}
-
 public class StageDataContainer : MonoBehaviour
 {
     [SerializeField, TextArea] private string json;

@@ -121,7 +121,7 @@ public class TutorialDanceBattle : MonoBehaviour
 
         noticeText.text = "round " + round;
 
-        if (LanguageContainer.NowLanguage == E_SupportLanguage.Korean)
+        if (LanguageContainer.NowLanguage == E_Language.Korea)
         {
             ui_notice.SetText("춤을 3개 선택하세요!", 0, 60);
         }
@@ -229,7 +229,7 @@ public class TutorialDanceBattle : MonoBehaviour
             // texts.
             if (round == 2 && z == 1)
             {
-                if (LanguageContainer.NowLanguage == E_SupportLanguage.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                 {
                     ui_notice.SetText($"스테이지 {stage} 종료!", 0, 60);
                 }
@@ -240,7 +240,7 @@ public class TutorialDanceBattle : MonoBehaviour
             }
             else
             {
-                if (LanguageContainer.NowLanguage == E_SupportLanguage.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                 {
                     ui_notice.SetText((z + 1) + "세트 종료!", 0, 60);
                 }

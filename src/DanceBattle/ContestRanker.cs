@@ -76,7 +76,7 @@ namespace DanceBattle
                 gold[1].CostumeSpawn(E_Dress.cloth, _enemyData.Cloth[0]);
                 gold[2].CostumeSpawn(E_Dress.shoes, _enemyData.Shoes[0]);
                 gold[3].CostumeSpawn(E_Dress.acc, _enemyData.Acc[0]);
-                if(LanguageContainer.NowLanguage == E_Language.Korean)
+                if(LanguageContainer.NowLanguage == E_Language.Korea)
                     names[0].text = _enemyData.name_gold;
                 else
                     names[0].text = _enemyData.name_gold_e;
@@ -88,7 +88,7 @@ namespace DanceBattle
                 silver[1].CostumeSpawn(E_Dress.cloth, _enemyData.Cloth[1]);
                 silver[2].CostumeSpawn(E_Dress.shoes, _enemyData.Shoes[1]);
                 silver[3].CostumeSpawn(E_Dress.acc, _enemyData.Acc[1]);
-                if (LanguageContainer.NowLanguage == E_Language.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                     names[1].text = _enemyData.name_silver;
                 else
                     names[1].text = _enemyData.name_silver_e;
@@ -100,7 +100,7 @@ namespace DanceBattle
                 bronze[1].CostumeSpawn(E_Dress.cloth, _enemyData.Cloth[2]);
                 bronze[2].CostumeSpawn(E_Dress.shoes, _enemyData.Shoes[2]);
                 bronze[3].CostumeSpawn(E_Dress.acc, _enemyData.Acc[2]);
-                if (LanguageContainer.NowLanguage == E_Language.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                     names[2].text = _enemyData.name_bronze;
                 else
                     names[2].text = _enemyData.name_bronze_e;
@@ -114,7 +114,7 @@ namespace DanceBattle
                     _meRank = i;
                     _isChanged[i] = true;
                     lepies[i].gameObject.SetActive(false);
-                    if (LanguageContainer.NowLanguage == E_Language.Korean)
+                    if (LanguageContainer.NowLanguage == E_Language.Korea)
                         names[i].text = "레피";
                     else
                         names[i].text = "Lepie";
@@ -130,7 +130,7 @@ namespace DanceBattle
                 silver[1].CostumeSpawn(E_Dress.cloth, _enemyData.Cloth[0]);
                 silver[2].CostumeSpawn(E_Dress.shoes, _enemyData.Shoes[0]);
                 silver[3].CostumeSpawn(E_Dress.acc, _enemyData.Acc[0]);
-                if (LanguageContainer.NowLanguage == E_Language.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                     names[1].text = _enemyData.name_gold;
                 else
                     names[1].text = _enemyData.name_gold_e;
@@ -139,7 +139,7 @@ namespace DanceBattle
                 bronze[1].CostumeSpawn(E_Dress.cloth, _enemyData.Cloth[1]);
                 bronze[2].CostumeSpawn(E_Dress.shoes, _enemyData.Shoes[1]);
                 bronze[3].CostumeSpawn(E_Dress.acc, _enemyData.Acc[1]);
-                if (LanguageContainer.NowLanguage == E_Language.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                     names[2].text = _enemyData.name_silver;
                 else
                     names[2].text = _enemyData.name_silver_e;
@@ -151,7 +151,7 @@ namespace DanceBattle
                 bronze[1].CostumeSpawn(E_Dress.cloth, _enemyData.Cloth[1]);
                 bronze[2].CostumeSpawn(E_Dress.shoes, _enemyData.Shoes[1]);
                 bronze[3].CostumeSpawn(E_Dress.acc, _enemyData.Acc[1]);
-                if (LanguageContainer.NowLanguage == E_Language.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                     names[2].text = _enemyData.name_silver;
                 else
                     names[2].text = _enemyData.name_silver_e;

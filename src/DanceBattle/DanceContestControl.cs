@@ -2,9 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TapticPlugin;
-using TapticManager;
-using moonCore;
 
 namespace DanceBattle {
     /// <summary>
@@ -84,7 +81,7 @@ namespace DanceBattle {
                 contestRanker.Me.SetRepeat(0);
 
             noticeText.text = "round " + round;
-            if(LanguageContainer.NowLanguage == LanguageContainer.E_Language.KOR) {
+            if(LanguageContainer.NowLanguage == E_Language.Korea) {
                 ui_notice.SetText("춤을 3개 선택하세요!", 0, 60);
             }else {
                 ui_notice.SetText("Pick Three dances!", 0, 60);
@@ -173,13 +170,13 @@ namespace DanceBattle {
                 ui_notice.StartCoroutine(ui_notice.Move(new Vector2(0, -1500), Vector2.zero));
                 // The stage-finish text appears only after the second set of round 2.
                 if (round == 2 && i == 1) {
-                    if (LanguageContainer.NowLanguage == LanguageContainer.E_Language.KOR) {
+                    if (LanguageContainer.NowLanguage == E_Language.Korea) {
                         ui_notice.SetText(string.Format("스테이지 {0} 종료!", stage), 0, 60);
                     }
                     else ui_notice.SetText(string.Format("STAGE {0} Finish!", stage), 0, 60);
                 }
                 else {
-                    if (LanguageContainer.NowLanguage == LanguageContainer.E_Language.KOR) {
+                    if (LanguageContainer.NowLanguage == E_Language.Korea) {
                         ui_notice.SetText((i + 1) + "세트 종료!", 0, 60);
                     }
                     else {

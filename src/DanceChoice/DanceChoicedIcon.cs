@@ -23,7 +23,7 @@ namespace DanceChoice
             iconImage.sprite = IconContainer.GetDanceIcon(_index);
             if (_index != -1)
             {
-                if (LanguageContainer.NowLanguage == E_Language.Korean)
+                if (LanguageContainer.NowLanguage == E_Language.Korea)
                     danceName.text = DanceDataContainer.SearchDance(_index).name_k;
                 else
                     danceName.text = DanceDataContainer.SearchDance(_index).name_e;

@@ -1,0 +1,90 @@
+// Stand-in for the Unity engine (assets, Animator, Animation, AudioSource, physics and renderer components): state only, no output.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Sprite : Object { }
+    public class Material : Object { public Color color = Color.white; }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public class Animator : Behaviour
+    {
+        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
+        // A trigger stays set until the (absent) state machine would consume it; readable with GetBool.
+        public void SetTrigger(string name) { parameters[name] = true; }
+    }
+
+    public class AnimationState
+    {
+        public string name;
+        public AnimationClip clip;
+    }
+
+    // Legacy Animation: playing a clip lasts its length (scaled time), then isPlaying turns false.
+    public class Animation : Behaviour
+    {
+        internal readonly List<AnimationState> states = new List<AnimationState>();
+        internal AnimationState current;
+        internal double endsAt;
+
+        public void AddClip(AnimationClip clip, string newName) { states.RemoveAll(s => s.name == newName); states.Add(new AnimationState { name = newName, clip = clip }); }
+        public AnimationState this[string name] => states.Find(s => s.name == name);
+        public bool isPlaying => current != null && Engine.Time < endsAt;
+
+        public bool Play(string animation)
+        {
+            var s = this[animation];
+            if (s == null) return false;
+            current = s;
+            endsAt = Engine.Time + s.clip.length;
+            return true;
+        }
+        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f) { Play(animation); }
+        public void Stop() { current = null; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public bool mute;
+        public float volume = 1f, pitch = 1f;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+    }
+
+    public class Collider : Component { }
+
+    public class Collision
+    {
+        public Collider collider;
+    }
+
+    public class SkinnedMeshRenderer : Component
+    {
+        internal readonly Dictionary<int, float> weights = new Dictionary<int, float>();
+        public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
+        public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out var v) ? v : 0f; }
+    }
+}
+
+namespace UnityEngine.U2D
+{
+    // The art is missing: every asked-for sprite is a blank placeholder with that name.
+    public class SpriteAtlas : Object
+    {
+        public Sprite GetSprite(string name) { return new Sprite { name = name }; }
+    }
+}
