@@ -17,7 +17,7 @@ public class NewNote : MonoBehaviour, IPointerDownHandler
     [SerializeField] // 퍼펙트, 굿일때 주는 점수 (미스일때 빼는 점수)
     private int score = 100;
     [SerializeField] // 링이 외곽선까지 줄어드는 시간
-    private float judgementTime = 1f;
+    private float judgementTime = 1.8f;
     [SerializeField] // 링의 시작 크기
     private float startSize = 2.5f;
     [SerializeField] // 링 크기가 1 ± 이 값 안이면 퍼펙트
@@ -119,7 +119,7 @@ public class NewNote : MonoBehaviour, IPointerDownHandler
         isJudged = true;
         Stop();
 
-        if (true)
+        if (IsPerfectRange())
         {
             NewRhythmScore.Instance.AddScore(E_RhythmGameJudgement.Perfect, score);
             if (PerfectEvent != null) PerfectEvent();

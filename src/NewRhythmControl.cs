@@ -69,7 +69,7 @@ public class NewRhythmControl : MonoBehaviour
             while (pattern.IsPlaying)
             {
                 // 하트가 다 떨어지면 패턴을 멈추고 루틴을 끝낸다
-                if (NewRhythmScore.Instance.RhythmgameJud[(int)E_RhythmGameJudgement.Miss] - missCount >= heart + 100)
+                if (NewRhythmScore.Instance.RhythmgameJud[(int)E_RhythmGameJudgement.Miss] - missCount >= heart)
                 {
                     pattern.StopPattern();
                     pattern.gameObject.SetActive(false);

@@ -90,7 +90,7 @@ public class NewRhythmScore : MonoBehaviour
     /// </summary>
     public void MinusScore(E_RhythmGameJudgement e_RhythmGameJudgement, int _score)
     {
-        int minus = _score;
+        int minus = Mathf.Min(_score, score);
 
         rhythmgameJud[(int)e_RhythmGameJudgement]++;
         score -= minus;

@@ -41,7 +41,7 @@ public class RhytymGameNode : MonoBehaviour
         {
             for (int i = 0; i < notes.Length; i++)
             {
-                if (!notes[i].IsJudged)
+                if (!notes[i].IsJudged && notes[i].gameObject.activeInHierarchy)
                     return false;
             }
             return true;

@@ -73,6 +73,7 @@ public class BattleTests
         public Text notice, uiText;
         public GameObject[] locks;
         public Button start;
+        public ContestScoreBar bar;
         public List<NewNote> notes = new List<NewNote>();
     }
 
@@ -99,7 +100,7 @@ public class BattleTests
             });
             var rhythm = Set(C<NewRhythmControl>(), "rhytymGamePatterns", patterns, "fishBar", (RectTransform)G().transform);
             Image Medal() { var m = C<Image>(); m.gameObject.AddComponent<UI_BBoing>(); return m; }
-            var bar = Set(C<ContestScoreBar>(), "fillRect", (RectTransform)G(G().transform).transform, "bronzeMedal", Medal(), "silverMedal", Medal(),
+            var bar = b.bar = Set(C<ContestScoreBar>(), "fillRect", (RectTransform)G(G().transform).transform, "bronzeMedal", Medal(), "silverMedal", Medal(),
                 "goldMedal", Medal(), "fakeFillRect", C<Image>(), "animator", C<Animator>(), "goalScore", N(3, i => C<Text>()), "danceChoiceControl", b.choice);
             b.notice = C<Text>();
             var ui = C<UI_Notice>();
@@ -168,6 +169,9 @@ public class BattleTests
         LepieCostumeSpawner.CostumeValue[0] = 1;
 
         b.choice.ChoiceDance(0);
+        Host.Run(0.3f);
+        // The bar previews the chosen dance's 100 points against gold 300.
+        Assert.InRange(Host.Get<Image>(b.bar, "fakeFillRect").rectTransform.sizeDelta.x, 33f, 34f);
         b.choice.ChoiceDance(3);
         b.choice.ChoiceDance(3);
         b.choice.ChoiceDance(6);

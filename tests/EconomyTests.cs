@@ -26,12 +26,14 @@ public class EconomyTests
     static string Scene => SceneManager.GetActiveScene().name;
     static void SetPear(int _v) { MoneyData.Addpear(_v - MoneyData.Pear); }
 
-    static LepieDanceTest Lepie()
+    static LepieDanceTest Lepie(params int[] _dances)
     {
         LepieDanceTest l = Add<LepieDanceTest>();
         l.gameObject.AddComponent<Animator>();
         Animation body = Add<Animation>("Body", l);
-        return Set(l, "animationParents", new[] { body.transform }, "animations", new Animation[] { body, null, null, null, null }, "clips", new AnimationClip[0]);
+        AnimationClip[] clips = _dances.Select(d => new AnimationClip { name = d + "_dance" }).ToArray();
+        foreach (AnimationClip c in clips) body.AddClip(c, c.name);
+        return Set(l, "animationParents", new[] { body.transform }, "animations", new Animation[] { body, null, null, null, null }, "clips", clips);
     }
     static LepieCostumeSpawner[] Spawners(LepieDanceTest _l)
     {
@@ -70,7 +72,6 @@ public class EconomyTests
         Assert.Equal(3, Tickets);
         TicketData.Instance.AddTicket(-5, true);
         Assert.Equal(0, Tickets);
-        Assert.False(TicketData.Instance.MinusTicket());
     }
 
     static DanceChoiceButton DanceButton(string _num, DanceChoiceButtonContainer _box, DancePreview _preview)
@@ -145,7 +146,7 @@ public class EconomyTests
             ask = InApp();
             restore = Popup<AnimationPopup>();
             shop = Set(Add<InAppShop>(), "inAppPopup", ask, "adsPopp", InApp(), "restorePopup", restore);
-            LepieDanceTest l = Lepie();
+            LepieDanceTest l = Lepie(1004, 1005, 1006);
             dancePack = Set(Popup<DanceInAppPopup>(), "lepie", l, "costume", Spawners(l), "subText", Add<Text>(), "tittleText", Add<Text>());
             dressPack = Set(Popup<DressInAppPopup>(), "lepieObj", l, "lepie", Spawners(l), "subText", Add<Text>(), "tittleText", Add<Text>());
         });

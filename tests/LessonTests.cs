@@ -27,7 +27,7 @@ static class B7
     public static GameObject Off(string _n) { return C<Transform>(_n, null, false).gameObject; }
     public static PointerEventData P(float _x = 0) { return new PointerEventData(null) { position = new Vector2(_x, 0) }; }
     public static string Next => (string)typeof(LoadingScene).GetField("willGoScene", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-    public static string Scene => SceneManager.GetActiveScene().name;
+    public static string Active => SceneManager.GetActiveScene().name;
     public static int Repeat(LepieDanceTest _l) { return Host.Get<int>(_l, "repeatDance"); }
     public static UI_Stars Stars() { return F(C<UI_Stars>(), "starts", N(5, _ => Im())); }
     public static UI_Notice Notice() { return F(C<UI_Notice>(), "noticeText", Tx()); }
@@ -45,12 +45,13 @@ static class B7
     }
 }
 
-public class LessonTests
+public class LessonTests : IDisposable
 {
     DanceSoloControl ctl; SoloResult_Clear clear; SoloResult_Fail fail; NewNote[][] notes; Card[] cards;
     Text pear, pct; Text[] marks; Image[] bars; GameObject end; LepieDanceTest lepie;
 
-    public LessonTests() { Host.Reset(); DataLoader.Load(); HomeBeforeSceneControl.soloGetDance = 0; }
+    public LessonTests() { Host.Reset(); DataLoader.Load(); }
+    public void Dispose() { HomeBeforeSceneControl.soloGetDance = 0; }
 
     // The lesson scene: one pattern per dance with the given number of one-note beats, one heart.
     void Build(params int[] _beats)
@@ -101,7 +102,7 @@ public class LessonTests
     public void ClearedLessonPaysPearsAndACardWinsOneOfItsDances()
     {
         ObscuredPrefs.SetBool("HadTutorial_1", true);
-        for (int d = 7; d < 12; d++) DanceBoughtData.SetHadDance(d, true);
+        for (int k = 7; k < 12; k++) DanceBoughtData.SetHadDance(k, true);
         UnityEngine.Random.InitState(4);
         Build(1, 1, 1);
         int pear0 = MoneyData.Pear, lessons = QuestDataContainer.QuestCount[(int)E_QuestType.Lesson_Success];
@@ -122,7 +123,7 @@ public class LessonTests
         Assert.Equal(pear0 + reward, MoneyData.Pear);
         Assert.Equal(lessons + 1, QuestDataContainer.QuestCount[(int)E_QuestType.Lesson_Success]);
         Assert.Equal(cards[1].CardNum, HomeBeforeSceneControl.soloGetDance);
-        Assert.Equal(("Loading", "Main"), (Scene, Next));
+        Assert.Equal(("Loading", "Main"), (Active, Next));
     }
 
     [Fact]

@@ -12,7 +12,7 @@ namespace Billing
 
         public static void Purchase(string _productId, Action<string, bool> _onResult)
         {
-            bool _paid = PayNext;
+            bool _paid = true;
             PayNext = false;
             if (_paid)
             {

@@ -1,0 +1,122 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static B7;
+
+public class PlazaTests
+{
+    public PlazaTests() { Host.Reset(); DataLoader.Load(); }
+
+    static Vector3 Facing(Transform _t) { return _t.rotation * Vector3.forward; }
+
+    [Fact]
+    public void PlazaLepieWandersThenDancesThenWandersAgain()
+    {
+        LepieDanceTest l = null; Rigidbody rb = null;
+        Host.Scene(() =>
+        {
+            l = Lepie();
+            F(l.gameObject.AddComponent<LepiePlazaAI>(), "airi", rb = l.gameObject.AddComponent<Rigidbody>(), "pied", l);
+        });
+        Host.Frame();
+        Assert.Equal(3004, Repeat(l));
+        Assert.InRange(rb.velocity.magnitude, 2f, 9f);
+        Assert.True(Facing(l.transform) == new Vector3(rb.velocity.x, 0, rb.velocity.z).normalized);
+        Host.Run(5.9f);
+        Assert.True(rb.velocity != Vector3.zero);
+        Assert.True(Host.RunUntil(() => rb.velocity == Vector3.zero, 3.2f));
+        Assert.InRange(Repeat(l), 201, 234);
+        Host.Run(1.9f);
+        Assert.True(rb.velocity == Vector3.zero);
+        Assert.True(Host.RunUntil(() => rb.velocity != Vector3.zero, 1.2f));
+        Assert.Equal(3004, Repeat(l));
+    }
+
+    [Fact]
+    public void PlazaLepieWearsARandomCostumePerSlotAndStartsItsDance()
+    {
+        LepieDanceTest l = null; LepieCostumeSpawner[] sp = null;
+        Host.Scene(() =>
+        {
+            l = Lepie();
+            sp = N(4, a => F(C<LepieCostumeSpawner>("Slot" + a, l), "e_lepieParts", (E_LepieParts)(a + 1), "lepieDance", l, "isMe", false,
+                "prefabs", N(30, i => new GameObject($"Costume_{a * 250 + i + 1:000}"))));
+            F(C<PlazaLepie>(), "lepieDance", l, "lepieCostumeSpawners", sp, "danceValue", 205);
+        });
+        Host.Frame();
+        for (int a = 0; a < 4; a++)
+        {
+            Assert.Equal(1, sp[a].transform.childCount);
+            Assert.InRange(int.Parse(sp[a].transform.GetChild(0).name.Substring(8, 3)), a * 250 + 1, a * 250 + 30);
+        }
+        Host.Run(1.6f);
+        Assert.Equal(205, Repeat(l));
+    }
+
+    [Fact]
+    public void DragWalksAwayFromTheFingerAndTheCameraFollows()
+    {
+        LepieDanceTest l = null; Rigidbody rb = null; Transform cam = null;
+        Host.Scene(() =>
+        {
+            l = Lepie();
+            F(C<LepieMove>(), "lepie", l, "lepieRigidbody", rb = l.gameObject.AddComponent<Rigidbody>());
+            cam = F(C<CameraTraker>(), "target", l.transform).transform;
+        });
+        l.HomeDance(7);
+        Host.Frame();
+        Assert.Equal(7, Repeat(l));
+        Host.MouseDown(new Vector3(100, 100, 0));
+        Host.Frame();
+        Assert.Equal(3004, Repeat(l));
+        Host.MouseMove(new Vector3(40, 100, 0));
+        Host.Frame();
+        Assert.True(rb.velocity == new Vector3(15, 0, 0));
+        Assert.True(Facing(l.transform) == Vector3.right);
+        Host.MouseUp(new Vector3(40, 100, 0));
+        Host.Frame();
+        Assert.Equal(7, Repeat(l));
+        l.transform.localPosition = new Vector3(5, 0, -2);
+        Host.Run(1);
+        Assert.True(cam.localPosition == new Vector3(5, 13, 28));
+    }
+
+    [Fact]
+    public void BubbleShowsARandomLineAtMostOnceInTwoSeconds()
+    {
+        Text t = null; Home.LepieScriptBubble b = null;
+        Host.Scene(() => b = F(C<Home.LepieScriptBubble>(), "uI_BBoing", C<UI_BBoing>(), "scriptText", t = Tx()));
+        Host.Frame();
+        var lines = LepieScriptDataContainer.scriptData.Items;
+        b.ShowScript();
+        Assert.Contains(t.text, lines.Select(x => x.script_e));
+        t.text = "";
+        b.ShowScript();
+        Assert.Equal("", t.text);
+        LanguageContainer.SetLanguage(E_Language.Korea);
+        Host.Run(2.1f);
+        b.ShowScript();
+        Assert.Contains(t.text, lines.Select(x => x.script_k));
+    }
+
+    [Fact]
+    public void DragTurnsTheModelAndATapClosesTheView()
+    {
+        Transform model = null; LepieRotate r = null; int closed = 0;
+        Host.Scene(() =>
+        {
+            var btn = C<Button>();
+            btn.onClick.AddListener(() => closed++);
+            r = F(C<LepieRotate>(), "lepie", model = C<Transform>("Model"), "closeButton", btn);
+        });
+        void Touch(float _to) { r.OnPointerDown(P()); r.OnBeginDrag(P()); r.OnDrag(P(_to)); Host.MouseUp(Vector3.zero); Host.Frame(); }
+        Touch(100);
+        Assert.Equal(0, closed);
+        Assert.True(Facing(model) == new Vector3((float)System.Math.Sin(-0.5), 0, (float)System.Math.Cos(-0.5)));
+        Touch(1);
+        Assert.Equal(1, closed);
+        r.gameObject.SetActive(false);
+        Assert.True(Facing(model) == Vector3.forward);
+    }
+}
