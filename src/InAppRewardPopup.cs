@@ -52,6 +52,6 @@ public class InAppRewardPopup : AnimationPopup
     public override void ClosePopup()
     {
         base.ClosePopup();
-
+        roulette.ToButton();
     }
 }

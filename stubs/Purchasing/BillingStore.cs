@@ -12,7 +12,7 @@ namespace Billing
 
         public static void Purchase(string _productId, Action<string, bool> _onResult)
         {
-            bool _paid = true;
+            bool _paid = PayNext;
             PayNext = false;
             if (_paid)
             {

@@ -22,33 +22,22 @@ namespace UnityEngine
         public void SetTrigger(string name) { parameters[name] = true; }
     }
 
-    public class AnimationState
-    {
-        public string name;
-        public AnimationClip clip;
-    }
-
     // Legacy Animation: playing a clip lasts its length (scaled time), then isPlaying turns false.
     public class Animation : Behaviour
     {
-        internal readonly List<AnimationState> states = new List<AnimationState>();
-        internal AnimationState current;
-        internal double endsAt;
+        internal readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+        internal double endsAt = -1;
 
-        public void AddClip(AnimationClip clip, string newName) { states.RemoveAll(s => s.name == newName); states.Add(new AnimationState { name = newName, clip = clip }); }
-        public AnimationState this[string name] => states.Find(s => s.name == name);
-        public bool isPlaying => current != null && Engine.Time < endsAt;
-
+        public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
+        public bool isPlaying => Engine.Time < endsAt;
         public bool Play(string animation)
         {
-            var s = this[animation];
-            if (s == null) return false;
-            current = s;
-            endsAt = Engine.Time + s.clip.length;
+            if (!clips.TryGetValue(animation, out var c)) return false;
+            endsAt = Engine.Time + c.length;
             return true;
         }
         public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f) { Play(animation); }
-        public void Stop() { current = null; }
+        public void Stop() { endsAt = -1; }
     }
 
     public class AudioSource : Behaviour

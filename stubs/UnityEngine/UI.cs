@@ -28,10 +28,7 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get; set; }
-    }
+    public class EventSystem : UIBehaviour { }
 
     public class BaseEventData
     {
@@ -104,14 +101,8 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public class ScrollEvent : Events.UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
         private float current;
-        public float value
-        {
-            get { return current; }
-            set { float v = Mathf.Clamp01(value); if (v != current) { current = v; onValueChanged.Invoke(v); } }
-        }
+        public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
     }
 
     // Positions are kept in the scrollbars when there are any, as the engine keeps them in step.
