@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class Sprite : Object { }
-    public class Material : Object { public Color color = Color.white; }
+    public class Material : Object { }
 
     public class AnimationClip : Object
     {

@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static List<Inv> invokes = new List<Inv>();
         internal static List<(Object obj, double at)> destroys = new List<(Object, double)>();
         internal static bool building;
-        internal static long Frame, counter;
+        internal static long Frame;
         internal static double Time, RealTime;
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
@@ -28,7 +28,7 @@ namespace UnityEngine
             building = false; Frame = 0; Time = 0; RealTime = 0;
         }
 
-        internal static long Register(GameObject g) { objects.Add(g); return counter++; }
+        internal static void Register(GameObject g) { objects.Add(g); }
 
         // ---- messages ----
         internal static MethodInfo FindMethod(Type t, string name, int args)
@@ -223,11 +223,11 @@ namespace UnityEngine
             if (src == null)
             {
                 var n = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, n, new Dictionary<object, object>());
+                CopyFields(original, n, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
                 n.name = original.name + "(Clone)";
                 return (T)n;
             }
-            var map = new Dictionary<object, object>();
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             bool wasBuilding = building;
             building = true;
             GameObject copy;

@@ -39,14 +39,13 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true;
-        internal readonly long order;
         public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
-            order = Engine.Register(this);
+            Engine.Register(this);
             components.Add(new RectTransform { go = this });
         }
 

@@ -105,23 +105,15 @@ namespace UnityEngine.UI
         public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
     }
 
-    // Positions are kept in the scrollbars when there are any, as the engine keeps them in step.
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    // The position is kept in the scrollbar when there is one, as the engine keeps them in step.
+    public class ScrollRect : UIBehaviour
     {
         public Scrollbar horizontalScrollbar, verticalScrollbar;
-        private Vector2 normalized;
-        public float horizontalNormalizedPosition
-        {
-            get { return horizontalScrollbar != null ? horizontalScrollbar.value : normalized.x; }
-            set { normalized.x = Mathf.Clamp01(value); if (horizontalScrollbar != null) horizontalScrollbar.value = value; }
-        }
+        private float normalizedY;
         public float verticalNormalizedPosition
         {
-            get { return verticalScrollbar != null ? verticalScrollbar.value : normalized.y; }
-            set { normalized.y = Mathf.Clamp01(value); if (verticalScrollbar != null) verticalScrollbar.value = value; }
+            get { return verticalScrollbar != null ? verticalScrollbar.value : normalizedY; }
+            set { normalizedY = Mathf.Clamp01(value); if (verticalScrollbar != null) verticalScrollbar.value = value; }
         }
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
-        public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 }
