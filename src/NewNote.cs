@@ -78,7 +78,7 @@ public class NewNote : MonoBehaviour, IPointerDownHandler
         isJudged = false;
         outlineImage.color = Color.white;
 
-        noteRoutine = StartCoroutine(NoteRoutine());
+        noteRoutine = StartCoroutine("NoteRoutine");
     }
 
     /// <summary>

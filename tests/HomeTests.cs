@@ -12,18 +12,9 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class HomeTests : IDisposable
+public class HomeTests
 {
-    // Containers listening on static events are destroyed after each test, so later tests don't reach them.
-    readonly List<Object> kill = new List<Object>();
-
     public HomeTests() { Host.Reset(); DataLoader.Load(); }
-
-    public void Dispose()
-    {
-        foreach (Object o in kill) Object.Destroy(o);
-        Host.Frame();
-    }
 
     static T Add<T>(string _name = null, Component _parent = null) where T : Component
     {
@@ -352,7 +343,6 @@ public class HomeTests : IDisposable
                 "homeButton", Add<Button>(), "startButtonText", startText, "danceAnimationClips", new AnimationClip[0]);
             decks = Decks();
         });
-        kill.Add(box.gameObject);
         Host.Run(0.1f);
         (_fade, _start, _startText, _decks) = (fade, start, startText, decks);
         return box;
@@ -363,7 +353,6 @@ public class HomeTests : IDisposable
         Set(origin, "deckCountName", Add<Text>(null, origin), "deckIndex", Add<Text>(null, origin));
         origin.gameObject.SetActive(false);
         DeckContainer decks = Set(Add<DeckContainer>(), "deckButtonOrigin", origin, "content", new GameObject("Content").transform);
-        kill.Add(decks.gameObject);
         return decks;
     }
     static List<DeckButton> Listed(DeckContainer _d) => Host.Get<List<DeckButton>>(_d, "deckButtons");

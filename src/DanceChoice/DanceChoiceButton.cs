@@ -8,9 +8,9 @@ namespace DanceChoice
     public class DanceChoiceButton : MonoBehaviour
     {
         [SerializeField]
-        GameObject choicedImage;
+        private GameObject choicedImage;
 
-        int danceNum;
+        private int danceNum;
         public int DanceNum { get { return danceNum; } }
 
         private void Awake()

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static void LogError(object message) { }
     }
 
-    public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
 
     public static class Application
     {
@@ -83,14 +83,13 @@ namespace UnityEngine
         internal string scene;
         public bool isDone { get; internal set; }
         public float progress => isDone ? 1f : 0.9f;
-        public bool allowSceneActivation = true;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    public class TextAreaAttribute : Attribute { }
 }
 
 namespace UnityEngine.SceneManagement
@@ -113,11 +112,11 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        // Loads asked for in an earlier frame finish now (once activation is allowed).
+        // Loads asked for in an earlier frame finish now.
         internal static void Complete()
         {
             foreach (var op in loading.ToArray())
-                if (op.requested < Engine.Frame && op.allowSceneActivation) { op.isDone = true; active = op.scene; loading.Remove(op); }
+                if (op.requested < Engine.Frame) { op.isDone = true; active = op.scene; loading.Remove(op); }
         }
     }
 }

@@ -23,6 +23,8 @@ namespace UnityEngine
 
         internal static void Clear()
         {
+            // Like a scene unload: every object is destroyed with its OnDisable/OnDestroy; a failing message is only logged there.
+            foreach (var g in objects.ToArray()) foreach (var c in g.components.ToArray()) if (!c.destroyed) try { DestroyComponent(c); } catch (Exception) { }
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects = new List<GameObject>(); coroutines = new List<Coroutine>(); invokes = new List<Inv>(); destroys = new List<(Object, double)>();
             building = false; Frame = 0; Time = 0; RealTime = 0;
@@ -75,9 +77,9 @@ namespace UnityEngine
         {
             var tree = new List<GameObject>();
             Subtree(g, tree);
-            foreach (var o in tree)
+            // Taken before any message runs, so an object switched on by a message gets its own call only.
+            foreach (var o in tree.Where(o => ChainActive(o, g)).ToList())
             {
-                if (!ChainActive(o, g)) continue;
                 foreach (var c in o.components.ToArray())
                 {
                     if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
