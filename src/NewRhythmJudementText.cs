@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class NewRhythmJudementText : MonoBehaviour
 {
-    [SerializeField] Text judText;
+    [SerializeField] private Text judText;
 
     public Text JudText
     {

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public class UI_Notice : MonoBehaviour
 {
-    [SerializeField] Text noticeText;
-    [SerializeField] float moveTime = 0.5f;
+    [SerializeField] private Text noticeText;
+    [SerializeField] private float moveTime = 0.5f;
 
     /// <summary>
     /// _moveY 만큼 글자를 위로 옮긴다 (0이면 그대로)

@@ -7,24 +7,15 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SceneHelpers;
 
 public class EconomyTests
 {
     public EconomyTests() { Host.Reset(); DataLoader.Load(); }
 
-    static T Add<T>(string _name = null, Component _parent = null) where T : Component
-    {
-        GameObject g = new GameObject(_name ?? typeof(T).Name);
-        if (_parent != null) g.transform.SetParent(_parent.transform);
-        return g.AddComponent<T>();
-    }
-    static T Set<T>(T _o, params object[] _kv) { for (int i = 0; i < _kv.Length; i += 2) Host.Set(_o, (string)_kv[i], _kv[i + 1]); return _o; }
     static T Popup<T>() where T : AnimationPopup { T p = Add<T>(); Host.Set(p, "popupAnimator", p.gameObject.AddComponent<Animator>()); return p; }
     static bool IsOpen(AnimationPopup _p) { return _p.gameObject.activeSelf && Host.Get<Animator>(_p, "popupAnimator").GetBool("IsOpen"); }
     static int Tickets => ObscuredPrefs.GetInt("Ticket", 0);
-    static int Count(E_QuestType _t) => QuestDataContainer.QuestCount[(int)_t];
-    static string Scene => SceneManager.GetActiveScene().name;
-    static void SetPear(int _v) { MoneyData.Addpear(_v - MoneyData.Pear); }
 
     static LepieDanceTest Lepie(params int[] _dances)
     {
@@ -109,7 +100,7 @@ public class EconomyTests
         Assert.Equal("Dance 12", Host.Get<Text>(preview, "tittleText").text);
         preview.ToSolo();
         Assert.True(IsOpen(preview));
-        Assert.Equal("", Scene);
+        Assert.Equal("", ActiveScene);
 
         TicketData.Instance.AddTicket(2, true);
         int minus = Count(E_QuestType.Ticket_Minus);
@@ -117,15 +108,15 @@ public class EconomyTests
         Assert.Equal(1, Tickets);
         Assert.Equal(minus + 1, Count(E_QuestType.Ticket_Minus));
         Assert.False(IsOpen(preview));
-        Assert.Equal("Loading", Scene);
+        Assert.Equal("Loading", ActiveScene);
         Host.Scene(() => Set(Add<LoadingScene>(), "loadingText", Add<Text>(), "loadingTexts", new[] { "로딩" }, "loadingTextEng", new[] { "Loading" }));
-        Assert.True(Host.RunUntil(() => Scene == "DanceSolo", 2));
+        Assert.True(Host.RunUntil(() => ActiveScene == "DanceSolo", 2));
 
         owned.OnPointerClick(new PointerEventData(null));
         Assert.Equal(7, PlayerPrefs.GetInt("Dance"));
         box.Practice();
         Assert.Equal(7, DancePracticeControl.PracticeDance);
-        Assert.Equal("DancePractice", Scene);
+        Assert.Equal("DancePractice", ActiveScene);
     }
 
     static InAppPopup InApp()

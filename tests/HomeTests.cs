@@ -10,22 +10,13 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SceneHelpers;
 using Object = UnityEngine.Object;
 
 public class HomeTests
 {
     public HomeTests() { Host.Reset(); DataLoader.Load(); }
 
-    static T Add<T>(string _name = null, Component _parent = null) where T : Component
-    {
-        GameObject g = new GameObject(_name ?? typeof(T).Name);
-        if (_parent != null) g.transform.SetParent(_parent.transform);
-        return g.AddComponent<T>();
-    }
-    static T Set<T>(T _o, params object[] _kv) { for (int i = 0; i < _kv.Length; i += 2) Host.Set(_o, (string)_kv[i], _kv[i + 1]); return _o; }
-    static string Scene => SceneManager.GetActiveScene().name;
-    static int Count(E_QuestType _t) => QuestDataContainer.QuestCount[(int)_t];
-    static void SetPear(int _v) { MoneyData.Addpear(_v - MoneyData.Pear); }
     static bool Shown(Component _c, string _field) => Host.Get<GameObject>(_c, _field).activeSelf;
     static string TextOf(Component _c, string _field) => Host.Get<Text>(_c, _field).text;
     static int[] Deck(params int[] _d) => _d.Concat(Enumerable.Repeat(-1, 10 - _d.Length)).ToArray();
@@ -34,12 +25,12 @@ public class HomeTests
     // The "Loading" scene: its LoadingScene goes on to the target.
     static Text Loading(string _target)
     {
-        Assert.Equal("Loading", Scene);
+        Assert.Equal("Loading", ActiveScene);
         Text tip = null;
         Host.Scene(() => { tip = Add<Text>(); Set(Add<LoadingScene>(), "loadingText", tip, "loadingImage", Add<Image>(), "loadingTexts", new[] { "팁" }, "loadingTextEng", new[] { "Tip" }); });
         Host.Frame();
-        Assert.Equal("Loading", Scene);
-        Assert.True(Host.RunUntil(() => Scene == _target, 1));
+        Assert.Equal("Loading", ActiveScene);
+        Assert.True(Host.RunUntil(() => ActiveScene == _target, 1));
         return tip;
     }
 
