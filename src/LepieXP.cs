@@ -49,7 +49,8 @@ public class LepieXP : MonoBehaviour
             nowXp -= maxXp;
             LevelUp();
         }
-        // Only the XP is saved, not the level, and neither event is raised here.
+        // Neither event is raised here.
+        PlayerPrefs.SetInt("Level", lepieLevel);
         PlayerPrefs.SetInt("NowXp", nowXp);
     }
 

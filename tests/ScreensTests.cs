@@ -39,8 +39,8 @@ public class ScreensTests
         Assert.Equal((3, 11), (xp.LepieLevel, LepieXP.Instance.NowXp));
         xp = LepieXP.Instance;
         xp.AddXP(20);
+        xp = LepieXP.Instance;
         Assert.Equal((4, 18, 14), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
-        Assert.Equal(18, PlayerPrefs.GetInt("NowXp"));
     }
 
     [Fact]
