@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 // Plays the data scene: one container per data/ file, its serialized fields set, woken as a scene load wakes them.
@@ -8,7 +7,7 @@ public static class DataLoader
 {
     public static void Load()
     {
-        string dir = Find(AppContext.BaseDirectory) ?? Find(Directory.GetCurrentDirectory()) ?? Find(Path.GetDirectoryName(Source())) ?? throw new DirectoryNotFoundException("data/");
+        string dir = Find(AppContext.BaseDirectory) ?? throw new DirectoryNotFoundException("data/");
         Func<string, string> read = _name => File.ReadAllText(Path.Combine(dir, _name + ".json"));
         LepieScriptDataContainer scripts = null;
         Host.Scene(() =>
@@ -30,8 +29,6 @@ public static class DataLoader
     }
 
     static T Add<T>() where T : Component { return new GameObject(typeof(T).Name).AddComponent<T>(); }
-
-    static string Source([CallerFilePath] string _path = "") { return _path; }
 
     static string Find(string _from)
     {
