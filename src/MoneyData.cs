@@ -35,7 +35,7 @@ public class MoneyData
     /// </summary>
     public static void Addpear(int _value)
     {
-        pear += _value;
+        pear = Pear + _value;
         if (pear < 0)
             pear = 0;
         SavePear();

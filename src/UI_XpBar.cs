@@ -21,21 +21,21 @@ public class UI_XpBar : MonoBehaviour {
     }
 
     /// <summary>
-    /// Eases the fill toward NowXp/MaxXp at 40% of the gap per frame.
+    /// Eases the fill toward NowXp/MaxXp at 40% of the gap per frame, then sets it there.
     /// </summary>
     public IEnumerator InitXpBar()
     {
         LepieXP xpInstance = LepieXP.Instance;
         float goalPercentage = (float)xpInstance.NowXp /(float)xpInstance.MaxXp;
 
-        // The loop runs only while fill + 0.05 reaches the goal, so a bar starting more than 0.05
-        // below the goal does not move.
-        while(xpBarImage.fillAmount  + 0.05f >= goalPercentage)
+        while(Mathf.Abs(goalPercentage - xpBarImage.fillAmount) > 0.05f)
         {
             xpBarImage.fillAmount = Mathf.Lerp(xpBarImage.fillAmount, goalPercentage, 0.4f);
             SetPercentageText();
             yield return null;
         }
+        xpBarImage.fillAmount = goalPercentage;
+        SetPercentageText();
     }
 
     public void SetPercentageText()

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Billing;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Home;
@@ -45,6 +46,9 @@ public class EconomyTests
     [Fact]
     public void PearsAndTickets_ChangeAreSavedClampAtZero_LabelFollows()
     {
+        typeof(MoneyData).GetField("pear", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        MoneyData.Addpear(100);
+        Assert.Equal(1100, ObscuredPrefs.GetInt("Pear"));
         Text label = null;
         Host.Scene(() => { label = Add<Text>(); Host.Set(label.gameObject.AddComponent<MoneyText>(), "moneyText", label); });
         Host.Frame();

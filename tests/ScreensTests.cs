@@ -13,20 +13,20 @@ public class ScreensTests
     [Fact]
     public void LevelXpAndStageLabelsReadSavedValuesAndXpLevelsUp()
     {
-        PlayerPrefs.SetInt("Level", 3);
-        PlayerPrefs.SetInt("NowXp", 6);
+        PlayerPrefs.SetInt("Level", 1);
+        PlayerPrefs.SetInt("NowXp", 5);
         ObscuredPrefs.SetInt("NowStage", 4);
         Text lv = null, pct = null, st = null; Image bar = null; StageText stage = null;
-        Host.Scene(() =>
+        void Labels()
         {
             F(C<UI_Level>(), "level", lv = Tx());
-            F(C<UI_XpBar>(), "xpBarImage", bar = Im(), "percentageText", pct = Tx(), "textActiceRect", new[] { Vector2.zero, new Vector2(100, 0) });
-            stage = F(C<StageText>(), "stageText", st = Tx());
-        });
+            F(C<UI_XpBar>(), "xpBarImage", bar = Im(0), "percentageText", pct = Tx(), "textActiceRect", new[] { Vector2.zero, new Vector2(100, 0) });
+        }
+        Host.Scene(() => { Labels(); stage = F(C<StageText>(), "stageText", st = Tx()); });
         Host.Run(1);
-        Assert.Equal("3", lv.text);
-        Assert.Equal(6f / 13, bar.fillAmount, 4);
-        Assert.Equal("46%", pct.text);
+        Assert.Equal("1", lv.text);
+        Assert.Equal(5f / 11, bar.fillAmount, 4);
+        Assert.Equal("45%", pct.text);
         Assert.Equal("STAGE 3 CLEAR", st.text);
         StageDataContainer.SetNowStage(5);
         Assert.Equal("STAGE 4 CLEAR", st.text);
@@ -34,13 +34,15 @@ public class ScreensTests
         Host.Frame();
         StageDataContainer.SetNowStage(6);
         Assert.Equal("STAGE 4 CLEAR", st.text);
+        LepieXP.Instance.AddXP(5);
+        Assert.Equal((1, 10), (LepieXP.Instance.LepieLevel, LepieXP.Instance.NowXp));
+        LepieXP.Instance.AddXP(4);
+        Host.Scene(Labels);
+        Host.Run(1);
+        Assert.Equal(("2", "25%"), (lv.text, pct.text));
+        LepieXP.Instance.AddXP(30);
         var xp = LepieXP.Instance;
-        xp.AddXP(5);
-        Assert.Equal((3, 11), (xp.LepieLevel, LepieXP.Instance.NowXp));
-        xp = LepieXP.Instance;
-        xp.AddXP(20);
-        xp = LepieXP.Instance;
-        Assert.Equal((4, 18, 14), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
+        Assert.Equal((3, 21, 13), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
     }
 
     [Fact]
