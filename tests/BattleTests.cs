@@ -9,6 +9,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static SceneHelpers;
 
 public class BattleTests
 {
@@ -28,11 +29,6 @@ public class BattleTests
     static void Static(Type _t, string _f, object _v) => SF(_t, _f).SetValue(null, _v);
     static object Static(Type _t, string _f) => SF(_t, _f).GetValue(null);
 
-    static T Set<T>(T _o, params object[] _kv)
-    {
-        for (int i = 0; i < _kv.Length; i += 2) Host.Set(_o, (string)_kv[i], _kv[i + 1]);
-        return _o;
-    }
     static GameObject G(Transform _p = null, bool _on = true)
     {
         var g = new GameObject("o");
@@ -41,7 +37,6 @@ public class BattleTests
         return g;
     }
     static T C<T>(Transform _p = null) where T : Component => G(_p).AddComponent<T>();
-    static T[] N<T>(int _n, Func<int, T> _f) => Enumerable.Range(0, _n).Select(_f).ToArray();
 
     static LepieDanceTest Lepie()
     {

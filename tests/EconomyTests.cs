@@ -35,8 +35,7 @@ public class EconomyTests
     {
         _shop = new GameObject("Shop");
         _shop.SetActive(false);
-        UI_Tag tag = Set(Add<UI_Tag>(), "tagElements", new[] { new GameObject(), new GameObject(), new GameObject() });
-        return Set(Add<ToInApp>(), "inAppShop", _shop, "inAppTagList", Set(Add<UI_ScrollTagList>(), "uI_Tag", tag));
+        return Set(Add<ToInApp>(), "inAppShop", _shop, "inAppTagList", Tags(3));
     }
     static ScrollRect Scroll()
     {
@@ -261,12 +260,6 @@ public class EconomyTests
         popup.GetRouletteReward(r, els[(int)E_RouletteReward.Cloth], true);
         Assert.Equal(cloth + 1, DressBoughtData.GetHadDressCount(1));
         Assert.StartsWith("Get Cloth ", Host.Get<Text>(popup, "rewardText").text);
-    }
-
-    static QuestElement QuestEl()
-    {
-        return Set(Add<QuestElement>(), "questNameText", Add<Text>(), "questProgressText", Add<Text>(), "rewardText", Add<Text>(), "thisButton", Add<Button>(),
-            "rewardGetButton", Add<Button>(), "getRewardText", Add<Text>(), "clearQuestNameText", Add<Text>(), "clearObj", new GameObject());
     }
 
     [Fact]

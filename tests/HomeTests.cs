@@ -20,7 +20,6 @@ public class HomeTests
     static bool Shown(Component _c, string _field) => Host.Get<GameObject>(_c, _field).activeSelf;
     static string TextOf(Component _c, string _field) => Host.Get<Text>(_c, _field).text;
     static int[] Deck(params int[] _d) => _d.Concat(Enumerable.Repeat(-1, 10 - _d.Length)).ToArray();
-    static UI_ScrollTagList Tags(int _n) => Set(Add<UI_ScrollTagList>(), "uI_Tag", Set(Add<UI_Tag>(), "tagElements", Enumerable.Range(0, _n).Select(_ => new GameObject()).ToArray()));
 
     // The "Loading" scene: its LoadingScene goes on to the target.
     static Text Loading(string _target)
@@ -99,12 +98,6 @@ public class HomeTests
         Assert.False(ObscuredPrefs.GetBool("MusicMute", true));
     }
 
-    static LepieDanceTest Lepie()
-    {
-        LepieDanceTest l = Add<LepieDanceTest>();
-        Animation body = Add<Animation>("Body", l);
-        return Set(l, "animationParents", new[] { body.transform }, "animations", new Animation[] { body, null, null, null, null }, "clips", new AnimationClip[0]);
-    }
     static LepieCostumeSpawner[] Spawners(LepieDanceTest _l)
     {
         GameObject[] prefabs = new[] { "c_005", "c_007", "c_255" }.Select(n => new GameObject(n)).ToArray();
@@ -204,11 +197,6 @@ public class HomeTests
         Assert.InRange(Host.Get<Image>(danceCollect, "progressImage").rectTransform.rect.width, 6.5f, 6.8f);
     }
 
-    static QuestElement QuestEl()
-    {
-        return Set(Add<QuestElement>(), "questNameText", Add<Text>(), "questProgressText", Add<Text>(), "rewardText", Add<Text>(), "thisButton", Add<Button>(),
-            "rewardGetButton", Add<Button>(), "getRewardText", Add<Text>(), "clearQuestNameText", Add<Text>(), "clearObj", new GameObject());
-    }
     static void QuestData() { Host.Scene(() => Set(Add<QuestDataContainer>(), "questDatas", QuestDataContainer.questDatas_s)); }
     static QuestNewIcon NewIcon() => Set(Add<QuestNewIcon>(), "icon", Add<Image>());
     static bool CanGet(QuestElement _e) => Host.Get<Button>(_e, "rewardGetButton").gameObject.activeSelf;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static B7;
+using static SceneHelpers;
 
 public class PlazaTests
 {
@@ -17,7 +17,7 @@ public class PlazaTests
         Host.Scene(() =>
         {
             l = Lepie();
-            F(l.gameObject.AddComponent<LepiePlazaAI>(), "airi", rb = l.gameObject.AddComponent<Rigidbody>(), "pied", l);
+            Set(l.gameObject.AddComponent<LepiePlazaAI>(), "airi", rb = l.gameObject.AddComponent<Rigidbody>(), "pied", l);
         });
         Host.Frame();
         Assert.Equal(3004, Repeat(l));
@@ -40,9 +40,9 @@ public class PlazaTests
         Host.Scene(() =>
         {
             l = Lepie();
-            sp = N(4, a => F(C<LepieCostumeSpawner>("Slot" + a, l), "e_lepieParts", (E_LepieParts)(a + 1), "lepieDance", l, "isMe", false,
+            sp = N(4, a => Set(Add<LepieCostumeSpawner>("Slot" + a, l), "e_lepieParts", (E_LepieParts)(a + 1), "lepieDance", l, "isMe", false,
                 "prefabs", N(30, i => new GameObject($"Costume_{a * 250 + i + 1:000}"))));
-            F(C<PlazaLepie>(), "lepieDance", l, "lepieCostumeSpawners", sp, "danceValue", 205);
+            Set(Add<PlazaLepie>(), "lepieDance", l, "lepieCostumeSpawners", sp, "danceValue", 205);
         });
         Host.Frame();
         for (int a = 0; a < 4; a++)
@@ -61,8 +61,8 @@ public class PlazaTests
         Host.Scene(() =>
         {
             l = Lepie();
-            F(C<LepieMove>(), "lepie", l, "lepieRigidbody", rb = l.gameObject.AddComponent<Rigidbody>());
-            cam = F(C<CameraTraker>(), "target", l.transform).transform;
+            Set(Add<LepieMove>(), "lepie", l, "lepieRigidbody", rb = l.gameObject.AddComponent<Rigidbody>());
+            cam = Set(Add<CameraTraker>(), "target", l.transform).transform;
         });
         l.HomeDance(7);
         Host.Frame();
@@ -86,7 +86,7 @@ public class PlazaTests
     public void BubbleShowsARandomLineAtMostOnceInTwoSeconds()
     {
         Text t = null; Home.LepieScriptBubble b = null;
-        Host.Scene(() => b = F(C<Home.LepieScriptBubble>(), "uI_BBoing", C<UI_BBoing>(), "scriptText", t = Tx()));
+        Host.Scene(() => b = Set(Add<Home.LepieScriptBubble>(), "uI_BBoing", Add<UI_BBoing>(), "scriptText", t = Tx()));
         Host.Frame();
         var lines = LepieScriptDataContainer.scriptData.Items;
         b.ShowScript();
@@ -106,9 +106,9 @@ public class PlazaTests
         Transform model = null; LepieRotate r = null; int closed = 0;
         Host.Scene(() =>
         {
-            var btn = C<Button>();
+            var btn = Add<Button>();
             btn.onClick.AddListener(() => closed++);
-            r = F(C<LepieRotate>(), "lepie", model = C<Transform>("Model"), "closeButton", btn);
+            r = Set(Add<LepieRotate>(), "lepie", model = Add<Transform>("Model"), "closeButton", btn);
         });
         void Touch(float _to) { r.OnPointerDown(P()); r.OnBeginDrag(P()); r.OnDrag(P(_to)); Host.MouseUp(Vector3.zero); Host.Frame(); }
         Touch(100);

@@ -3,19 +3,12 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static SceneHelpers;
 
 public class RhythmTests
 {
     public RhythmTests() { Host.Reset(); }
 
-    static T Add<T>(string _name = null, Component _parent = null, bool _active = true) where T : Component
-    {
-        GameObject g = new GameObject(_name ?? typeof(T).Name);
-        if (_parent != null) g.transform.SetParent(_parent.transform);
-        g.SetActive(_active);
-        return g.AddComponent<T>();
-    }
-    static T Set<T>(T _o, params object[] _kv) { for (int i = 0; i < _kv.Length; i += 2) Host.Set(_o, (string)_kv[i], _kv[i + 1]); return _o; }
     static RectTransform Rect(Component _parent = null) { return (RectTransform)Add<Image>(null, _parent).transform; }
 
     static NewNote Note(Component _parent, int _score, float _time = 1f, bool _active = false)
@@ -37,12 +30,6 @@ public class RhythmTests
     {
         NewRhythmControl c = Add<NewRhythmControl>();
         return Set(c, "rhytymGamePatterns", _patterns.Select(s => Pattern(c, s)).ToArray(), "fishBar", Rect(c), "heart", _hearts);
-    }
-    static LepieDanceTest Lepie()
-    {
-        LepieDanceTest l = Add<LepieDanceTest>();
-        Animation body = Add<Animation>("Body", l);
-        return Set(l, "animationParents", new[] { body.transform }, "animations", new Animation[] { body, null, null, null, null }, "clips", new AnimationClip[0]);
     }
 
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static B7;
+using static SceneHelpers;
 
 public class RulesTests
 {
@@ -45,7 +45,7 @@ public class RulesTests
     [Fact]
     public void OwnedDancesCountByStarAndOpenLessonTiers()
     {
-        var c = C<DanceSoloControl>();
+        var c = Add<DanceSoloControl>();
         int[] Draws() { return N(400, _ => c.GetRandom()); }
         Assert.All(Draws(), n => Assert.InRange(n, 7, 30));
         for (int d = 0; d < 5; d++) DanceBoughtData.SetHadDance(d, true);
@@ -63,9 +63,9 @@ public class RulesTests
     [Fact]
     public void LessonPearsFollowTheIntegerAverageStar()
     {
-        var ctl = C<DanceSoloControl>();
+        var ctl = Add<DanceSoloControl>();
         var t = Tx();
-        var clear = F(C<SoloResult_Clear>("Clear", null, false), "danceSoloControl", ctl, "pearText", t);
+        var clear = Set(Add<SoloResult_Clear>("Clear", null, false), "danceSoloControl", ctl, "pearText", t);
         string Pears(params int[] _d) { Host.Set(ctl, "soloDanceNum", _d); clear.SetReward(); return t.text; }
         Assert.Equal(new[] { "150", "310", "650", "1400", "2950" },
             new[] { Pears(7, 101, 102), Pears(101, 201, 202), Pears(201, 202, 301), Pears(301, 302, 401), Pears(401, 402, 1001) });

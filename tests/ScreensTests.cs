@@ -4,7 +4,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static B7;
+using static SceneHelpers;
 
 public class ScreensTests
 {
@@ -19,10 +19,10 @@ public class ScreensTests
         Text lv = null, pct = null, st = null; Image bar = null; StageText stage = null;
         void Labels()
         {
-            F(C<UI_Level>(), "level", lv = Tx());
-            F(C<UI_XpBar>(), "xpBarImage", bar = Im(0), "percentageText", pct = Tx(), "textActiceRect", new[] { Vector2.zero, new Vector2(100, 0) });
+            Set(Add<UI_Level>(), "level", lv = Tx());
+            Set(Add<UI_XpBar>(), "xpBarImage", bar = Im(0), "percentageText", pct = Tx(), "textActiceRect", new[] { Vector2.zero, new Vector2(100, 0) });
         }
-        Host.Scene(() => { Labels(); stage = F(C<StageText>(), "stageText", st = Tx()); });
+        Host.Scene(() => { Labels(); stage = Set(Add<StageText>(), "stageText", st = Tx()); });
         Host.Run(1);
         Assert.Equal("1", lv.text);
         Assert.Equal(5f / 11, bar.fillAmount, 4);
@@ -55,7 +55,7 @@ public class ScreensTests
         Assert.Equal((5, 2), (s.GetLevel(E_SkillPassive.PerfectBonus), PlayerPrefs.GetInt("SkillLevel_1")));
         Assert.Equal("Increase perfect score 5% with star power", s.GetSkillDiscript(E_SkillPassive.PerfectBonus, E_Language.English));
         Assert.Equal("달빛의 버프로 굿 판정 시 좋아요 점수가 2% 상승", s.GetSkillDiscript(E_SkillPassive.GoodBonus, E_Language.Korea));
-        var score = C<NewRhythmScore>();
+        var score = Add<NewRhythmScore>();
         var skill = new List<int>();
         score.AddSkillScoreEvent += skill.Add;
         score.AddScore(E_RhythmGameJudgement.Perfect, 200);
@@ -72,7 +72,7 @@ public class ScreensTests
         {
             RatePopup.clearedStage = _stage;
             GameObject pop = null;
-            Host.Scene(() => r = F(C<RatePopup>(), "popupObject", pop = Off("Rate")));
+            Host.Scene(() => r = Set(Add<RatePopup>(), "popupObject", pop = Off("Rate")));
             Host.Frame();
             return pop.activeSelf;
         }
@@ -90,13 +90,13 @@ public class ScreensTests
         Assert.False(Shown(2));
     }
 
-    static void ResetPrefs() { C<ResetData>().DataResetting(); }
+    static void ResetPrefs() { Add<ResetData>().DataResetting(); }
 
     [Fact]
     public void EscapeOpensAndClosesTheQuitPopup()
     {
         AnimationPopup pop = null; UI_EndGamePopup end = null;
-        Host.Scene(() => end = F(C<UI_EndGamePopup>(), "endPopup", pop = F(C<AnimationPopup>("Quit", null, false), "popupAnimator", A())));
+        Host.Scene(() => end = Set(Add<UI_EndGamePopup>(), "endPopup", pop = Set(Add<AnimationPopup>("Quit", null, false), "popupAnimator", A())));
         Host.Frame();
         var anim = Host.Get<Animator>(pop, "popupAnimator");
         Host.KeyDown(KeyCode.Escape);
@@ -117,8 +117,8 @@ public class ScreensTests
         UI_Run run = null; UI_Option opt = null;
         Host.Scene(() =>
         {
-            run = C<UI_Run>("Run", null, false);
-            opt = F(C<UI_Option>("Option", null, false), "onGame", true, "musicToggle", C<UI_Toggle>(), "soundEffectToggle", C<UI_Toggle>(), "languageToggle", C<UI_Toggle>());
+            run = Add<UI_Run>("Run", null, false);
+            opt = Set(Add<UI_Option>("Option", null, false), "onGame", true, "musicToggle", Add<UI_Toggle>(), "soundEffectToggle", Add<UI_Toggle>(), "languageToggle", Add<UI_Toggle>());
         });
         foreach (MonoBehaviour m in new MonoBehaviour[] { run, opt })
         {
@@ -132,7 +132,7 @@ public class ScreensTests
         opt.OpenYoutube();
         Assert.Equal(new[] { "https://android-store.example/dev/sample-studio", "https://social.example/sample-studio", "https://video.example/channel/sample-studio" }, Host.OpenedURLs.ToArray());
         run.ToHome();
-        Assert.Equal(("Loading", "Main"), (Active, Next));
+        Assert.Equal(("Loading", "Main"), (ActiveScene, Next));
     }
 
     [Fact]
@@ -150,7 +150,7 @@ public class ScreensTests
     [Fact]
     public void SpawnerCentresPopupsByTypeAndPoolReusesIdleObjects()
     {
-        var sp = F(C<UI_PopupSpawner>(), "popupPrefabs", N(7, i => new GameObject("Popup" + i)));
+        var sp = Set(Add<UI_PopupSpawner>(), "popupPrefabs", N(7, i => new GameObject("Popup" + i)));
         Host.Get<GameObject[]>(sp, "popupPrefabs")[2].transform.localPosition = new Vector3(5, 5, 0);
         sp.SpawnPopup(UI_PopupSpawner.E_PopupType.Quest);
         sp.SpawnPopup(6);
@@ -158,7 +158,7 @@ public class ScreensTests
         Assert.Equal(("Popup2(Clone)", "Popup6(Clone)"), (c.name, sp.transform.GetChild(1).name));
         Assert.True(c.localPosition == Vector3.zero);
         var items = N(2, i => Off("Item" + i));
-        var pool = F(C<ObjectPool>(), "gameObjects", items);
+        var pool = Set(Add<ObjectPool>(), "gameObjects", items);
         items[0].AddComponent<Text>();
         Assert.Same(items[0].GetComponent<Text>(), pool.GetPooling<Text>());
         Assert.Same(items[1], pool.GetPooling());
@@ -180,9 +180,9 @@ public class ScreensTests
             Host.Scene(() =>
             {
                 var l = Lepie();
-                sp = N(4, a => F(C<LepieCostumeSpawner>("Slot" + a, l), "e_lepieParts", (E_LepieParts)(a + 1), "lepieDance", l, "isMe", false,
+                sp = N(4, a => Set(Add<LepieCostumeSpawner>("Slot" + a, l), "e_lepieParts", (E_LepieParts)(a + 1), "lepieDance", l, "isMe", false,
                     "prefabs", new[] { "c_280", "c_10001", "c_10251", "c_10501", "c_10751" }.Select(n => new GameObject(n)).ToArray()));
-                pop = F(C<ContestRewardPopup>(), "popupAnimator", A(), "lepieDance", l, "lepieCostumes", sp, "tittleText", title = Tx(), "discriptText", text = Tx());
+                pop = Set(Add<ContestRewardPopup>(), "popupAnimator", A(), "lepieDance", l, "lepieCostumes", sp, "tittleText", title = Tx(), "discriptText", text = Tx());
             });
             Host.Frame();
             return pop.gameObject.activeSelf;

@@ -3,7 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static B7;
+using static SceneHelpers;
 
 public class TutorialTests
 {
@@ -16,19 +16,19 @@ public class TutorialTests
         GameObject[] bubble = null; TutorialSoloResult res = null; Card[] cards = null; GameObject end = null;
         Host.Scene(() =>
         {
-            C<NewRhythmScore>();
+            Add<NewRhythmScore>();
             normal = Note("Normal", null, 1.8f);
             dbl = N(2, i => Note("Double" + i, null, 1.8f));
-            drag = C<TutorialDrag>("Drag", C<Transform>("DragRoot", null, false));
-            C<Mask>("Mask", drag);
-            F(drag, "slider", slider = C<Slider>(), "sliderRecttrasform", C<RectTransform>(), "guardRect", C<RectTransform>(),
+            drag = Add<TutorialDrag>("Drag", Add<Transform>("DragRoot", null, false));
+            Add<Mask>("Mask", drag);
+            Set(drag, "slider", slider = Add<Slider>(), "sliderRecttrasform", Add<RectTransform>(), "guardRect", Add<RectTransform>(),
                 "backgroundFillImage", Im(), "dragNote", N(2, i => Note("DragNote" + i, drag)), "judgementTime", new[] { 1.8f, 1.8f });
             slider.onValueChanged.AddListener(_ => drag.Slide());
-            lng = F(C<TutorialLongTouchNote>("Long", null, false), "outlineImage", Im(), "judgementImage", Im(), "judgementTime", 3f, "stateImage", Im());
+            lng = Set(Add<TutorialLongTouchNote>("Long", null, false), "outlineImage", Im(), "judgementImage", Im(), "judgementTime", 3f, "stateImage", Im());
             var panel = Panel();
-            res = F(C<TutorialSoloResult>("Result", panel, false), "cards", cards = Cards(panel), "soloClearAnimator", A(), "cardsAnimator", A(),
+            res = Set(Add<TutorialSoloResult>("Result", panel, false), "cards", cards = Cards(panel), "soloClearAnimator", A(), "cardsAnimator", A(),
                 "endButton", end = Off("End"), "pearText", Tx());
-            F(C<TutorialSolo>(), "ui_notice", Notice(), "soloResult_Clear", res, "lepieDance", Lepie(), "topAnimator", N(2, _ => A()),
+            Set(Add<TutorialSolo>(), "ui_notice", Notice(), "soloResult_Clear", res, "lepieDance", Lepie(), "topAnimator", N(2, _ => A()),
                 "cameraAnimator", A(), "fade", Fade(), "normalNote", normal, "doubleNote", dbl, "dragNote", drag, "longNote", lng,
                 "nextButton", Off("Next"), "notTouchFade", Off("Block"), "bubble", bubble = N(4, i => Off("Bubble" + i)));
         });
@@ -63,7 +63,7 @@ public class TutorialTests
     [Fact]
     public void TutorialMarkShowsOnceItsDancesAreOwnedAndUntilItsFlag()
     {
-        bool Shown() { var o = C<CheckTutorialObj>(); Host.Frame(); return o.gameObject.activeSelf; }
+        bool Shown() { var o = Add<CheckTutorialObj>(); Host.Frame(); return o.gameObject.activeSelf; }
         for (int d = 0; d < 5; d++) DanceBoughtData.SetHadDance(d, true);
         DanceBoughtData.SetHadDance(101, true);
         Assert.False(Shown());
@@ -80,12 +80,12 @@ public class TutorialTests
         GameObject pick = null, prac = null; Home.DanceChoiceButton b = null;
         Host.Scene(() =>
         {
-            var box = F(C<Home.DanceChoiceButtonContainer>(), "lepieDance", Lepie(), "practiceButton", C<UI_BBoing>("Practice").gameObject.AddComponent<Button>(),
-                "uI_ScrollTagList", F(C<UI_ScrollTagList>(), "uI_Tag", F(C<UI_Tag>(), "tagChangeAnimator", A(), "tagElements", new GameObject[0])),
-                "danceScroll", N(5, _ => F(C<ScrollRect>(), "verticalScrollbar", C<Scrollbar>())));
-            b = F(C<Home.DanceChoiceButton>("2"), "choiceButtonContainer", box, "buttonName", Tx(), "outLine", Im(), "buttonIcon", Im(),
+            var box = Set(Add<Home.DanceChoiceButtonContainer>(), "lepieDance", Lepie(), "practiceButton", Add<UI_BBoing>("Practice").gameObject.AddComponent<Button>(),
+                "uI_ScrollTagList", Set(Add<UI_ScrollTagList>(), "uI_Tag", Set(Add<UI_Tag>(), "tagChangeAnimator", A(), "tagElements", new GameObject[0])),
+                "danceScroll", N(5, _ => Set(Add<ScrollRect>(), "verticalScrollbar", Add<Scrollbar>())));
+            b = Set(Add<Home.DanceChoiceButton>("2"), "choiceButtonContainer", box, "buttonName", Tx(), "outLine", Im(), "buttonIcon", Im(),
                 "choicedImage", Im(), "score", Tx(), "getIcon", Off("Get"), "inappText", Off("InApp"), "inappIcon", Off("Icon"));
-            F(C<Tutorial4>(), "pick", pick = new GameObject("Pick"), "prac", prac = Off("Practice"), "dressChoiceButton", b);
+            Set(Add<Tutorial4>(), "pick", pick = new GameObject("Pick"), "prac", prac = Off("Practice"), "dressChoiceButton", b);
         });
         Host.Frame();
         b.OnPointerClick(P());
@@ -102,8 +102,8 @@ public class TutorialTests
         AnimationPopup Home()
         {
             AnimationPopup pop = null;
-            Host.Scene(() => h = F(C<HomeBeforeSceneControl>(), "newIcons", new Image[0], "danceButton", C<Button>(),
-                "tutorialRewardPopup", pop = F(C<AnimationPopup>("Reward", null, false), "popupAnimator", A())));
+            Host.Scene(() => h = Set(Add<HomeBeforeSceneControl>(), "newIcons", new Image[0], "danceButton", Add<Button>(),
+                "tutorialRewardPopup", pop = Set(Add<AnimationPopup>("Reward", null, false), "popupAnimator", A())));
             Host.Frame();
             return pop;
         }
