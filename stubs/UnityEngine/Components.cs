@@ -17,7 +17,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         // A trigger stays set until the (absent) state machine would consume it; readable with GetBool.
         public void SetTrigger(string name) { parameters[name] = true; }
     }
@@ -63,9 +62,8 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Component
     {
-        internal readonly Dictionary<int, float> weights = new Dictionary<int, float>();
-        public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
-        public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out var v) ? v : 0f; }
+        // Nothing is rendered, so a blend shape weight has no effect.
+        public void SetBlendShapeWeight(int index, float value) { }
     }
 }
 
