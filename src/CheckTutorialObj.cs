@@ -16,7 +16,8 @@ public class CheckTutorialObj : MonoBehaviour
             gameObject.SetActive(false);
         }
 
-        // Also hidden unless more than five SeduceDance and at least one FoxDance are owned.
+        // Also hidden unless more than five 1-star dances and at least one 2-star dance are owned,
+        // the star counts that SoloResult_Clear.ToHome checks.
         if (DanceBoughtData.GetHadDanceCount(1) <= 5 ||
     DanceBoughtData.GetHadDanceCount(2) <= 0)
         {

@@ -37,13 +37,13 @@ public class InAppShop : MonoBehaviour
 
     public void SetBought()
     {
+        ObscuredPrefs.SetBool("BuyInapp", true);
+        ObscuredPrefs.Save();
+
         if (BoughtEvent != null)
         {
             BoughtEvent();
         }
-
-        ObscuredPrefs.SetBool("BuyInapp", true);
-        ObscuredPrefs.Save();
     }
 
     public void AskBuyTicket_2()

@@ -36,15 +36,11 @@ public class LepieXP : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Only one level-up can happen per call: if the gain exceeds two thresholds, the extra XP
-    /// stays banked above the new maxXp.
-    /// </summary>
     public void AddXP(int _xp)
     {
         nowXp += _xp;
 
-        if (nowXp >= maxXp)
+        while (nowXp >= maxXp)
         {
             nowXp -= maxXp;
             LevelUp();

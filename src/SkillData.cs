@@ -213,16 +213,16 @@ public class SkillData
                 switch (e_SkillPassive)
                 {
                     case E_SkillPassive.PerfectBonus:
-                        _buffText = "별빛의 버프로 퍼펙트 판정 시 점수가 " + GetPerfectBonus() * 100 + "% 상승";
+                        _buffText = "별빛의 버프로 퍼펙트 판정 시 점수가 " + (GetPerfectBonus() * 100).ToString("G7") + "% 상승";
                         break;
                     case E_SkillPassive.GoodBonus:
-                        _buffText = "달빛의 버프로 굿 판정 시 좋아요 점수가 " + GetGoodBonus() * 100 + "% 상승";
+                        _buffText = "달빛의 버프로 굿 판정 시 좋아요 점수가 " + (GetGoodBonus() * 100).ToString("G7") + "% 상승";
                         break;
                     case E_SkillPassive.DragBonus:
-                        _buffText = "황금손을 장착한 레피는 드래그 할 때 점수가 " + GetDragBonus() * 100 + "% 상승";
+                        _buffText = "황금손을 장착한 레피는 드래그 할 때 점수가 " + (GetDragBonus() * 100).ToString("G7") + "% 상승";
                         break;
                     case E_SkillPassive.TabBonus:
-                        _buffText = "탭 점수가 " + GetTabBonus() * 100 + "% 상승";
+                        _buffText = "탭 점수가 " + (GetTabBonus() * 100).ToString("G7") + "% 상승";
                         break;
                     case E_SkillPassive.MissGuardPercent:
                         _buffText = "매수한 심판이 레피의 미스를 " + (int)GetMissGuardPercent() + "%확률로 눈 감아줌";
@@ -231,10 +231,10 @@ public class SkillData
                         _buffText = "관중의 환호를 받는 레피는 " + (int)GetRespawnPercent() + "%확률로 3개의 하트로 부활";
                         break;
                     case E_SkillPassive.StageClearBonus:
-                        _buffText = "벼락부자 버프로 스테이지 클리어 시 조개를 " + GetStageClearBonus() * 100 + "%만큼 더 벌게 됨";
+                        _buffText = "벼락부자 버프로 스테이지 클리어 시 조개를 " + (GetStageClearBonus() * 100).ToString("G7") + "%만큼 더 벌게 됨";
                         break;
                     case E_SkillPassive.AllPerfectBonus:
-                        _buffText = "모두 퍼펙트를 맞았을 때 총 점수에 " + GetAllPerfectBonus() * 100 + "%만큼 추가점수";
+                        _buffText = "모두 퍼펙트를 맞았을 때 총 점수에 " + (GetAllPerfectBonus() * 100).ToString("G7") + "%만큼 추가점수";
                         break;
                 }
                 break;
@@ -242,16 +242,16 @@ public class SkillData
                 switch (e_SkillPassive)
                 {
                     case E_SkillPassive.PerfectBonus:
-                        _buffText = string.Format("Increase perfect score {0}% with star power", GetPerfectBonus() * 100);
+                        _buffText = string.Format("Increase perfect score {0:G7}% with star power", GetPerfectBonus() * 100);
                         break;
                     case E_SkillPassive.GoodBonus:
-                        _buffText = string.Format("Get 'good' {0}% bonus score", GetGoodBonus() * 100);
+                        _buffText = string.Format("Get 'good' {0:G7}% bonus score", GetGoodBonus() * 100);
                         break;
                     case E_SkillPassive.DragBonus:
-                        _buffText = string.Format("Get 'drag' {0}% bonus score", GetDragBonus() * 100);
+                        _buffText = string.Format("Get 'drag' {0:G7}% bonus score", GetDragBonus() * 100);
                         break;
                     case E_SkillPassive.TabBonus:
-                        _buffText = string.Format("Get 'tap' {0}% bonus score", GetTabBonus() * 100);
+                        _buffText = string.Format("Get 'tap' {0:G7}% bonus score", GetTabBonus() * 100);
                         break;
                     case E_SkillPassive.MissGuardPercent:
                         _buffText = string.Format("Turn a blind eye to 'miss' to {0}%", (int)GetMissGuardPercent());
@@ -260,10 +260,10 @@ public class SkillData
                         _buffText = string.Format("Revival with 3 lifes chance to {0}%",(int)GetRespawnPercent());
                         break;
                     case E_SkillPassive.StageClearBonus:
-                        _buffText = string.Format("Get {0}% shells more when clear stage", GetStageClearBonus() * 100);
+                        _buffText = string.Format("Get {0:G7}% shells more when clear stage", GetStageClearBonus() * 100);
                         break;
                     case E_SkillPassive.AllPerfectBonus:
-                        _buffText = string.Format("Get 'all perfect' {0}% bonus score", GetAllPerfectBonus() * 100);
+                        _buffText = string.Format("Get 'all perfect' {0:G7}% bonus score", GetAllPerfectBonus() * 100);
                         break;
                 }
                 break;

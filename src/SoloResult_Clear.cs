@@ -198,7 +198,7 @@ public class SoloResult_Clear : MonoBehaviour
             }
         }
 
-        if(nowChoice != -1)
+        if(_getLastDance != 0)
         {
             QuestDataContainer.AddQuestCount(E_QuestType.Get_Dance);
 

@@ -52,11 +52,10 @@ public class TutorialLongTouchNote : NewNote, IPointerDownHandler, IPointerUpHan
     {
         if (!isDown)
         {
-            // While not held, once the ring shrinks below outRange - 0.3 (1.25 by default) the
-            // routine stops and Miss pauses time.
+            // While not held, once the ring shrinks below outRange - 0.3 (1.25 by default) Miss
+            // pauses time; the ring stands still until a touch starts time again.
             if (judgementImage.transform.localScale.x < outRange - 0.3f)
             {
-                StopCoroutine(noteRoutine);
                 Miss();
             }
         }

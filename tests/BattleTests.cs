@@ -193,6 +193,8 @@ public class BattleTests
             Tx(w, "roundScoreTexts", 0), Tx(w, "roundScoreTexts", 1), Tx(w, "bonusScoreText"), Tx(w, "pearText"), Tx(w, "ticketText") });
         Assert.Equal(2, StageDataContainer.GetNowStage());
         Assert.Equal(720, StageDataContainer.GetMyMaxScore(1));
+        // The bar shows the whole total with its bonus.
+        Assert.Equal(720, Host.Get<int>(b.bar, "nowScore"));
         Assert.Equal(100, MoneyData.Pear - pear);
         Assert.Equal(1, Tickets);
         Assert.Equal(30, Static(typeof(ContestRewardPopup), "reward"));
@@ -251,14 +253,20 @@ public class BattleTests
         var b = Open(1);
         var ctl = (DanceContestControl)b.ctl;
         var score = DanceContestControl.danceContestScore;
+        // The first round's 605 is on the bar, and the second round is playing.
+        b.bar.SetScore(605);
+        b.bar.AddRound();
         int Bonus(int _stage)
         {
             DanceContestControl.Stage = _stage;
             score.Reset();
             Host.Set(ctl, "nowScore", 1005);
+            int bar = Host.Get<int>(b.bar, "nowScore");
             ctl.AddBonusEffect();
             Assert.Equal(1005, score.GetBeforeCostumeBonusScore());
             Assert.Equal(score.GetCostumeBonusScore(), Host.Get<int>(ctl, "nowScore") - 1005);
+            // Once a bonus is added, the bar shows the control's whole total.
+            Assert.Equal(score.GetCostumeBonusScore() > 0 ? Host.Get<int>(ctl, "nowScore") : bar, Host.Get<int>(b.bar, "nowScore"));
             return score.GetCostumeBonusScore();
         }
 

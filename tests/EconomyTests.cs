@@ -135,8 +135,10 @@ public class EconomyTests
         AnimationPopup restore = null;
         DanceInAppPopup dancePack = null;
         DressInAppPopup dressPack = null;
+        GameObject marker = null;
         Host.Scene(() =>
         {
+            Set(Add<InAppNewIcon>(), "icon", marker = new GameObject("Marker"));
             ask = InApp();
             restore = Popup<AnimationPopup>();
             shop = Set(Add<InAppShop>(), "inAppPopup", ask, "adsPopp", InApp(), "restorePopup", restore);
@@ -175,11 +177,13 @@ public class EconomyTests
         Assert.All(dress, d => Assert.True(DressBoughtData.GetBoughtDress(d)));
 
         SetPear(2000);
+        Assert.True(marker.activeSelf);
         shop.AskBuyTicket_1();
         ask.Apply();
         Assert.Equal(500, MoneyData.Pear);
         Assert.Equal(3, Tickets);
         Assert.True(ObscuredPrefs.GetBool("BuyInapp"));
+        Assert.False(marker.activeSelf);
         shop.AskBuyTicket_1();
         ask.Apply();
         Assert.Equal(500, MoneyData.Pear);

@@ -188,6 +188,7 @@ public class HomeTests
         Assert.False(DressBoughtData.GetBoughtDress(8) || Interactive(ad));
         ad.ShowAds();
         Assert.True(DressBoughtData.GetBoughtDress(8) && Interactive(ad));
+        Assert.Equal(hats + 2, Count(E_QuestType.Buy_Hat));
 
         dressTags.TagOn(1);
         Assert.Equal(("Collection of cloths", "1/46"), (TextOf(dressCollect, "kindText"), TextOf(dressCollect, "progressText")));
@@ -368,9 +369,10 @@ public class HomeTests
         box.Clear();
         Assert.Equal(Deck(), DanceChoiceContainer.ChoiceDances);
         Assert.False(start.interactable || Marked(fade, 0));
+        Pick(1);
         saved.ComitSavedDeck();
         Assert.Equal(Deck(1, 3, 4, 5, 6, 7), DanceChoiceContainer.ChoiceDances);
-        Assert.True(start.interactable && Marked(fade, 6));
+        Assert.True(start.interactable && Marked(fade, 6) && !Marked(fade, 1));
 
         int ev = AppsFlyer.Events.Count;
         box.FinishChoiceDeck();

@@ -66,7 +66,7 @@ public class LessonTests : IDisposable
         for (int k = 7; k < 12; k++) DanceBoughtData.SetHadDance(k, true);
         UnityEngine.Random.InitState(4);
         Build(1, 1, 1);
-        int pear0 = MoneyData.Pear, lessons = QuestDataContainer.QuestCount[(int)E_QuestType.Lesson_Success];
+        int pear0 = MoneyData.Pear, lessons = QuestDataContainer.QuestCount[(int)E_QuestType.Lesson_Success], got = Count(E_QuestType.Get_Dance);
         foreach (var n in notes.SelectMany(x => x)) Tap(n);
         Assert.True(Host.RunUntil(() => clear.isActiveAndEnabled));
         int[] d = ctl.SoloDanceNum;
@@ -83,6 +83,7 @@ public class LessonTests : IDisposable
         clear.ToHome();
         Assert.Equal(pear0 + reward, MoneyData.Pear);
         Assert.Equal(lessons + 1, QuestDataContainer.QuestCount[(int)E_QuestType.Lesson_Success]);
+        Assert.Equal(got + 1, Count(E_QuestType.Get_Dance));
         Assert.Equal(cards[1].CardNum, HomeBeforeSceneControl.soloGetDance);
         Assert.Equal(("Loading", "Main"), (ActiveScene, Next));
     }
@@ -101,6 +102,21 @@ public class LessonTests : IDisposable
         Assert.Equal(0, bars[1].fillAmount);
         Assert.False(clear.gameObject.activeSelf);
         Assert.Equal(3002, Repeat(lepie));
+    }
+
+    [Fact]
+    public void EmptyCardPaysPearsButCountsNoWonDance()
+    {
+        ObscuredPrefs.SetBool("HadTutorial_1", true);
+        Build(1, 1, 1);
+        Open(7, 101, 201);
+        int pear0 = MoneyData.Pear, got = Count(E_QuestType.Get_Dance), bonus = Count(E_QuestType.Get_DanceBonus_1);
+        UnityEngine.Random.InitState(4);
+        clear.OpenCardSetting(0);
+        Assert.Equal(-1, Host.Get<int[]>(clear, "result")[0]);
+        clear.ToHome();
+        Assert.Equal(pear0 + 310, MoneyData.Pear);
+        Assert.Equal((got, bonus), (Count(E_QuestType.Get_Dance), Count(E_QuestType.Get_DanceBonus_1)));
     }
 
     [Fact]

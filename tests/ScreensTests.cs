@@ -42,7 +42,7 @@ public class ScreensTests
         Assert.Equal(("2", "25%"), (lv.text, pct.text));
         LepieXP.Instance.AddXP(30);
         var xp = LepieXP.Instance;
-        Assert.Equal((3, 21, 13), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
+        Assert.Equal((4, 8, 14), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
     }
 
     [Fact]
@@ -62,6 +62,8 @@ public class ScreensTests
         score.AddScore(E_RhythmGameJudgement.Good, 200);
         Assert.Equal(new[] { 10, 4 }, skill);
         Assert.Equal(414, score.Score);
+        for (int i = 5; i < 15; i++) s.LevelUp(E_SkillPassive.PerfectBonus);
+        Assert.Equal("Increase perfect score 15% with star power", s.GetSkillDiscript(E_SkillPassive.PerfectBonus, E_Language.English));
     }
 
     [Fact]

@@ -61,6 +61,25 @@ public class TutorialTests
     }
 
     [Fact]
+    public void UntouchedLongNoteStopsTimeUntilATouchThenIsJudged()
+    {
+        TutorialLongTouchNote lng = null;
+        Host.Scene(() =>
+        {
+            Add<NewRhythmScore>();
+            lng = Set(Add<TutorialLongTouchNote>("Long", null, false), "outlineImage", Im(), "judgementImage", Im(), "judgementTime", 3f, "stateImage", Im());
+        });
+        lng.gameObject.SetActive(true);
+        Assert.True(Host.RunUntil(() => Time.timeScale == 0, 5));
+        Assert.InRange(Host.Get<Image>(lng, "judgementImage").transform.localScale.x, 1.2f, 1.25f);
+        Host.Run(1);
+        lng.OnPointerDown(P());
+        Assert.True(Host.RunUntil(() => lng.IsJudged, 3));
+        Assert.Equal(1, NewRhythmScore.Instance.RhythmgameJud[(int)E_RhythmGameJudgement.Perfect]);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void TutorialMarkShowsOnceItsDancesAreOwnedAndUntilItsFlag()
     {
         bool Shown() { var o = Add<CheckTutorialObj>(); Host.Frame(); return o.gameObject.activeSelf; }

@@ -258,7 +258,7 @@ namespace DanceBattle {
 
                             checkBonus = true;
                             Debug.Log(nowScore);
-                            contestScoreBar.SetScore(nowScore);
+                            contestScoreBar.SetNowScore(nowScore);
                             QuestDataContainer.AddQuestCount(E_QuestType.Costume_Bonus_Try);
                         }
                     }
@@ -276,7 +276,7 @@ namespace DanceBattle {
 
                             checkBonus = true;
                             Debug.Log(nowScore);
-                            contestScoreBar.SetScore(nowScore);
+                            contestScoreBar.SetNowScore(nowScore);
                             QuestDataContainer.AddQuestCount(E_QuestType.Dance_Bonus_Try);
                         }
                     }

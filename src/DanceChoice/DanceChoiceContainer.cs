@@ -242,6 +242,7 @@ namespace DanceChoice
         public void LoadDeckContainer(int[] _index)
         {
             Debug.Log("COMIT");
+            Clear();
             choiceDances = _index;
             foreach (var _i in choiceDances)
             {

@@ -79,21 +79,6 @@ namespace Home
 
             if (ads >= adsCount)
             {
-                switch (e_Dress)
-                {
-                    case E_Dress.hat:
-                        QuestDataContainer.AddQuestCount(E_QuestType.Buy_Hat);
-                        break;
-                    case E_Dress.cloth:
-                        QuestDataContainer.AddQuestCount(E_QuestType.Buy_Cloth);
-                        break;
-                    case E_Dress.shoes:
-                        QuestDataContainer.AddQuestCount(E_QuestType.Buy_Shoes);
-                        break;
-                    case E_Dress.acc:
-                        QuestDataContainer.AddQuestCount(E_QuestType.Buy_Acc);
-                        break;
-                }
                 DressBoughtData.SetBoughtDress(buttonValue, true);
                 ActiveButton();
             }
