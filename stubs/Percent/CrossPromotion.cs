@@ -1,12 +1,9 @@
-// Stands in for the publisher's cross-promotion ad SDK (Percent.CrossPromotion): the calls are recorded.
+// Stands in for the publisher's cross-promotion ad SDK (Percent.CrossPromotion): the calls do nothing.
 namespace Percent
 {
     public static class CrossPromotion
     {
-        public static int AdsQueued { get; private set; }
-        public static bool? PrivacyWindowShown { get; private set; }
-
-        public static void addShowAdsToQueue() { AdsQueued++; }
-        public static void showPrivacyWindow(bool _show) { PrivacyWindowShown = _show; }
+        public static void addShowAdsToQueue() { }
+        public static void showPrivacyWindow(bool _show) { }
     }
 }

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static void LogError(object message) { }
     }
 
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+    public enum SystemLanguage { English = 10, Korean = 23 }
 
     public static class Application
     {

@@ -19,7 +19,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }), methodName);
         }
         public void StopCoroutine(Coroutine routine) { if (!(routine is null)) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => ReferenceEquals(c.Root, routine)); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.MethodName == methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
@@ -61,7 +60,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Root;
         internal readonly string MethodName;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         private object wait;
@@ -71,7 +69,7 @@ namespace UnityEngine
 
         internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
         {
-            Owner = owner; Root = root; MethodName = methodName;
+            Owner = owner; MethodName = methodName;
             stack.Push(root);
         }
 

@@ -50,7 +50,6 @@ namespace UnityEngine
             get { return parentT is null ? localRotation : parentT.rotation * localRotation; }
             set { localRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -63,7 +62,6 @@ namespace UnityEngine
         // The obsolete form: angle in radians, around a world axis through the object's own position.
         [Obsolete("warning use Transform.Rotate instead.")]
         public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
-        public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { if ((worldPosition - position).magnitude > 1E-05f) rotation = Quaternion.LookRotation(worldPosition - position); }
     }
 
