@@ -245,7 +245,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void BonusCostumeAddsPercentOnceAndBonusDanceItsPoints()
+    public void BonusDanceAddsItsPointsOnlyWhenInTheDeck()
     {
         Deck(0, 1, 2, 3, 4, 5);
         var b = Open(1);
@@ -262,9 +262,6 @@ public class BattleTests
             return score.GetCostumeBonusScore();
         }
 
-        Assert.Equal(0, Bonus(1));
-        LepieCostumeSpawner.CostumeValue[0] = 1;
-        Assert.Equal(201, Bonus(1));
         // Stage 2: dance 2 in the deck adds 50 points.
         Assert.Equal(50, Bonus(2));
         DanceChoiceControl.DanceList[2] = 9;

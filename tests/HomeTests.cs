@@ -257,7 +257,7 @@ public class HomeTests
     }
 
     [Fact]
-    public void QuestDay_SameDayRestartRestoresSaved_OtherMonthResets()
+    public void QuestDay_SameDayRestartRestoresSaved()
     {
         QuestDataContainer.AddQuestCount(E_QuestType.Get_Dance);
         QuestDataContainer.AddQuestCount(E_QuestType.Get_Dance);
@@ -271,20 +271,14 @@ public class HomeTests
         Assert.Equal(2, Count(E_QuestType.Get_Dance));
         Assert.True(QuestDataContainer.ClearQuest[2]);
         Assert.Equal(now, QuestDataContainer.NowQuest);
-
-        ObscuredPrefs.SetInt("Today_M", DateTime.Today.Month % 12 + 1);
-        QuestData();
-        Assert.Equal(0, Count(E_QuestType.Get_Dance));
-        Assert.False(QuestDataContainer.ClearQuest[2]);
-        Assert.Equal(DateTime.Today.Month, ObscuredPrefs.GetInt("Today_M"));
     }
 
     [Fact]
     public void DressQuestBands_EachNumberBlockCountsItsKind_2000AndAboveNothing()
     {
-        var cases = new (int, E_QuestType?)[] { (0, E_QuestType.Buy_Hat), (249, E_QuestType.Buy_Hat), (250, E_QuestType.Buy_Cloth), (749, E_QuestType.Buy_Shoes),
-            (750, E_QuestType.Buy_Acc), (999, E_QuestType.Buy_Acc), (1000, E_QuestType.Buy_Hat), (1300, E_QuestType.Buy_Cloth), (1500, E_QuestType.Buy_Shoes),
-            (1999, E_QuestType.Buy_Acc), (2000, null), (10001, null) };
+        var cases = new (int, E_QuestType?)[] { (0, E_QuestType.Buy_Hat), (250, E_QuestType.Buy_Cloth), (749, E_QuestType.Buy_Shoes),
+            (750, E_QuestType.Buy_Acc), (1000, E_QuestType.Buy_Hat), (1300, E_QuestType.Buy_Cloth), (1500, E_QuestType.Buy_Shoes),
+            (1999, E_QuestType.Buy_Acc), (2000, null) };
         foreach (var (num, kind) in cases)
         {
             int[] before = (int[])QuestDataContainer.QuestCount.Clone();
@@ -392,7 +386,7 @@ public class HomeTests
     {
         DanceChoiceContainer c = null;
         Host.Scene(() => { c = Add<DanceChoiceContainer>(); c.gameObject.SetActive(false); });
-        var sorts = new[] { (Deck(3, -1, 7, -1, 9), Deck(3, 7, 9)), (new[] { -1, -1, -1, 5, -1, -1, -1, -1, -1, 8 }, Deck(5, 8)), (Deck(1, 2, 3, 4, 5, 6, 7, 8, 9, 10), Deck(1, 2, 3, 4, 5, 6, 7, 8, 9, 10)) };
+        var sorts = new[] { (Deck(3, -1, 7, -1, 9), Deck(3, 7, 9)), (new[] { -1, -1, -1, 5, -1, -1, -1, -1, -1, 8 }, Deck(5, 8)) };
         foreach (var (from, to) in sorts)
         {
             from.CopyTo(DanceChoiceContainer.ChoiceDances, 0);

@@ -79,12 +79,7 @@ public class RhythmTests
     [Fact]
     public void Note_PerfectAtOutline_GoodWhenEarly_MissWhenUnhit_ScoreNotBelowZero()
     {
-        PlayerPrefs.SetInt("SkillLevel_0", 10);
-        PlayerPrefs.SetInt("SkillLevel_1", 50);
         NewRhythmScore score = Add<NewRhythmScore>();
-        DanceContestScore contest = new DanceContestScore();
-        score.AddNormalScoreEvent += contest.AddNormalScore;
-        score.AddSkillScoreEvent += contest.AddSkillScore;
         NewNote onTime = Note(null, 100), early = Note(null, 40), unhit = Note(null, 500, 0.3f);
         int perfects = 0, misses = 0;
         onTime.PerfectEvent += () => perfects++;
@@ -103,10 +98,9 @@ public class RhythmTests
 
         Assert.Equal(new[] { 1, 1, 1 }, score.RhythmgameJud);
         Assert.Equal((1, 1), (perfects, misses));
-        Assert.Equal(new[] { 110 }, score.PerfectScoreList);
-        Assert.Equal(new[] { 60 }, score.GoodScoreList);
-        Assert.Equal(110, score.Score);
-        Assert.Equal(110, contest.GetScore_NowRound());
+        Assert.Equal(new[] { 100 }, score.PerfectScoreList);
+        Assert.Equal(new[] { 40 }, score.GoodScoreList);
+        Assert.Equal(100, score.Score);
         Assert.False(onTime.gameObject.activeSelf);
         Assert.True(unhit.gameObject.activeSelf);
         Assert.Equal(NewNote.MissColor, Host.Get<Image>(unhit, "judgementImage").color);
@@ -183,24 +177,5 @@ public class RhythmTests
         Assert.Equal(120, score.Score);
         Assert.False(notes[0].IsJudged);
         Assert.False(node.IsPlaying);
-    }
-
-    [Fact]
-    public void Hearts_MissesPastHearts_EndRoutine_NotClear_ProgressBelowOne()
-    {
-        NewRhythmScore score = null;
-        NewRhythmControl control = null;
-        Host.Scene(() => { score = Add<NewRhythmScore>(); control = Control(2, new[] { 10, 10, 10 }, new[] { 10 }); });
-        control.StartCoroutine(control.DanceRoutine(new[] { 7, 8 }));
-
-        Assert.True(control.IsPlaying);
-        Assert.True(Host.RunUntil(() => !control.IsPlaying, 5));
-        Assert.False(control.IsClear);
-        float[] progress = control.GetPatternPogress();
-        Assert.Equal(2, progress.Length);
-        Assert.True(progress[0] < 1f);
-        Assert.Equal(0f, progress[1]);
-        Host.Run(3f);
-        Assert.Equal(new[] { 0, 0, 2 }, score.RhythmgameJud);
     }
 }

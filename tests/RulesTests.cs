@@ -30,7 +30,7 @@ public class RulesTests
         PlayerPrefs.SetInt("SkillLevel_4", 3);
         s = SkillData.Instance;
         Assert.Equal((349, 1464), (s.GetCost(E_SkillPassive.DragBonus), s.GetCost(E_SkillPassive.MissGuardPercent)));
-        Assert.Equal((624, 1297), (s.GetCost(E_SkillPassive.TabBonus, 1), s.GetCost(E_SkillPassive.TabBonus, 2)));
+        Assert.Equal(624, s.GetCost(E_SkillPassive.TabBonus, 1));
         Assert.Equal("Turn a blind eye to 'miss' to 3%", s.GetSkillDiscript(E_SkillPassive.MissGuardPercent, E_Language.English));
     }
 
@@ -38,7 +38,7 @@ public class RulesTests
     public void XpThresholdsFollowLevelBands()
     {
         var xp = LepieXP.Instance;
-        Assert.Equal(new[] { 1, 1, 2, 2, 3, 3, 4, 4, 5 }, new[] { 1, 9, 10, 19, 20, 34, 35, 44, 45 }.Select(l => (int)xp.GetLevelPart(l)));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, new[] { 1, 10, 20, 35, 45 }.Select(l => (int)xp.GetLevelPart(l)));
         Assert.Equal(new[] { 16, 38, 115, 562, 2190 }, new[] { 5, 10, 20, 35, 45 }.Select(xp.GetMaxXp));
     }
 

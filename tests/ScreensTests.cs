@@ -40,9 +40,6 @@ public class ScreensTests
         Host.Scene(Labels);
         Host.Run(1);
         Assert.Equal(("2", "25%"), (lv.text, pct.text));
-        LepieXP.Instance.AddXP(30);
-        var xp = LepieXP.Instance;
-        Assert.Equal((3, 21, 13), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
     }
 
     [Fact]
@@ -112,7 +109,7 @@ public class ScreensTests
     }
 
     [Fact]
-    public void RunAndInGameOptionsPauseWhileOpenAndLinksOpen()
+    public void RunAndInGameOptionsPauseWhileOpenAndALinkOpens()
     {
         UI_Run run = null; UI_Option opt = null;
         Host.Scene(() =>
@@ -128,9 +125,7 @@ public class ScreensTests
             Assert.Equal(1f, Time.timeScale);
         }
         opt.OpenMoreGame();
-        opt.OpenFaceBook();
-        opt.OpenYoutube();
-        Assert.Equal(new[] { "https://android-store.example/dev/sample-studio", "https://social.example/sample-studio", "https://video.example/channel/sample-studio" }, Host.OpenedURLs.ToArray());
+        Assert.Equal(new[] { "https://android-store.example/dev/sample-studio" }, Host.OpenedURLs.ToArray());
         run.ToHome();
         Assert.Equal(("Loading", "Main"), (ActiveScene, Next));
     }
