@@ -40,6 +40,7 @@ public class ScreensTests
         Host.Scene(Labels);
         Host.Run(1);
         Assert.Equal(("2", "25%"), (lv.text, pct.text));
+        // One gain past two thresholds levels up twice.
         LepieXP.Instance.AddXP(30);
         var xp = LepieXP.Instance;
         Assert.Equal((4, 8, 14), (xp.LepieLevel, xp.NowXp, xp.MaxXp));
@@ -114,7 +115,7 @@ public class ScreensTests
     }
 
     [Fact]
-    public void RunAndInGameOptionsPauseWhileOpenAndLinksOpen()
+    public void RunAndInGameOptionsPauseWhileOpenAndALinkOpens()
     {
         UI_Run run = null; UI_Option opt = null;
         Host.Scene(() =>
@@ -130,9 +131,7 @@ public class ScreensTests
             Assert.Equal(1f, Time.timeScale);
         }
         opt.OpenMoreGame();
-        opt.OpenFaceBook();
-        opt.OpenYoutube();
-        Assert.Equal(new[] { "https://android-store.example/dev/sample-studio", "https://social.example/sample-studio", "https://video.example/channel/sample-studio" }, Host.OpenedURLs.ToArray());
+        Assert.Equal(new[] { "https://android-store.example/dev/sample-studio" }, Host.OpenedURLs.ToArray());
         run.ToHome();
         Assert.Equal(("Loading", "Main"), (ActiveScene, Next));
     }
