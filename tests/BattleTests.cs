@@ -261,17 +261,16 @@ public class BattleTests
             DanceContestControl.Stage = _stage;
             score.Reset();
             Host.Set(ctl, "nowScore", 1005);
-            int bar = Host.Get<int>(b.bar, "nowScore");
             ctl.AddBonusEffect();
             Assert.Equal(1005, score.GetBeforeCostumeBonusScore());
             Assert.Equal(score.GetCostumeBonusScore(), Host.Get<int>(ctl, "nowScore") - 1005);
-            // Once a bonus is added, the bar shows the control's whole total.
-            Assert.Equal(score.GetCostumeBonusScore() > 0 ? Host.Get<int>(ctl, "nowScore") : bar, Host.Get<int>(b.bar, "nowScore"));
             return score.GetCostumeBonusScore();
         }
 
         // Stage 2: dance 2 in the deck adds 50 points.
         Assert.Equal(50, Bonus(2));
+        // The bar shows the whole total with the bonus, not round 1 plus it.
+        Assert.Equal(1055, Host.Get<int>(b.bar, "nowScore"));
         DanceChoiceControl.DanceList[2] = 9;
         Assert.Equal(0, Bonus(2));
     }
