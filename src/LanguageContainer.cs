@@ -23,12 +23,13 @@ public class LanguageContainer
     public static event System.Action<E_Language> languageChangeEvent;
 
     /// <summary>
-    /// Listeners run before the value is saved, so a handler that reads NowLanguage still sees the
-    /// saved value.
+    /// The value is saved before listeners run, so a handler that reads NowLanguage sees the new
+    /// value.
     /// </summary>
     public static void SetLanguage(E_Language _e_Language)
     {
         e_Language = _e_Language;
+        SaveLanguage();
 
         if (languageChangeEvent != null)
         {
@@ -36,8 +37,6 @@ public class LanguageContainer
         }
 
         Debug.Log("Translate To " + e_Language);
-
-        SaveLanguage();
     }
 
     public static void SaveLanguage()

@@ -46,9 +46,14 @@ public class LanguageTests
         Host.Frame();
         Assert.Equal(("Start", "Dance"), (label.text, made.text));
 
+        // A listener that reads the language during the change sees the new one, and it stays saved.
+        E_Language seen = E_Language.English;
+        System.Action<E_Language> read = _ => seen = LanguageContainer.NowLanguage;
+        LanguageContainer.languageChangeEvent += read;
         language.Toggle();
+        LanguageContainer.languageChangeEvent -= read;
         Assert.Equal(("시작", "춤"), (label.text, made.text));
-        Assert.Equal(E_Language.Korea, LanguageContainer.NowLanguage);
+        Assert.Equal((E_Language.Korea, E_Language.Korea), (seen, LanguageContainer.NowLanguage));
 
         language.Toggle();
         Assert.Equal(("Start", "Dance"), (label.text, made.text));
