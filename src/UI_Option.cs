@@ -65,8 +65,8 @@ public class UI_Option : MonoBehaviour {
         {
             soundEffectToggle.Toggle();
         }
-        // The language toggle is assumed to start off; it is flipped only for English.
-        if(LanguageContainer.NowLanguage == E_Language.English)
+        // Likewise "on" reads as not English, so matching values mean it is out of sync.
+        if(languageToggle.IsOn == (LanguageContainer.NowLanguage == E_Language.English))
         {
             languageToggle.Toggle();
         }
@@ -94,7 +94,8 @@ public class UI_Option : MonoBehaviour {
         SceneMove.SceneChange_s("Main");
     }
     /// <summary>
-    /// The toggle's on state means English, off means Korean.
+    /// Gets the toggle's event value, which is true while it is off: off means English, on means
+    /// Korean.
     /// </summary>
     public void SetLanguage(bool _isEng)
     {

@@ -21,6 +21,7 @@ public class LanguageTests
     public void OptionToggleSwitchesTextsAndSaves()
     {
         UI_Toggle language = null;
+        UI_Option option = null;
         Text label = null, made = null;
         Host.Scene(() =>
         {
@@ -31,7 +32,7 @@ public class LanguageTests
                 Host.Set(toggles[i], "isOn", true);
             }
             language = toggles[2];
-            UI_Option option = new GameObject().AddComponent<UI_Option>();
+            option = new GameObject().AddComponent<UI_Option>();
             Host.Set(option, "musicToggle", toggles[0]);
             Host.Set(option, "soundEffectToggle", toggles[1]);
             Host.Set(option, "languageToggle", language);
@@ -58,5 +59,10 @@ public class LanguageTests
         language.Toggle();
         Assert.Equal(("Start", "Dance"), (label.text, made.text));
         Assert.Equal(E_Language.English, LanguageContainer.NowLanguage);
+
+        // Reopening the options screen keeps the language.
+        option.gameObject.SetActive(false);
+        option.gameObject.SetActive(true);
+        Assert.Equal(("Start", E_Language.English), (label.text, LanguageContainer.NowLanguage));
     }
 }
