@@ -45,10 +45,13 @@ public class UI_Option : MonoBehaviour {
         {
             Time.timeScale = 1;
         }
+        musicToggle.ToggleEvent -= SoundControl.SetMusicMute;
+        soundEffectToggle.ToggleEvent -= SoundControl.SetSoundEffectMute;
+        languageToggle.ToggleEvent -= SetLanguage;
     }
 
     /// <summary>
-    /// Handlers are added on every enable and never removed, so reopening adds duplicates.
+    /// Handlers are added on every enable and removed on disable.
     /// </summary>
     public void Init()
     {
