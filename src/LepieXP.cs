@@ -23,7 +23,8 @@ public class LepieXP : MonoBehaviour
     {
         get
         {
-            if (instance == null)
+            // Compares the reference: Unity's == null holds for a MonoBehaviour made with new.
+            if (ReferenceEquals(instance, null))
             {
                 // Built with new rather than AddComponent, so this object is not attached to a
                 // GameObject.

@@ -38,6 +38,7 @@ public class RulesTests
     public void XpThresholdsFollowLevelBands()
     {
         var xp = LepieXP.Instance;
+        Assert.Same(xp, LepieXP.Instance);
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }, new[] { 1, 10, 20, 35, 45 }.Select(l => (int)xp.GetLevelPart(l)));
         Assert.Equal(new[] { 16, 38, 115, 562, 2190 }, new[] { 5, 10, 20, 35, 45 }.Select(xp.GetMaxXp));
     }

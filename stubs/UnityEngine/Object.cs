@@ -7,19 +7,21 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        // Like Unity, a component made with new (no GameObject, so no native object) counts as null too.
+        private bool Dead => destroyed || this is Component c && c.go is null;
         private string objName = "";
         public virtual string name { get { return objName; } set { objName = value; } }
 
         public static bool operator ==(Object a, Object b)
         {
-            bool an = a is null || a.destroyed, bn = b is null || b.destroyed;
+            bool an = a is null || a.Dead, bn = b is null || b.Dead;
             if (b is null) return an;
             if (a is null) return bn;
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
-        public override bool Equals(object o) { return o is Object u ? this == u : o is null && destroyed; }
+        public static implicit operator bool(Object o) { return !(o is null) && !o.Dead; }
+        public override bool Equals(object o) { return o is Object u ? this == u : o is null && Dead; }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
