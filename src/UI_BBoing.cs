@@ -56,4 +56,16 @@ public class UI_BBoing : MonoBehaviour
         transform.localScale = defaultSize;
         isActing = false;
     }
+
+    /// <summary>
+    /// Deactivation stops the pulse, so it puts the scale back and lets the next Bboing run.
+    /// </summary>
+    private void OnDisable()
+    {
+        if (isActing)
+        {
+            transform.localScale = defaultSize;
+            isActing = false;
+        }
+    }
 }

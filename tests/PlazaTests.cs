@@ -85,8 +85,8 @@ public class PlazaTests
     [Fact]
     public void BubbleShowsARandomLineAtMostOnceInTwoSeconds()
     {
-        Text t = null; Home.LepieScriptBubble b = null;
-        Host.Scene(() => b = Set(Add<Home.LepieScriptBubble>(), "uI_BBoing", Add<UI_BBoing>(), "scriptText", t = Tx()));
+        Text t = null; Home.LepieScriptBubble b = null; UI_BBoing pulse = null;
+        Host.Scene(() => b = Set(Add<Home.LepieScriptBubble>(), "uI_BBoing", pulse = Add<UI_BBoing>(), "scriptText", t = Tx()));
         Host.Frame();
         var lines = LepieScriptDataContainer.scriptData.Items;
         b.ShowScript();
@@ -94,10 +94,17 @@ public class PlazaTests
         t.text = "";
         b.ShowScript();
         Assert.Equal("", t.text);
+        // Hidden mid-pulse, the bubble gets its size back and pulses again on the next line.
+        Host.Frame();
+        pulse.gameObject.SetActive(false);
+        pulse.gameObject.SetActive(true);
+        Assert.True(pulse.transform.localScale == Vector3.one);
         LanguageContainer.SetLanguage(E_Language.Korea);
         Host.Run(2.1f);
         b.ShowScript();
         Assert.Contains(t.text, lines.Select(x => x.script_k));
+        Host.Run(0.25f);
+        Assert.True(pulse.transform.localScale.x > 1.2f);
     }
 
     [Fact]
