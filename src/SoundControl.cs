@@ -182,8 +182,19 @@ public class SoundControl : MonoBehaviour
 
     public void StopLoop()
     {
-        // Calling StopLoop when no loop is running passes null to StopCoroutine.
-        StopCoroutine(loopCoroutine);
+        // Without a running loop there is nothing to stop.
+        if (loopCoroutine != null)
+        {
+            StopCoroutine(loopCoroutine);
+        }
+        loopCoroutine = null;
+    }
+
+    /// <summary>
+    /// Deactivation stops the loop, so the next StartLoop starts it again.
+    /// </summary>
+    private void OnDisable()
+    {
         loopCoroutine = null;
     }
 }
