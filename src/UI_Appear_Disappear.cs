@@ -47,9 +47,10 @@ public class UI_Appear_Disappear : MonoBehaviour
         }
         else
         {
-            // A zero disappear time only zeroes alpha and leaves the object active, unlike
+            // A zero disappear time zeroes alpha at once and deactivates the object, like
             // Disappear.
             SetAlpha(0);
+            gameObject.SetActive(false);
 
         }
     }
@@ -63,6 +64,7 @@ public class UI_Appear_Disappear : MonoBehaviour
             t += Time.deltaTime;
             yield return null;
         }
+        SetAlpha(1);
         nowRoutine = false;
     }
     public IEnumerator Disappear()
