@@ -13,7 +13,7 @@ public class LanguageTransText
     public LanguageTransText(Text _transText, string _text_k, string _text_e)
     {
         // The static event keeps this instance reachable, so the finalizer that unsubscribes it
-        // does not run while the subscription stays.
+        // does not run while the subscription stays; TranslateText drops it once the Text is gone.
         LanguageContainer.languageChangeEvent += TranslateText;
         transText = _transText;
         text_k = _text_k;
@@ -26,6 +26,8 @@ public class LanguageTransText
     {
         if (transText == null)
         {
+            // Its Text is destroyed, so it stops listening.
+            LanguageContainer.languageChangeEvent -= TranslateText;
             return;
         }
 
