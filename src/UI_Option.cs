@@ -45,10 +45,13 @@ public class UI_Option : MonoBehaviour {
         {
             Time.timeScale = 1;
         }
+        musicToggle.ToggleEvent -= SoundControl.SetMusicMute;
+        soundEffectToggle.ToggleEvent -= SoundControl.SetSoundEffectMute;
+        languageToggle.ToggleEvent -= SetLanguage;
     }
 
     /// <summary>
-    /// Handlers are added on every enable and never removed, so reopening adds duplicates.
+    /// Handlers are added on every enable and removed on disable.
     /// </summary>
     public void Init()
     {
@@ -65,8 +68,8 @@ public class UI_Option : MonoBehaviour {
         {
             soundEffectToggle.Toggle();
         }
-        // The language toggle is assumed to start off; it is flipped only for English.
-        if(LanguageContainer.NowLanguage == E_Language.English)
+        // Likewise "on" reads as not English, so matching values mean it is out of sync.
+        if(languageToggle.IsOn == (LanguageContainer.NowLanguage == E_Language.English))
         {
             languageToggle.Toggle();
         }
@@ -94,7 +97,8 @@ public class UI_Option : MonoBehaviour {
         SceneMove.SceneChange_s("Main");
     }
     /// <summary>
-    /// The toggle's on state means English, off means Korean.
+    /// Gets the toggle's event value, which is true while it is off: off means English, on means
+    /// Korean.
     /// </summary>
     public void SetLanguage(bool _isEng)
     {
