@@ -172,6 +172,7 @@ public class QuestDataContainer : MonoBehaviour
         {
             questCount[i] = ObscuredPrefs.GetInt("QuestCount_" + i);
         }
+        isLoaded = true;
 
     }
 

@@ -55,7 +55,10 @@ public class QuestElement : MonoBehaviour {
         {
             if (nowQuestData.questCount <= QuestDataContainer.QuestCount[(int)nowQuestData.questType])
             {
+                clearObj.SetActive(false);
                 rewardGetButton.gameObject.SetActive(true);
+                questProgressText.text = "(" + QuestDataContainer.QuestCount[(int)nowQuestData.questType].ToString() 
+                    + "/" + nowQuestData.questCount + ")";
             }
             else
             {

@@ -255,19 +255,28 @@ public class HomeTests
         Host.Scene(() => newIcon = NewIcon());
         Host.Frame();
         Assert.False(Host.Get<Image>(newIcon, "icon").gameObject.activeSelf);
+        QuestData q0 = QuestDataContainer.questDatas_s[QuestDataContainer.NowQuest[0]];
+        for (int i = 0; i < q0.questCount; i++) QuestDataContainer.AddQuestCount(q0.questType);
+        Reopen(popup);
+        Assert.True(CanGet(els[0]) && !Shown(els[0], "clearObj"));
+        Assert.Equal(string.Format("({0}/{0})", q0.questCount), TextOf(els[0], "questProgressText"));
     }
 
     [Fact]
-    public void QuestDay_SameDayRestartRestoresSaved()
+    public void QuestDay_SceneChangeKeepsUnsavedClear_SameDayRestartRestoresSaved()
     {
         QuestDataContainer.AddQuestCount(E_QuestType.Get_Dance);
         QuestDataContainer.AddQuestCount(E_QuestType.Get_Dance);
         QuestDataContainer.SetClearQuest(QuestDataContainer.NowQuest[2]);
+        QuestData();
+        Assert.True(QuestDataContainer.ClearQuest[2]);
         QuestDataContainer.SaveQuestData();
         int[] now = (int[])QuestDataContainer.NowQuest.Clone();
+        // A restart clears every static, the loaded flag too.
         Array.Clear(QuestDataContainer.QuestCount);
         Array.Clear(QuestDataContainer.ClearQuest);
         Array.Clear(QuestDataContainer.NowQuest);
+        typeof(QuestDataContainer).GetField("isLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
         QuestData();
         Assert.Equal(2, Count(E_QuestType.Get_Dance));
         Assert.True(QuestDataContainer.ClearQuest[2]);
