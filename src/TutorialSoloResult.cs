@@ -143,7 +143,7 @@ public class TutorialSoloResult : MonoBehaviour
 
     public void OpenCard(int _index)
     {
-        // Only the first card opened is ever shown; Remix does not clear this flag.
+        // Only the first card opened is shown until Remix clears this flag.
         if (isChoide)
             return;
         isChoide = true;
@@ -182,6 +182,7 @@ public class TutorialSoloResult : MonoBehaviour
         soloClearAnimator.SetTrigger("Mix");
         cardsAnimator.SetTrigger("Mix");
         canChoice = true;
+        isChoide = false;
     }
     public void SuffleSound()
     {

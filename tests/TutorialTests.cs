@@ -56,6 +56,9 @@ public class TutorialTests
         Assert.True(Host.RunUntil(() => end.activeSelf, 3));
         Assert.Equal(2, cards[0].CardNum);
         Assert.True(DanceBoughtData.GetHadDance(2));
+        res.ShowRV();
+        res.OpenCardSetting(1);
+        Assert.True(cards[1].IsOpen);
         res.ToHome();
         Assert.Equal("TutorialMain_2", Next);
     }
