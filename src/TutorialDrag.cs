@@ -215,13 +215,13 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 	}
 
 	/// <summary>
-	/// The rotation is relative, so each enable with skill 15 turns the parent another 180 degrees.
+	/// The rotation is set, not added, so each enable with skill 15 leaves the parent upside down.
 	/// </summary>
 	public void Rotate_180Mode(bool _isActice)
 	{
 		if (_isActice)
 		{
-            transform.parent.transform.Rotate(0f, 0f, 180f);
+            transform.parent.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
         }
 	}
 }

@@ -178,4 +178,25 @@ public class RhythmTests
         Assert.False(notes[0].IsJudged);
         Assert.False(node.IsPlaying);
     }
+
+    [Fact]
+    public void Drag_Skill15_StaysUpsideDownOnEachEnable()
+    {
+        GameObject holder = new GameObject("DragHolder");
+        holder.SetActive(false);
+        TutorialDrag drag = Add<TutorialDrag>("Drag", holder.transform);
+        Add<Mask>(null, drag);
+        Slider slider = Add<Slider>(null, drag);
+        Set(drag, "slider", slider, "sliderRecttrasform", (RectTransform)slider.transform, "guardRect", Rect(drag), "backgroundFillImage", Add<Image>(null, drag),
+            "dragNote", new[] { Note(drag, 0), Note(drag, 0) }, "judgementTime", new[] { 1f, 1f });
+        SkillControl.SkillNum = 15;
+        try
+        {
+            holder.SetActive(true);
+            holder.SetActive(false);
+            holder.SetActive(true);
+            Assert.True((holder.transform.rotation * Vector3.up).y < -0.99f);
+        }
+        finally { SkillControl.SkillNum = 0; }
+    }
 }
