@@ -86,9 +86,9 @@ public class ContestRewardPopup : AnimationPopup
             DressBoughtData.SetBoughtDress(10751, true);
 
             lepieCostumes[0].CostumeSpawn(E_Dress.hat, 10001);
-            lepieCostumes[1].CostumeSpawn(E_Dress.hat, 10251);
-            lepieCostumes[2].CostumeSpawn(E_Dress.hat, 10501);
-            lepieCostumes[3].CostumeSpawn(E_Dress.hat, 10751);
+            lepieCostumes[1].CostumeSpawn(E_Dress.cloth, 10251);
+            lepieCostumes[2].CostumeSpawn(E_Dress.shoes, 10501);
+            lepieCostumes[3].CostumeSpawn(E_Dress.acc, 10751);
 
             if (LanguageContainer.IsNowKorea() == true)
             {
