@@ -203,7 +203,7 @@ public class ContestScoreBar : MonoBehaviour {
     }
 
     public void SetScore(int _score) {
-        if (firstScore < _score && !fakeFillRect.gameObject.activeSelf) fakeFillRect.gameObject.SetActive(false);
+        if (firstScore < _score && fakeFillRect.gameObject.activeSelf) fakeFillRect.gameObject.SetActive(false);
         score[nowRound] = _score;
         nowScore = score[0] + score[1];
 
