@@ -21,10 +21,8 @@ public class LepieMove : MonoBehaviour
         lepie.SetRepeat(LepieDanceTest.GetHomeDanceValue);
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
-        // Reading mouse-down in FixedUpdate can miss or repeat presses, since physics steps don't
-        // line up with frames.
         if (Input.GetMouseButtonDown(0))
         {
             SoundControl.PlaySound(E_SoundType.Walk);
@@ -48,6 +46,7 @@ public class LepieMove : MonoBehaviour
         {
             startTouch = Vector2.zero;
             endTouch = Vector2.zero;
+            lepieRigidbody.velocity = Vector3.zero;
             lepie.StopDance();
             lepie.SetRepeat(LepieDanceTest.GetHomeDanceValue);
             SoundControl.StopSound(E_SoundType.Walk);

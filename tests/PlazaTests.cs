@@ -77,6 +77,17 @@ public class PlazaTests
         Host.MouseUp(new Vector3(40, 100, 0));
         Host.Frame();
         Assert.Equal(7, Repeat(l));
+        Assert.True(rb.velocity == Vector3.zero);
+        // Physics steps come 50 times a second, so at 60 frames one frame in six has none; presses and releases there count too.
+        for (int i = 0; i < 3; i++)
+        {
+            Host.MouseDown(new Vector3(100, 100, 0));
+            Host.Run(2 / 60f);
+            Assert.Equal(3004, Repeat(l));
+            Host.MouseUp(new Vector3(100, 100, 0));
+            Host.Run(2 / 60f);
+            Assert.Equal(7, Repeat(l));
+        }
         l.transform.localPosition = new Vector3(5, 0, -2);
         Host.Run(1);
         Assert.True(cam.localPosition == new Vector3(5, 13, 28));

@@ -10,6 +10,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time => (float)Engine.Time;
         public static float timeScale = 1f;
+        public static float fixedDeltaTime => 0.02f;
     }
 
     public static class Debug

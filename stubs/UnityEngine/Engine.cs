@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static List<(Object obj, double at)> destroys = new List<(Object, double)>();
         internal static bool building;
         internal static long Frame;
-        internal static double Time, RealTime;
+        internal static double Time, RealTime, FixedTime;
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         internal sealed class Inv { public MonoBehaviour mb; public string name; public double at; public long frame; }
@@ -27,7 +27,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray()) foreach (var c in g.components.ToArray()) if (!c.destroyed) try { DestroyComponent(c); } catch (Exception) { }
             foreach (var g in objects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             objects = new List<GameObject>(); coroutines = new List<Coroutine>(); invokes = new List<Inv>(); destroys = new List<(Object, double)>();
-            building = false; Frame = 0; Time = 0; RealTime = 0;
+            building = false; Frame = 0; Time = 0; RealTime = 0; FixedTime = 0;
         }
 
         internal static void Register(GameObject g) { objects.Add(g); }

@@ -69,7 +69,8 @@ namespace UnityEngine
             Engine.Time += Time.deltaTime;
             Input.BeginFrame();
             Engine.StartPending();
-            Engine.Message("FixedUpdate");
+            // Physics steps come every fixedDeltaTime of game time, so a frame may have none, one or several.
+            for (; Engine.FixedTime + Time.fixedDeltaTime <= Engine.Time + 1e-6; Engine.FixedTime += Time.fixedDeltaTime) Engine.Message("FixedUpdate");
             Engine.Message("Update");
             Engine.RunCoroutines();
             Engine.Message("LateUpdate");
