@@ -39,13 +39,14 @@ public class LepieRotate : MonoBehaviour ,IBeginDragHandler, IDragHandler , IPoi
     {
         isClose = true;
         startVector = eventData.position;
+        realStartVector = eventData.position;
     }
 
     public void OnDrag(PointerEventData eventData)
     {
         endVector = eventData.position;
         lepie.RotateAround(Vector3.up, (endVector.x - startVector.x) * -0.005f);
-        if (Mathf.Abs(endVector.x - startVector.x) > 2)
+        if (Mathf.Abs(endVector.x - realStartVector.x) > 2)
         {
             isClose = false;
         }

@@ -127,6 +127,10 @@ public class PlazaTests
         Assert.True(Facing(model) == new Vector3((float)System.Math.Sin(-0.5), 0, (float)System.Math.Cos(-0.5)));
         Touch(1);
         Assert.Equal(1, closed);
+        r.OnPointerDown(P()); r.OnBeginDrag(P());
+        for (int x = 2; x <= 100; x += 2) r.OnDrag(P(x));
+        Host.MouseUp(Vector3.zero); Host.Frame();
+        Assert.Equal(1, closed);
         r.gameObject.SetActive(false);
         Assert.True(Facing(model) == Vector3.forward);
     }
