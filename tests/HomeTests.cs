@@ -127,7 +127,7 @@ public class HomeTests
         UI_ScrollTagList dressTags = null, danceTags = null;
         DressCollectUI dressCollect = null;
         DanceCollectUI danceCollect = null;
-        DressChoiceButton hat = null, cloth = null, dear = null, ad = null;
+        DressChoiceButton hat = null, cloth = null, dear = null, ad = null, stage = null;
         Host.Scene(() =>
         {
             shop = new GameObject("Shop");
@@ -148,6 +148,7 @@ public class HomeTests
             cloth = Dress(255, box, buy, toInApp);
             dear = Dress(7, box, buy, toInApp);
             ad = Dress(8, box, buy, toInApp, 2);
+            stage = Set(Dress(10001, box, buy, toInApp), "e_Dress", E_Dress.hat);
         });
         worn[0].LoadCostume();
         Host.Frame();
@@ -160,6 +161,8 @@ public class HomeTests
         Assert.Equal("c_005(Clone)", worn[0].transform.GetChild(0).name);
         Assert.Equal("c_255(Clone)", worn[1].transform.GetChild(0).name);
         Assert.True(Host.Get<Image>(hat, "choicedImage").gameObject.activeSelf);
+        Click(stage);
+        Assert.False(shop.activeSelf || buy.transform.parent.gameObject.activeSelf);
 
         SetPear(1000);
         Click(dear);

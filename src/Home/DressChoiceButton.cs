@@ -212,7 +212,7 @@ namespace Home
                 ChoiceEvent?.Invoke();
                 choiceButtonContainer.GetComponent<DressChoiceButtonContainer>().ChoiceButton(e_Dress, this);
             }
-            else
+            else if (ButtonValue < 10000)
             {
                 if (ButtonValue > 1000)
                 {
