@@ -62,7 +62,8 @@ public class HomeBeforeSceneControl : MonoBehaviour
     {
         if (soloGetDance != 0)
         {
-            if (DanceBoughtData.GetHadDance(soloGetDance))
+            bool _hadDance = DanceBoughtData.GetHadDance(soloGetDance);
+            if (_hadDance)
             {
                 soloGetHadDancePopup.OpenPopup();
                 soloGetHadDancePopup.Init(soloGetDance);
@@ -76,7 +77,7 @@ public class HomeBeforeSceneControl : MonoBehaviour
             
             DanceBoughtData.SetHadDance(soloGetDance, true);
 
-            if (DanceBoughtData.GetHadDance(soloGetDance))
+            if (_hadDance)
             {
                 soloGetDance = 0;
             }
