@@ -81,13 +81,12 @@ public class LepieCostumeSpawner : MonoBehaviour
 
     private void Spawn(int _value)
     {
-        // Each iteration destroys child 0, and Destroy is deferred, so the same child may be
-        // targeted repeatedly in one frame.
+        // Destroy is deferred, so the children keep their indexes while the loop runs.
         int childCount = transform.GetChildCount();
         lepieDance.RemoveAnimator(e_lepieParts);
         for (int i = 0; i < childCount; i++)
         {
-            Destroy(transform.GetChild(0).gameObject);
+            Destroy(transform.GetChild(i).gameObject);
         }
         Instantiate(prefabs[_value], transform);
     }
@@ -100,7 +99,7 @@ public class LepieCostumeSpawner : MonoBehaviour
             int childCount = transform.GetChildCount();
             for (int i = 0; i < childCount; i++)
             {
-                Destroy(transform.GetChild(0).gameObject);
+                Destroy(transform.GetChild(i).gameObject);
             }
             lepieDance.RemoveAnimator(e_lepieParts);
             return;

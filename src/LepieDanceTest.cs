@@ -238,6 +238,7 @@ public class LepieDanceTest : MonoBehaviour
     public void StopDance()
     {
         StopAllCoroutines();
+        isPlayClips = false;
         for (int i = 0; i < animations.Length; i++)
         {
             if (animations[i] != null)

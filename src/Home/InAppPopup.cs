@@ -41,11 +41,11 @@ namespace Home
                 case E_QuestReward.Pear:
                     icon.sprite = pearSprites[0];
                     discript.text = string.Format("광고를 보고 <color=#0045ff>조개 {0}개</color>를 얻었습니다.", _rewardCount);
-                    discriptTransText = new LanguageTransText(discript, string.Format("광고를 보고 <color=#0045ff>조개 {0}개</color>를 얻었습니다.", _rewardCount), string.Format("Get M shells!{0}", _rewardCount));
+                    discriptTransText = new LanguageTransText(discript, string.Format("광고를 보고 <color=#0045ff>조개 {0}개</color>를 얻었습니다.", _rewardCount), string.Format("Get {0} shells!", _rewardCount));
                     break;
                 case E_QuestReward.Ticket:
                     icon.sprite = ticketSprites[0];
-                    discriptTransText = new LanguageTransText(discript, string.Format("광고를 보고 <color=#0045ff>티켓 {0}개</color>를 얻었습니다.", _rewardCount), string.Format("Get M ticket!{0}", _rewardCount));
+                    discriptTransText = new LanguageTransText(discript, string.Format("광고를 보고 <color=#0045ff>티켓 {0}개</color>를 얻었습니다.", _rewardCount), string.Format("Get {0} ticket!", _rewardCount));
                     break;
             }
         }
