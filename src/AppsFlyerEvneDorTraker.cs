@@ -8,14 +8,14 @@ public class AppsFlyerEvneDorTraker : MonoBehaviour
     /// The flag key is main plus sub, without the "EvneDor" prefix. It is set before sending, so a
     /// failed send is not retried.
     /// </summary>
-    public static void TrackRichEventOnce(string _mainEvent, string _subvEvent)
+    public static void TrackRichEventOnce(string _mainEvent, string _subEvent)
     {
-        if (ObscuredPrefs.GetBool(_mainEvent + _subvEvent) == false)
+        if (ObscuredPrefs.GetBool(_mainEvent + _subEvent) == false)
         {
-            ObscuredPrefs.SetBool(_mainEvent + _subvEvent, true);
+            ObscuredPrefs.SetBool(_mainEvent + _subEvent, true);
 
             // For example, "_watchRV" and "_3times" send "EvneDor_watchRV__3times".
-            AppsFlyer.trackRichEvent(string.Format("EvneDor{0}_{1}", _mainEvent, _subvEvent), new Dictionary<string, string>());
+            AppsFlyer.trackRichEvent(string.Format("EvneDor{0}_{1}", _mainEvent, _subEvent), new Dictionary<string, string>());
         }
     }
 
@@ -32,9 +32,9 @@ public class AppsFlyerEvneDorTraker : MonoBehaviour
         }
     }
 
-    public static void TrackRichEvent(string _mainEvent, string _subvEvent)
+    public static void TrackRichEvent(string _mainEvent, string _subEvent)
     {
-        AppsFlyer.trackRichEvent(string.Format("EvneDor{0}_{1}", _mainEvent, _subvEvent), new Dictionary<string, string>());
+        AppsFlyer.trackRichEvent(string.Format("EvneDor{0}_{1}", _mainEvent, _subEvent), new Dictionary<string, string>());
     }
 
     public static void TrackRichEvent(string _mainEvent)
@@ -48,11 +48,11 @@ public class AppsFlyerEvneDorTraker : MonoBehaviour
     /// </summary>
     public static void ShowRV()
     {
-        int temp = ObscuredPrefs.GetInt("ShowRV_Tracking", 0);
+        int viewCount = ObscuredPrefs.GetInt("ShowRV_Tracking", 0);
 
-        ObscuredPrefs.SetInt("ShowRV_Tracking", ++temp);
+        ObscuredPrefs.SetInt("ShowRV_Tracking", ++viewCount);
 
-        if (temp >= 3)
+        if (viewCount >= 3)
         {
             TrackRichEventOnce("_watchRV", "_3times");
         }
