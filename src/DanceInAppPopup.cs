@@ -77,68 +77,58 @@ public class DanceInAppPopup : AnimationPopup
 		{
 		case E_InAppDance.Running:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "달리기팩";
+				return "달리기팩";
 			}
 			else
 			{
-				result = "Newbie Package";
+				return "Newbie Package";
 			}
-			return result;
 		}
 		case E_InAppDance.W_W:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "W_W";
+				return "W_W";
 			}
 			else
 			{
-				result = "W_W dance Package";
+				return "W_W dance Package";
 			}
-			return result;
 		}
 		case E_InAppDance.Arm:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "팔춤의고수";
+				return "팔춤의고수";
 			}
 			else
 			{
-				result = "Arm dance Package";
+				return "Arm dance Package";
 			}
-			return result;
 		}
 		case E_InAppDance.Thrower:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "던짐의고수";
+				return "던짐의고수";
 			}
 			else
 			{
-				result = "Throw dance Package";
+				return "Throw dance Package";
 			}
-			return result;
 		}
 		case E_InAppDance.Master:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "밀당의고수";
+				return "밀당의고수";
 			}
 			else
 			{
-				result = "Master Package";
+				return "Master Package";
 			}
-			return result;
 		}
 		default:
 			return string.Empty;
