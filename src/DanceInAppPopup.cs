@@ -48,25 +48,21 @@ public class DanceInAppPopup : AnimationPopup
 		this.tittleText.text = DanceInAppPopup.GetDancePackName(_e_InAppDance);
 		if (LanguageContainer.IsNowKorea())
 		{
-			this.subText.text = string.Format("{0}$로 {1}을(를) 구매하시겠습니까?\n({2} / {3} / {4})", new object[]
-			{
+			this.subText.text = string.Format("{0}$로 {1}을(를) 구매하시겠습니까?\n({2} / {3} / {4})",
 				_cost,
 				DanceInAppPopup.GetDancePackName(_e_InAppDance),
 				DanceDataContainer.SearchDance(this.lepieDance[0]).name_k,
 				DanceDataContainer.SearchDance(this.lepieDance[1]).name_k,
-				DanceDataContainer.SearchDance(this.lepieDance[2]).name_k
-			});
+				DanceDataContainer.SearchDance(this.lepieDance[2]).name_k);
 		}
 		else
 		{
-			this.subText.text = string.Format("Buy {1} for {0}$?\n({2} / {3} / {4})", new object[]
-			{
+			this.subText.text = string.Format("Buy {1} for {0}$?\n({2} / {3} / {4})",
 				_cost,
 				DanceInAppPopup.GetDancePackName(_e_InAppDance),
 				DanceDataContainer.SearchDance(this.lepieDance[0]).name_e,
 				DanceDataContainer.SearchDance(this.lepieDance[1]).name_e,
-				DanceDataContainer.SearchDance(this.lepieDance[2]).name_e
-			});
+				DanceDataContainer.SearchDance(this.lepieDance[2]).name_e);
 		}
 		base.StartCoroutine(this.DANCEROUTINE());
 	}
