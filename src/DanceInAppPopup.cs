@@ -64,7 +64,7 @@ public class DanceInAppPopup : AnimationPopup
 				DanceDataContainer.SearchDance(this.lepieDance[1]).name_e,
 				DanceDataContainer.SearchDance(this.lepieDance[2]).name_e);
 		}
-		base.StartCoroutine(this.DANCEROUTINE());
+		base.StartCoroutine(this.DanceRoutine());
 	}
 
 	public static string GetDancePackName(E_InAppDance _e_InAppDance)
@@ -139,7 +139,7 @@ public class DanceInAppPopup : AnimationPopup
 	/// Plays the three dances in turn forever. It waits for each one to finish, and stops only when
 	/// ClosePopup stops all coroutines.
 	/// </summary>
-	public IEnumerator DANCEROUTINE()
+	public IEnumerator DanceRoutine()
 	{
 		for (;;)
 		{
