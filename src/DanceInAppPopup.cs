@@ -143,7 +143,7 @@ public class DanceInAppPopup : AnimationPopup
 	{
 		for (;;)
 		{
-			this.lepie.Dance(this.lepieDance[this.nowDance % 3], 1);
+			this.lepie.Dance(this.lepieDance[this.nowDance % this.lepieDance.Length], 1);
 			this.nowDance++;
 			Debug.Log("EOSTMEOSTMEOS IBIZADP SHFFKRKS EMTDL!");
 			yield return new WaitWhile(() => this.lepie.IsAnimating);

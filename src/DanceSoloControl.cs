@@ -108,7 +108,7 @@ public class DanceSoloControl : MonoBehaviour
     {
         int[] _returnIndex = new int[3];
         bool _isOver = false;
-        for (int i = 0; i < 3;)
+        for (int i = 0; i < _returnIndex.Length;)
         {
             _isOver = false;
             _returnIndex[i] = GetRandom();
