@@ -112,7 +112,6 @@ public class ContestScoreBar : MonoBehaviour {
     }
 
     public void SetMedalPositionToRhythmGame() {
-        float gameFillRect = 812f;
         goldMedal.transform.localPosition = new Vector2
             (FillRectRightToRhythmGame + gameFillRect, goldMedal.transform.localPosition.y);
 
