@@ -70,16 +70,16 @@ public class ContestScoreBar : MonoBehaviour {
     // Use this for initialization
     public void Start() {
         NewRhythmScore.Instance.AddScoreEvent += SetScore;
-        danceChoiceControl.ChangeChoiceDanceNumEvent += SetChoieFill;
+        danceChoiceControl.ChangeChoiceDanceNumEvent += SetChoiceFill;
     }
 
     public void Destroy() {
         NewRhythmScore.Instance.AddScoreEvent -= SetScore;
-        danceChoiceControl.ChangeChoiceDanceNumEvent -= SetChoieFill;
+        danceChoiceControl.ChangeChoiceDanceNumEvent -= SetChoiceFill;
     }
 
-    public void Setttttt(float _H) {
-        fillRect.sizeDelta = new Vector2(_H,fillRect.rect.height);
+    public void Setttttt(float _width) {
+        fillRect.sizeDelta = new Vector2(_width,fillRect.rect.height);
     }
 
     public void Init(int _goldScore, int _silverScore, int _bronzeScore) {
@@ -164,7 +164,7 @@ public class ContestScoreBar : MonoBehaviour {
         if(state==1) SetFillResizing();
     }
 
-    public void SetChoieFill(int[] _choice) {
+    public void SetChoiceFill(int[] _choice) {
         int tempScore = 0;
         for(int i = 0;i<_choice.Length;i++) {
             // -1 marks an empty choice slot and adds nothing.
