@@ -6,7 +6,7 @@ public class DanceCollectUI : MonoBehaviour
 {
     #region Members
     [SerializeField] private Text starText = default;
-    private LanguageTransText starTextTrasText;
+    private LanguageTransText starTransText;
     [SerializeField] private Text progressText = default;
     [SerializeField] private Image progressImage = default;
 
@@ -22,7 +22,7 @@ public class DanceCollectUI : MonoBehaviour
 
     public void SetStarText(int _star)
     {
-        starTextTrasText = new LanguageTransText(starText,
+        starTransText = new LanguageTransText(starText,
             _star + "성 춤 수집량",
             "Collection of " + _star + " star dances");
     }
@@ -47,11 +47,11 @@ public class DanceCollectUI : MonoBehaviour
 
     public float SetProgressText(int _star)
     {
-        int a = DanceDataContainer.GetStarDance(_star).Count;
-        int b = DanceBoughtData.GetHadDanceCount(_star);
-        progressText.text = b + "/" + a;
+        int danceCount = DanceDataContainer.GetStarDance(_star).Count;
+        int hadCount = DanceBoughtData.GetHadDanceCount(_star);
+        progressText.text = hadCount + "/" + danceCount;
 
-        return ((float)b / (float)a);
+        return ((float)hadCount / (float)danceCount);
     }
     public IEnumerator ImageFillRoutine(float _percent)
     {
