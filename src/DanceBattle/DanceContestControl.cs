@@ -63,13 +63,13 @@ namespace DanceBattle {
             contestRanker.SetName(stageData);
             contestRanker.LepieDance(0);
             // Order is gold, silver, bronze, matching Init's parameters.
-            int[] tempArray = StageDataContainer.GetStageScore(stage);
+            int[] stageScores = StageDataContainer.GetStageScore(stage);
 
-            for(int i = 0; i<tempArray.Length; i++) {
-                Debug.Log(tempArray[i]);
+            for(int i = 0; i<stageScores.Length; i++) {
+                Debug.Log(stageScores[i]);
             }
 
-            contestScoreBar.Init(tempArray[0],tempArray[1],tempArray[2]);
+            contestScoreBar.Init(stageScores[0],stageScores[1],stageScores[2]);
         }
 
         public IEnumerator DanceChoice() {
