@@ -16,7 +16,7 @@ public class DeckButton : MonoBehaviour
     
     public static event Action<int[]> ClickDeckButtonEvent;
 
-    public void Init(int _deckCount, int[] _index)
+    public void Init(int _deckCount, int[] _deck)
     {
         // Pads single-digit numbers with a zero, e.g. 3 shows as "춤 조합 03".
         if (_deckCount < 10)
@@ -28,17 +28,17 @@ public class DeckButton : MonoBehaviour
         {
             deckCountName.text = "춤 조합 " + _deckCount;
         }
-        deck = _index;
+        deck = _deck;
         SetIndexText(deck);
     }
-    public void SetIndexText(int[] _index)
+    public void SetIndexText(int[] _deck)
     {
         System.Text.StringBuilder _tmp = new System.Text.StringBuilder();
         // Lists names up to the first -1, comma-separated with no trailing comma.
-        for(int i = 0; i < _index.Length && _index[i] != -1; i ++)
+        for(int i = 0; i < _deck.Length && _deck[i] != -1; i ++)
         {
-            _tmp.Append(DanceDataContainer.SearchDance(_index[i]).name_k);
-            if (i + 1 >= _index.Length || _index[i + 1] == -1)
+            _tmp.Append(DanceDataContainer.SearchDance(_deck[i]).name_k);
+            if (i + 1 >= _deck.Length || _deck[i + 1] == -1)
                 break;
             _tmp.Append(", ");
         }

@@ -239,11 +239,11 @@ namespace DanceChoice
         /// Adopts the array passed in directly; DeckButton sends a clone, so later edits here do
         /// not alter that button's deck.
         /// </summary>
-        public void LoadDeckContainer(int[] _index)
+        public void LoadDeckContainer(int[] _deck)
         {
             Debug.Log("COMIT");
             Clear();
-            choiceDances = _index;
+            choiceDances = _deck;
             foreach (var _i in choiceDances)
             {
                 if (_i == -1)

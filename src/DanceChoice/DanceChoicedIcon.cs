@@ -18,15 +18,15 @@ namespace DanceChoice
         bool isOn;
         bool notClose;
 
-        public void SetImage(int _index)
+        public void SetImage(int _dance)
         {
-            iconImage.sprite = IconContainer.GetDanceIcon(_index);
-            if (_index != -1)
+            iconImage.sprite = IconContainer.GetDanceIcon(_dance);
+            if (_dance != -1)
             {
                 if (LanguageContainer.NowLanguage == E_Language.Korea)
-                    danceName.text = DanceDataContainer.SearchDance(_index).name_k;
+                    danceName.text = DanceDataContainer.SearchDance(_dance).name_k;
                 else
-                    danceName.text = DanceDataContainer.SearchDance(_index).name_e;
+                    danceName.text = DanceDataContainer.SearchDance(_dance).name_e;
             }
             else danceName.text = string.Empty;
         }

@@ -10,10 +10,10 @@ namespace DanceChoice
         [SerializeField]
         DanceChoicedIcon[] danceChoicedIcons;
         
-        public void SetImage(int[] _index)
+        public void SetImage(int[] _dances)
         {
             for (int i = 0; i < danceChoicedIcons.Length; i++)
-                danceChoicedIcons[i].SetImage(_index[i]);
+                danceChoicedIcons[i].SetImage(_dances[i]);
         }
     }
 }
