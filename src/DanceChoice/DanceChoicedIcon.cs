@@ -31,10 +31,10 @@ namespace DanceChoice
             else danceName.text = string.Empty;
         }
 
-        public void DeChoiceButton(bool _isActice)
+        public void DeChoiceButton(bool _isActive)
         {
-            dechoiceButton.SetActive(_isActice);
-            isOn = _isActice;
+            dechoiceButton.SetActive(_isActive);
+            isOn = _isActive;
         }
 
         private void LateUpdate()
@@ -48,9 +48,9 @@ namespace DanceChoice
             }
         }
 
-        public void SetNotClose(bool _isActice)
+        public void SetNotClose(bool _isActive)
         {
-            notClose = _isActice;
+            notClose = _isActive;
         }
     }
 }
