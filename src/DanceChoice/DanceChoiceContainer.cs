@@ -207,23 +207,23 @@ namespace DanceChoice
         /// </summary>
         public void CheckButtonInteractice()
         {
-            bool _isInteractice = true;
+            bool _isInteractable = true;
             for(int i = 0; i < minChoiceCount; i ++)
             {
                 if (choiceDances[i] == -1)
                 {
-                    _isInteractice = false;
+                    _isInteractable = false;
                     break;
                 }
             }
-            if (_isInteractice)
+            if (_isInteractable)
                 startTransText = new LanguageTransText(startButtonText, "확인", "Okay");
             else
                 startTransText = new LanguageTransText(startButtonText, string.Format("춤을 6개 이상 장착해야\n춤배틀에 참가하실 수 있습니다!"), string.Format("You must have at least six dances \nin place to participate in the dance battle!"));
 
-            startButton.interactable = _isInteractice;
+            startButton.interactable = _isInteractable;
             
-            if (_isInteractice)
+            if (_isInteractable)
             {
                 for (int i = 0; i < choiceDances.Length; i++)
                     DanceBattle.DanceChoiceControl.DanceList[i] = choiceDances[i];
