@@ -219,7 +219,7 @@ namespace DanceChoice
             if (_isInteractable)
                 startTransText = new LanguageTransText(startButtonText, "확인", "Okay");
             else
-                startTransText = new LanguageTransText(startButtonText, string.Format("춤을 6개 이상 장착해야\n춤배틀에 참가하실 수 있습니다!"), string.Format("You must have at least six dances \nin place to participate in the dance battle!"));
+                startTransText = new LanguageTransText(startButtonText, "춤을 6개 이상 장착해야\n춤배틀에 참가하실 수 있습니다!", "You must have at least six dances \nin place to participate in the dance battle!");
 
             startButton.interactable = _isInteractable;
             
