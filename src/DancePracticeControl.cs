@@ -35,7 +35,7 @@ public class DancePracticeControl : MonoBehaviour {
 
     public void RhythmGame() {
         StopAllCoroutines();
-        StartCoroutine(RhythmGameRouatine());
+        StartCoroutine(RhythmGameRoutine());
     }
 
     public int[] GetDanceRoutineArray() {
@@ -51,7 +51,7 @@ public class DancePracticeControl : MonoBehaviour {
         topAnimator.SetTrigger("Appear");
     }
 
-    public IEnumerator RhythmGameRouatine() {
+    public IEnumerator RhythmGameRoutine() {
         cameraAnimator.SetTrigger("Front");
         ui_notice.SetText("3",0,150);
         yield return new WaitForSeconds(1);

@@ -44,7 +44,7 @@ public class DanceSoloControl : MonoBehaviour
         StopAllCoroutines();
         topAnimator[0].SetTrigger("Appear");
         topAnimator[1].SetTrigger("Appear");
-        StartCoroutine(RhythmGameRouatine());
+        StartCoroutine(RhythmGameRoutine());
     }
     /// <summary>
     /// Picks a star tier, then a dance number in that tier's range. Tiers unlock in order of
@@ -131,7 +131,7 @@ public class DanceSoloControl : MonoBehaviour
 
         return _returnIndex;
     }
-    public IEnumerator RhythmGameRouatine()
+    public IEnumerator RhythmGameRoutine()
     {
         cameraAnimator.SetTrigger("Front");
         ui_notice.SetText("3", 0, 150);
