@@ -106,30 +106,30 @@ public class DanceSoloControl : MonoBehaviour
     /// </summary>
     public int[] SetDance()
     {
-        int[] _returnIndex = new int[3];
-        bool _isOver = false;
-        for (int i = 0; i < _returnIndex.Length;)
+        int[] _dances = new int[3];
+        bool _isRepeat = false;
+        for (int i = 0; i < _dances.Length;)
         {
-            _isOver = false;
-            _returnIndex[i] = GetRandom();
+            _isRepeat = false;
+            _dances[i] = GetRandom();
             for (int j = 0; j < i; j++)
             {
-                if (_returnIndex[j] == _returnIndex[i])
+                if (_dances[j] == _dances[i])
                 {
-                    _isOver = true;
+                    _isRepeat = true;
                 }
             }
-            if (!_isOver)
+            if (!_isRepeat)
             {
                 i++;
             }
         }
-        soloDanceNum = _returnIndex;
-        Debug.Log(_returnIndex[0] + "+" + _returnIndex[1] + "+" + _returnIndex[2]);
+        soloDanceNum = _dances;
+        Debug.Log(_dances[0] + "+" + _dances[1] + "+" + _dances[2]);
         // The clear screen gets its own copy so its changes cannot alter soloDanceNum.
         soloResult_Clear.cardsssss = (int[])soloDanceNum.Clone();
 
-        return _returnIndex;
+        return _dances;
     }
     public IEnumerator RhythmGameRoutine()
     {
@@ -186,11 +186,11 @@ public class DanceSoloControl : MonoBehaviour
     /// </summary>
     public bool Star_Qualification(int _star, int _goalCount)
     {
-        List<int> _starIndex = DanceDataContainer.GetStarDance(_star);
+        List<int> _starDances = DanceDataContainer.GetStarDance(_star);
         int _returnCount = 0;
-        for (int i = 0; i < _starIndex.Count; i++)
+        for (int i = 0; i < _starDances.Count; i++)
         {
-            if(_starIndex[i] < 1000 && DanceBoughtData.GetHadDance(_starIndex[i]))
+            if(_starDances[i] < 1000 && DanceBoughtData.GetHadDance(_starDances[i]))
             {
                 _returnCount++;
             }
