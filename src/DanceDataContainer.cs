@@ -110,8 +110,7 @@ public class DanceDataContainer : MonoBehaviour
         JsonObjectWrap<DanceData> _addData = JsonUtility.FromJson<JsonObjectWrap<DanceData>>(json);
         // Union removes only identical references, so two rows with the same num from different
         // JSON both stay.
-        DanceData[] _resultData = danceData.Items.Select(o => o).Union(_addData.Items.Select(t => t)).ToArray();
-        danceData.Items = _resultData;
+        danceData.Items = danceData.Items.Select(o => o).Union(_addData.Items.Select(t => t)).ToArray();
     }
 
     /// <summary>
