@@ -73,10 +73,10 @@ namespace DanceChoice
                 // Each star rating has its own scroll list, so star 1 maps to list 0.
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == _i)
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == _i)
                     {
-                        _temp.DeSelect();
+                        _button.DeSelect();
                     }
                 }
             }
@@ -92,8 +92,8 @@ namespace DanceChoice
         /// </summary>
         public void SetDanceChoice(int _star)
         {
-            var _getObj = uI_FadeScroll[_star - 1].GetScrollElement<DanceChoiceButton>();
-            int _dancechoice = _getObj.DanceNum;
+            var _button = uI_FadeScroll[_star - 1].GetScrollElement<DanceChoiceButton>();
+            int _dancechoice = _button.DanceNum;
 
             for (int i = 0; i < choiceDances.Length; i++)
             {
@@ -102,7 +102,7 @@ namespace DanceChoice
                 else if (choiceDances[i] == -1)
                 {
                     choiceDances[i] = _dancechoice;
-                    _getObj.Select();
+                    _button.Select();
                     break;
                 }
             }
@@ -111,7 +111,7 @@ namespace DanceChoice
             {
                 if (danceChoicedButtons[i] == null)
                 {
-                    danceChoicedButtons[i] = _getObj;
+                    danceChoicedButtons[i] = _button;
                     break;
                 }
             }
@@ -172,10 +172,10 @@ namespace DanceChoice
                 DanceData _d = DanceDataContainer.SearchDance(_buttonValue);
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == _buttonValue)
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == _buttonValue)
                     {
-                        _temp.DeSelect();
+                        _button.DeSelect();
                     }
                 }
             }
@@ -252,10 +252,10 @@ namespace DanceChoice
                 DanceData _d = DanceDataContainer.SearchDance(_i);
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == _i)
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == _i)
                     {
-                        _temp.Select();
+                        _button.Select();
                     }
                 }
             }
@@ -286,10 +286,10 @@ namespace DanceChoice
                 DanceData _d = DanceDataContainer.SearchDance(choiceDances[_n]);
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == choiceDances[_n])
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == choiceDances[_n])
                     {
-                        _temp.Select();
+                        _button.Select();
                     }
                 }
             }
