@@ -33,16 +33,16 @@ public class DeckButton : MonoBehaviour
     }
     public void SetIndexText(int[] _deck)
     {
-        System.Text.StringBuilder _tmp = new System.Text.StringBuilder();
+        System.Text.StringBuilder _names = new System.Text.StringBuilder();
         // Lists names up to the first -1, comma-separated with no trailing comma.
         for(int i = 0; i < _deck.Length && _deck[i] != -1; i ++)
         {
-            _tmp.Append(DanceDataContainer.SearchDance(_deck[i]).name_k);
+            _names.Append(DanceDataContainer.SearchDance(_deck[i]).name_k);
             if (i + 1 >= _deck.Length || _deck[i + 1] == -1)
                 break;
-            _tmp.Append(", ");
+            _names.Append(", ");
         }
-        deckIndex.text = _tmp.ToString();
+        deckIndex.text = _names.ToString();
     }
 
     public void ComitSavedDeck()
