@@ -48,27 +48,23 @@ public class DanceInAppPopup : AnimationPopup
 		this.tittleText.text = DanceInAppPopup.GetDancePackName(_e_InAppDance);
 		if (LanguageContainer.IsNowKorea())
 		{
-			this.subText.text = string.Format("{0}$로 {1}을(를) 구매하시겠습니까?\n({2} / {3} / {4})", new object[]
-			{
+			this.subText.text = string.Format("{0}$로 {1}을(를) 구매하시겠습니까?\n({2} / {3} / {4})",
 				_cost,
 				DanceInAppPopup.GetDancePackName(_e_InAppDance),
 				DanceDataContainer.SearchDance(this.lepieDance[0]).name_k,
 				DanceDataContainer.SearchDance(this.lepieDance[1]).name_k,
-				DanceDataContainer.SearchDance(this.lepieDance[2]).name_k
-			});
+				DanceDataContainer.SearchDance(this.lepieDance[2]).name_k);
 		}
 		else
 		{
-			this.subText.text = string.Format("Buy {1} for {0}$?\n({2} / {3} / {4})", new object[]
-			{
+			this.subText.text = string.Format("Buy {1} for {0}$?\n({2} / {3} / {4})",
 				_cost,
 				DanceInAppPopup.GetDancePackName(_e_InAppDance),
 				DanceDataContainer.SearchDance(this.lepieDance[0]).name_e,
 				DanceDataContainer.SearchDance(this.lepieDance[1]).name_e,
-				DanceDataContainer.SearchDance(this.lepieDance[2]).name_e
-			});
+				DanceDataContainer.SearchDance(this.lepieDance[2]).name_e);
 		}
-		base.StartCoroutine(this.DANCEROUTINE());
+		base.StartCoroutine(this.DanceRoutine());
 	}
 
 	public static string GetDancePackName(E_InAppDance _e_InAppDance)
@@ -77,68 +73,58 @@ public class DanceInAppPopup : AnimationPopup
 		{
 		case E_InAppDance.Running:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "달리기팩";
+				return "달리기팩";
 			}
 			else
 			{
-				result = "Newbie Package";
+				return "Newbie Package";
 			}
-			return result;
 		}
 		case E_InAppDance.W_W:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "W_W";
+				return "W_W";
 			}
 			else
 			{
-				result = "W_W dance Package";
+				return "W_W dance Package";
 			}
-			return result;
 		}
 		case E_InAppDance.Arm:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "팔춤의고수";
+				return "팔춤의고수";
 			}
 			else
 			{
-				result = "Arm dance Package";
+				return "Arm dance Package";
 			}
-			return result;
 		}
 		case E_InAppDance.Thrower:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "던짐의고수";
+				return "던짐의고수";
 			}
 			else
 			{
-				result = "Throw dance Package";
+				return "Throw dance Package";
 			}
-			return result;
 		}
 		case E_InAppDance.Master:
 		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "밀당의고수";
+				return "밀당의고수";
 			}
 			else
 			{
-				result = "Master Package";
+				return "Master Package";
 			}
-			return result;
 		}
 		default:
 			return string.Empty;
@@ -153,11 +139,11 @@ public class DanceInAppPopup : AnimationPopup
 	/// Plays the three dances in turn forever. It waits for each one to finish, and stops only when
 	/// ClosePopup stops all coroutines.
 	/// </summary>
-	public IEnumerator DANCEROUTINE()
+	public IEnumerator DanceRoutine()
 	{
 		for (;;)
 		{
-			this.lepie.Dance(this.lepieDance[this.nowDance % 3], 1);
+			this.lepie.Dance(this.lepieDance[this.nowDance % this.lepieDance.Length], 1);
 			this.nowDance++;
 			Debug.Log("EOSTMEOSTMEOS IBIZADP SHFFKRKS EMTDL!");
 			yield return new WaitWhile(() => this.lepie.IsAnimating);

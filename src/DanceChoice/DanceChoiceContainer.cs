@@ -73,10 +73,10 @@ namespace DanceChoice
                 // Each star rating has its own scroll list, so star 1 maps to list 0.
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == _i)
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == _i)
                     {
-                        _temp.DeSelect();
+                        _button.DeSelect();
                     }
                 }
             }
@@ -92,8 +92,8 @@ namespace DanceChoice
         /// </summary>
         public void SetDanceChoice(int _star)
         {
-            var _getObj = uI_FadeScroll[_star - 1].GetScrollElement<DanceChoiceButton>();
-            int _dancechoice = _getObj.DanceNum;
+            var _button = uI_FadeScroll[_star - 1].GetScrollElement<DanceChoiceButton>();
+            int _dancechoice = _button.DanceNum;
 
             for (int i = 0; i < choiceDances.Length; i++)
             {
@@ -102,7 +102,7 @@ namespace DanceChoice
                 else if (choiceDances[i] == -1)
                 {
                     choiceDances[i] = _dancechoice;
-                    _getObj.Select();
+                    _button.Select();
                     break;
                 }
             }
@@ -111,7 +111,7 @@ namespace DanceChoice
             {
                 if (danceChoicedButtons[i] == null)
                 {
-                    danceChoicedButtons[i] = _getObj;
+                    danceChoicedButtons[i] = _button;
                     break;
                 }
             }
@@ -172,10 +172,10 @@ namespace DanceChoice
                 DanceData _d = DanceDataContainer.SearchDance(_buttonValue);
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == _buttonValue)
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == _buttonValue)
                     {
-                        _temp.DeSelect();
+                        _button.DeSelect();
                     }
                 }
             }
@@ -207,23 +207,23 @@ namespace DanceChoice
         /// </summary>
         public void CheckButtonInteractice()
         {
-            bool _isInteractice = true;
+            bool _isInteractable = true;
             for(int i = 0; i < minChoiceCount; i ++)
             {
                 if (choiceDances[i] == -1)
                 {
-                    _isInteractice = false;
+                    _isInteractable = false;
                     break;
                 }
             }
-            if (_isInteractice)
+            if (_isInteractable)
                 startTransText = new LanguageTransText(startButtonText, "확인", "Okay");
             else
-                startTransText = new LanguageTransText(startButtonText, string.Format("춤을 6개 이상 장착해야\n춤배틀에 참가하실 수 있습니다!"), string.Format("You must have at least six dances \nin place to participate in the dance battle!"));
+                startTransText = new LanguageTransText(startButtonText, "춤을 6개 이상 장착해야\n춤배틀에 참가하실 수 있습니다!", "You must have at least six dances \nin place to participate in the dance battle!");
 
-            startButton.interactable = _isInteractice;
+            startButton.interactable = _isInteractable;
             
-            if (_isInteractice)
+            if (_isInteractable)
             {
                 for (int i = 0; i < choiceDances.Length; i++)
                     DanceBattle.DanceChoiceControl.DanceList[i] = choiceDances[i];
@@ -239,11 +239,11 @@ namespace DanceChoice
         /// Adopts the array passed in directly; DeckButton sends a clone, so later edits here do
         /// not alter that button's deck.
         /// </summary>
-        public void LoadDeckContainer(int[] _index)
+        public void LoadDeckContainer(int[] _deck)
         {
             Debug.Log("COMIT");
             Clear();
-            choiceDances = _index;
+            choiceDances = _deck;
             foreach (var _i in choiceDances)
             {
                 if (_i == -1)
@@ -252,10 +252,10 @@ namespace DanceChoice
                 DanceData _d = DanceDataContainer.SearchDance(_i);
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == _i)
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == _i)
                     {
-                        _temp.Select();
+                        _button.Select();
                     }
                 }
             }
@@ -286,10 +286,10 @@ namespace DanceChoice
                 DanceData _d = DanceDataContainer.SearchDance(choiceDances[_n]);
                 for (int i = 0; i < uI_FadeScroll[_d.star - 1].ScrollElement.Count; i++)
                 {
-                    var _temp = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
-                    if (_temp.DanceNum == choiceDances[_n])
+                    var _button = uI_FadeScroll[_d.star - 1].GetScrollElement<DanceChoiceButton>(i);
+                    if (_button.DanceNum == choiceDances[_n])
                     {
-                        _temp.Select();
+                        _button.Select();
                     }
                 }
             }
