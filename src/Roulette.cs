@@ -202,79 +202,79 @@ public class Roulette : MonoBehaviour
 	/// </summary>
 	public void SetReward_Ads()
 	{
-		int num = UnityEngine.Random.Range(0, 1000);
-		int num2;
-		if (num < (num2 = 0 + 20))
+		int draw = UnityEngine.Random.Range(0, 1000);
+		int threshold;
+		if (draw < (threshold = 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Shoes;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Cloth;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Acc;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Hat;
 			return;
 		}
-		if (num < (num2 += 120))
+		if (draw < (threshold += 120))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_100;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_300;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_500;
 			return;
 		}
-		if (num < (num2 += 110))
+		if (draw < (threshold += 110))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1000;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1500;
 			return;
 		}
-		if (num < (num2 += 15))
+		if (draw < (threshold += 15))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_3000;
 			return;
 		}
-		if (num < (num2 += 0))
+		if (draw < (threshold += 0))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_5000;
 			return;
 		}
-		if (num < (num2 += 170))
+		if (draw < (threshold += 170))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_1;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_2;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_3;
 			return;
 		}
-		if (num < (num2 += 5))
+		if (draw < (threshold += 5))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_5;
 			return;
@@ -290,79 +290,79 @@ public class Roulette : MonoBehaviour
 	/// </summary>
 	public void SetReward_500()
 	{
-		int num = UnityEngine.Random.Range(0, 1000);
-		int num2;
-		if (num < (num2 = 0 + 30))
+		int draw = UnityEngine.Random.Range(0, 1000);
+		int threshold;
+		if (draw < (threshold = 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Shoes;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Cloth;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Acc;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Hat;
 			return;
 		}
-		if (num < (num2 += 100))
+		if (draw < (threshold += 100))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_100;
 			return;
 		}
-		if (num < (num2 += 120))
+		if (draw < (threshold += 120))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_300;
 			return;
 		}
-		if (num < (num2 += 160))
+		if (draw < (threshold += 160))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_500;
 			return;
 		}
-		if (num < (num2 += 110))
+		if (draw < (threshold += 110))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1000;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1500;
 			return;
 		}
-		if (num < (num2 += 15))
+		if (draw < (threshold += 15))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_3000;
 			return;
 		}
-		if (num < (num2 += 0))
+		if (draw < (threshold += 0))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_5000;
 			return;
 		}
-		if (num < (num2 += 170))
+		if (draw < (threshold += 170))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_1;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_2;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_3;
 			return;
 		}
-		if (num < (num2 += 5))
+		if (draw < (threshold += 5))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_5;
 			return;
@@ -376,79 +376,79 @@ public class Roulette : MonoBehaviour
 	/// </summary>
 	public void SetReward_1500()
 	{
-		int num = UnityEngine.Random.Range(0, 1000);
-		int num2;
-		if (num < (num2 = 0 + 60))
+		int draw = UnityEngine.Random.Range(0, 1000);
+		int threshold;
+		if (draw < (threshold = 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Shoes;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Cloth;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Acc;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Hat;
 			return;
 		}
-		if (num < (num2 += 0))
+		if (draw < (threshold += 0))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_100;
 			return;
 		}
-		if (num < (num2 += 50))
+		if (draw < (threshold += 50))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_300;
 			return;
 		}
-		if (num < (num2 += 75))
+		if (draw < (threshold += 75))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_500;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1000;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1500;
 			return;
 		}
-		if (num < (num2 += 35))
+		if (draw < (threshold += 35))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_3000;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_5000;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_1;
 			return;
 		}
-		if (num < (num2 += 110))
+		if (draw < (threshold += 110))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_2;
 			return;
 		}
-		if (num < (num2 += 100))
+		if (draw < (threshold += 100))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_3;
 			return;
 		}
-		if (num < (num2 += 10))
+		if (draw < (threshold += 10))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_5;
 			return;
