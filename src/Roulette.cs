@@ -16,7 +16,7 @@ public class Roulette : MonoBehaviour
 	[SerializeField]
 	private InAppRewardPopup rewardPopup;
 
-	private RouletteElement temp;
+	private RouletteElement stoppedElement;
 
 	private E_RouletteReward e_RouletteReward;
 
@@ -123,9 +123,9 @@ public class Roulette : MonoBehaviour
 	{
 		SoundControl.SetPitch(E_SoundType.Roulette, 1f);
 		// Clears the highlight left on the previous spin's element.
-		if (this.temp != null)
+		if (this.stoppedElement != null)
 		{
-			this.temp.DeSelect();
+			this.stoppedElement.DeSelect();
 		}
 		this.SetReward();
 		yield return new WaitForSeconds(3f);
@@ -154,25 +154,25 @@ public class Roulette : MonoBehaviour
 		// detection window. If no scroll element has that reward, this loop never ends.
 		for (;;)
 		{
-			this.temp = this.rouletteScroll.GetNowElement();
-			if (this.temp != null && this.temp.E_RouletteReward == this.e_RouletteReward)
+			this.stoppedElement = this.rouletteScroll.GetNowElement();
+			if (this.stoppedElement != null && this.stoppedElement.E_RouletteReward == this.e_RouletteReward)
 			{
 				break;
 			}
 			yield return null;
 		}
 		this.rouletteScroll.Speed = 0f;
-		this.temp.Select();
+		this.stoppedElement.Select();
 		this.rouletteSound.StopLoop();
 		yield return new WaitForSeconds(1f);
 		// Only the ad wheel passes true to the reward popup.
 		if (this.e_RouletteType == E_RouletteType.Roulette_Ads)
 		{
-			this.rewardPopup.GetRouletteReward(this, this.temp, true);
+			this.rewardPopup.GetRouletteReward(this, this.stoppedElement, true);
 		}
 		else
 		{
-			this.rewardPopup.GetRouletteReward(this, this.temp, false);
+			this.rewardPopup.GetRouletteReward(this, this.stoppedElement, false);
 		}
 		yield break;
 	}

@@ -231,7 +231,7 @@ public class EconomyTests
         E_RouletteReward drawn = Host.Get<E_RouletteReward>(r, "e_RouletteReward");
         Assert.Equal(E_RouletteReward.Pear_300, drawn);
         Assert.True(Host.RunUntil(() => popup.gameObject.activeSelf, 120));
-        RouletteElement stopped = Host.Get<RouletteElement>(r, "temp");
+        RouletteElement stopped = Host.Get<RouletteElement>(r, "stoppedElement");
         Assert.Equal(drawn, stopped.E_RouletteReward);
         Assert.True(Host.Get<GameObject>(stopped, "selectedObject").activeSelf);
         Assert.Equal(800, MoneyData.Pear);
