@@ -97,7 +97,7 @@ public class Roulette : MonoBehaviour
 			this.rouletteButtonAnimator[i].SetBool("isActive", false);
 		}
 		this.rouletteAnimator.SetBool("isActive", true);
-		base.StartCoroutine(this.RoulleteRoutine());
+		base.StartCoroutine(this.RouletteRoutine());
 	}
 
 	public void ToButton()
@@ -119,7 +119,7 @@ public class Roulette : MonoBehaviour
 	/// The prize is chosen before the wheel moves, and the wheel stops only when that prize is
 	/// under the pointer. The speed steps are only for show and do not change the result.
 	/// </summary>
-	public IEnumerator RoulleteRoutine()
+	public IEnumerator RouletteRoutine()
 	{
 		SoundControl.SetPitch(E_SoundType.Roulette, 1f);
 		// Clears the highlight left on the previous spin's element.
