@@ -23,7 +23,7 @@ public class InAppRewardPopup : AnimationPopup
         E_RouletteReward _reward = _element.E_RouletteReward;
         if (_reward >= E_RouletteReward.Hat)
         {
-            int _dress = _element.GetRandomDress(_roulette.GET_E_RouletteType);
+            int _dress = _element.GetRandomDress(_roulette.RouletteType);
             DressBoughtData.SetBoughtDress(_dress, true);
             DressData dressData = DressDataContainer.SearchDress(_dress);
             rewardIcon.sprite = IconContainer.GetDressIcon((E_Dress)(_reward - E_RouletteReward.Hat), _dress);

@@ -41,7 +41,7 @@ public class Roulette : MonoBehaviour
 	[SerializeField]
 	private int pearCost;
 
-	public E_RouletteType GET_E_RouletteType
+	public E_RouletteType RouletteType
 	{
 		get
 		{
