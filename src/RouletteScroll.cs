@@ -13,7 +13,7 @@ public class RouletteScroll : MonoBehaviour
 	[SerializeField]
 	private RouletteElement[] scrollElements;
 
-	private int nowFirstElemet;
+	private int nowFirstElement;
 
 	private float speed;
 
@@ -38,13 +38,13 @@ public class RouletteScroll : MonoBehaviour
 		{
 			for (int i = 0; i < this.scrollElements.Length / 3; i++)
 			{
-				this.scrollElements[this.nowFirstElemet].transform.SetAsLastSibling();
-				this.nowFirstElemet++;
+				this.scrollElements[this.nowFirstElement].transform.SetAsLastSibling();
+				this.nowFirstElement++;
 			}
 			this.scroll.horizontalScrollbar.value = 0.5f;
-			if (this.nowFirstElemet >= this.scrollElements.Length)
+			if (this.nowFirstElement >= this.scrollElements.Length)
 			{
-				this.nowFirstElemet = 0;
+				this.nowFirstElement = 0;
 			}
 		}
 	}
@@ -72,11 +72,11 @@ public class RouletteScroll : MonoBehaviour
 		{
 			if (0.03f + (float)i * 0.09f < value && value < 0.093f + (float)i * 0.09f)
 			{
-				if (this.nowFirstElemet < 6)
+				if (this.nowFirstElement < 6)
 				{
 					return 3 + i;
 				}
-				if (this.nowFirstElemet < 12)
+				if (this.nowFirstElement < 12)
 				{
 					return (9 + i <= this.scrollElements.Length - 1) ? (9 + i) : (9 + i - this.scrollElements.Length);
 				}
