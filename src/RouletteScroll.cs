@@ -70,7 +70,7 @@ public class RouletteScroll : MonoBehaviour
 		float value = this.scroll.horizontalScrollbar.value;
 		for (int i = 0; i < this.scrollElements.Length; i++)
 		{
-			if (0.03f + (float)i * 0.09f < value && value < 0.093f + (float)i * 0.09f)
+			if (0.03f + i * 0.09f < value && value < 0.093f + i * 0.09f)
 			{
 				if (this.nowFirstElement < 6)
 				{
