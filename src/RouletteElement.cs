@@ -91,34 +91,34 @@ public class RouletteElement : MonoBehaviour
 	/// </summary>
 	public int GetRandomDress(E_RouletteType _e_rouletteType)
 	{
-		DressData[] array = new DressData[0];
+		DressData[] dresses = new DressData[0];
 		switch (this.e_RouletteReward)
 		{
 		case E_RouletteReward.Hat:
-			array = DressDataContainer.hatData.Items;
+			dresses = DressDataContainer.hatData.Items;
 			break;
 		case E_RouletteReward.Cloth:
-			array = DressDataContainer.clothData.Items;
+			dresses = DressDataContainer.clothData.Items;
 			break;
 		case E_RouletteReward.Shoes:
-			array = DressDataContainer.shoesData.Items;
+			dresses = DressDataContainer.shoesData.Items;
 			break;
 		case E_RouletteReward.Acc:
-			array = DressDataContainer.accData.Items;
+			dresses = DressDataContainer.accData.Items;
 			break;
 		default:
-			array = DressDataContainer.hatData.Items;
+			dresses = DressDataContainer.hatData.Items;
 			break;
 		}
 		int result = 0;
-		bool flag = false;
+		bool skippedOwned = false;
 		for (;;)
 		{
-			DressData dressData = array[UnityEngine.Random.Range(0, array.Length)];
-			int num = dressData.num;
+			DressData dressData = dresses[UnityEngine.Random.Range(0, dresses.Length)];
+			int dressNum = dressData.num;
 			// Id 0 and ids above 1000 are never picked. Ad and 500 wheels also skip costumes
 			// costing more than 6000, and the 1500 wheel skips those above 10000.
-			if (num != 0 && num <= 1000)
+			if (dressNum != 0 && dressNum <= 1000)
 			{
 				if (_e_rouletteType != E_RouletteType.Roulette_Ads && _e_rouletteType != E_RouletteType.Roulette_500)
 				{
@@ -133,12 +133,12 @@ public class RouletteElement : MonoBehaviour
 				}
 				// An owned costume is rejected once; after that, whatever is drawn next is
 				// accepted even if owned. If no entry passes the filters, the loop never ends.
-				if (!DressBoughtData.GetBoughtDress(num) || flag)
+				if (!DressBoughtData.GetBoughtDress(dressNum) || skippedOwned)
 				{
-					result = num;
+					result = dressNum;
 					break;
 				}
-				flag = true;
+				skippedOwned = true;
 			}
 		}
 		return result;
