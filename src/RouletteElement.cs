@@ -110,7 +110,6 @@ public class RouletteElement : MonoBehaviour
 			dresses = DressDataContainer.hatData.Items;
 			break;
 		}
-		int result = 0;
 		bool skippedOwned = false;
 		for (;;)
 		{
@@ -135,13 +134,11 @@ public class RouletteElement : MonoBehaviour
 				// accepted even if owned. If no entry passes the filters, the loop never ends.
 				if (!DressBoughtData.GetBoughtDress(dressNum) || skippedOwned)
 				{
-					result = dressNum;
-					break;
+					return dressNum;
 				}
 				skippedOwned = true;
 			}
 		}
-		return result;
 	}
 
 	public void Select()
