@@ -57,7 +57,7 @@ public class DancePracticeResult : MonoBehaviour {
             NewRhythmJudementText textTemp = Instantiate(newRhythmJudementText, transform);
             // The popup rises from 50 below to 200 above a point 300 to the right of the score
             // label, over one second.
-            textTemp.StartCoroutine(textTemp.Textggooo(scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * -50), scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * 200), 1f));
+            textTemp.StartCoroutine(textTemp.MoveAndFade(scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * -50), scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * 200), 1f));
             textTemp.JudText.text = "+" + rhythmGameScore.PerfectScoreList[i].ToString();
             textTemp.JudText.fontSize = 100;
             // Delay shrinks by 0.01s per item, e.g. 0.2s, 0.19s, 0.18s; from the 20th item on it
@@ -72,7 +72,7 @@ public class DancePracticeResult : MonoBehaviour {
             goodText.text = (i + 1).ToString();
             NewRhythmJudementText textTemp = Instantiate(newRhythmJudementText, transform);
             textTemp.JudText.color = Color.black;
-            textTemp.StartCoroutine(textTemp.Textggooo(scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * -50), scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * 200), 1f));
+            textTemp.StartCoroutine(textTemp.MoveAndFade(scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * -50), scoreText.transform.localPosition + (Vector3)(Vector2.right * 300f) + (Vector3)(Vector2.up * 200), 1f));
             textTemp.JudText.text = "+" + rhythmGameScore.GoodScoreList[i].ToString();
             textTemp.JudText.fontSize = 100;
             yield return new WaitForSeconds(0.2f - i * 0.01f);

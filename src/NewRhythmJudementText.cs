@@ -17,7 +17,7 @@ public class NewRhythmJudementText : MonoBehaviour
     /// <summary>
     /// _time 동안 _from에서 _to로 옮기며 투명해지고, 끝나면 스스로 지운다
     /// </summary>
-    public IEnumerator Textggooo(Vector3 _from, Vector3 _to, float _time)
+    public IEnumerator MoveAndFade(Vector3 _from, Vector3 _to, float _time)
     {
         float t = 0;
         while (t < _time)
