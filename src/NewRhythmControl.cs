@@ -37,7 +37,7 @@ public class NewRhythmControl : MonoBehaviour
     /// <summary>
     /// 춤 순서대로 패턴 진행도, 도달하지 못한 패턴은 0
     /// </summary>
-    public float[] GetPatternPogress()
+    public float[] GetPatternProgress()
     {
         float[] progress = new float[danceCount];
 

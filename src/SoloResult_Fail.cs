@@ -58,7 +58,7 @@ public class SoloResult_Fail : MonoBehaviour
     /// </summary>
     public IEnumerator ProgressFill()
     {
-        float[] progress = rhytymGameControl.GetPatternPogress();
+        float[] progress = rhytymGameControl.GetPatternProgress();
         float percentage = 0;
         for (int i = 0; i < progress.Length; i++)
         {

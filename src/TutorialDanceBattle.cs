@@ -269,7 +269,7 @@ public class TutorialDanceBattle : MonoBehaviour
         Debug.Log (nowScore);
 
         // 끝까지 완료한 패턴의 춤을 차례로 춘다
-        float[] progress = rhytymGameControl.GetPatternPogress();
+        float[] progress = rhytymGameControl.GetPatternProgress();
 
         // Dances each pattern played to full progress, waiting for each animation even when it is
         // skipped.
@@ -342,7 +342,7 @@ public class TutorialDanceBattle : MonoBehaviour
     {
         // Picks the index just before the first following entry that is not complete, e.g.
         // {1,1,0.4} gives 1 and {0.5,0,0} gives 0.
-        float[] progress = rhytymGameControl.GetPatternPogress();
+        float[] progress = rhytymGameControl.GetPatternProgress();
 
         for (int i = 0; i < progress.Length; i++)
         {
@@ -366,7 +366,7 @@ public class TutorialDanceBattle : MonoBehaviour
     public void LastDance()
     {
         // Same pick as RepeatLastDance, but the dance plays once.
-        float[] progress = rhytymGameControl.GetPatternPogress();
+        float[] progress = rhytymGameControl.GetPatternProgress();
 
         for (int i = 0; i < progress.Length; i++)
         {

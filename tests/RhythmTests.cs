@@ -64,7 +64,7 @@ public class RhythmTests
         Assert.True(Host.RunUntil(() => !rhythm.IsPlaying, 3));
 
         Assert.True(rhythm.IsClear);
-        Assert.Equal(new[] { 1f }, rhythm.GetPatternPogress());
+        Assert.Equal(new[] { 1f }, rhythm.GetPatternProgress());
         Assert.Equal(new[] { 1, 1, 1 }, score.RhythmgameJud);
         Assert.Equal(100 + 50 - 30, score.Score);
         Assert.False(result.gameObject.activeSelf);

@@ -203,7 +203,7 @@ namespace DanceBattle {
 
             // A progress of 1 means that dance's pattern was fully cleared. Only those dances are
             // replayed, one at a time, waiting for each animation.
-            float[] progress = rhytymGameControl.GetPatternPogress();
+            float[] progress = rhytymGameControl.GetPatternProgress();
             for (int i = 0; i < progress.Length; i++) {
                 if (progress[i] == 1)
                     contestRanker.Me.Dance(danceChoiceControl.ChoiceDanceNums[i],1);
@@ -319,7 +319,7 @@ namespace DanceBattle {
         }
 
         public void RepeatLastDance() {
-            float[] progress = rhytymGameControl.GetPatternPogress();
+            float[] progress = rhytymGameControl.GetPatternProgress();
             for (int i = 0; i < progress.Length; i++) {
                 // Chooses the last dance of the run that starts at index 0 and whose following
                 // entry is incomplete. For example, {1, 1, 0.4} gives index 1, and {0.5, 1, 1}
@@ -335,7 +335,7 @@ namespace DanceBattle {
         }
 
         public void LastDance() {
-            float[] progress = rhytymGameControl.GetPatternPogress();
+            float[] progress = rhytymGameControl.GetPatternProgress();
             for (int i = 0; i < progress.Length; i++) {
                 if (i + 1 == progress.Length) {
                     contestRanker.Me.Dance(danceChoiceControl.ChoiceDanceNums[i], 1);
