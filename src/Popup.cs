@@ -29,11 +29,11 @@ public class Popup : MonoBehaviour
         }
         else
         {
-            StartCoroutine(ClosePopupRouatine());
+            StartCoroutine(ClosePopupRoutine());
         }
     }
 
-    public IEnumerator ClosePopupRouatine()
+    public IEnumerator ClosePopupRoutine()
     {
         yield return new WaitForSeconds(closeTime);
         Destroy(gameObject);
