@@ -73,7 +73,7 @@ public class SkillData
     /// <summary>
     /// Per-level cost growth factor.
     /// </summary>
-    public float GetXX(E_SkillPassive e_SkillPassive)
+    public float GetCostFactor(E_SkillPassive e_SkillPassive)
     {
         switch (e_SkillPassive)
         {
@@ -138,10 +138,10 @@ public class SkillData
     public int GetCost(E_SkillPassive e_SkillPassive)
     {
         int _cost = GetDefaultCost(e_SkillPassive);
-        float _Xes = Mathf.Pow(GetXX(e_SkillPassive), skillLevel[(int)e_SkillPassive]);
+        float _factor = Mathf.Pow(GetCostFactor(e_SkillPassive), skillLevel[(int)e_SkillPassive]);
         if (skillLevel[(int)e_SkillPassive] > 0)
         {
-            _cost = (int)(_cost * _Xes);
+            _cost = (int)(_cost * _factor);
         }
         else
         {
@@ -157,10 +157,10 @@ public class SkillData
     public int GetCost(E_SkillPassive e_SkillPassive, int _level)
     {
         int _cost = GetDefaultCost(e_SkillPassive);
-        float _Xes = GetXX(e_SkillPassive);
+        float _factor = GetCostFactor(e_SkillPassive);
         for (int a = 0; a < _level; a++)
         {
-            _cost = _cost + (int)(_cost * _Xes);
+            _cost = _cost + (int)(_cost * _factor);
         }
         return _cost;
     }
