@@ -203,7 +203,7 @@ public class SkillData
         return skillLevel[7] / 100f;
     }
 
-    public string GetSkillDiscript(E_SkillPassive e_SkillPassive, E_Language _e_Language)
+    public string GetSkillDescription(E_SkillPassive e_SkillPassive, E_Language _e_Language)
     {
         // Stays null for any language or skill without a case.
         string _buffText = null;

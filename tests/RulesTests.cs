@@ -31,7 +31,7 @@ public class RulesTests
         s = SkillData.Instance;
         Assert.Equal((349, 1464), (s.GetCost(E_SkillPassive.DragBonus), s.GetCost(E_SkillPassive.MissGuardPercent)));
         Assert.Equal(624, s.GetCost(E_SkillPassive.TabBonus, 1));
-        Assert.Equal("Turn a blind eye to 'miss' to 3%", s.GetSkillDiscript(E_SkillPassive.MissGuardPercent, E_Language.English));
+        Assert.Equal("Turn a blind eye to 'miss' to 3%", s.GetSkillDescription(E_SkillPassive.MissGuardPercent, E_Language.English));
     }
 
     [Fact]

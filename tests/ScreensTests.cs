@@ -54,8 +54,8 @@ public class ScreensTests
         SkillData.Instance.LevelUp(E_SkillPassive.GoodBonus);
         var s = SkillData.Instance;
         Assert.Equal((5, 2), (s.GetLevel(E_SkillPassive.PerfectBonus), PlayerPrefs.GetInt("SkillLevel_1")));
-        Assert.Equal("Increase perfect score 5% with star power", s.GetSkillDiscript(E_SkillPassive.PerfectBonus, E_Language.English));
-        Assert.Equal("달빛의 버프로 굿 판정 시 좋아요 점수가 2% 상승", s.GetSkillDiscript(E_SkillPassive.GoodBonus, E_Language.Korea));
+        Assert.Equal("Increase perfect score 5% with star power", s.GetSkillDescription(E_SkillPassive.PerfectBonus, E_Language.English));
+        Assert.Equal("달빛의 버프로 굿 판정 시 좋아요 점수가 2% 상승", s.GetSkillDescription(E_SkillPassive.GoodBonus, E_Language.Korea));
         var score = Add<NewRhythmScore>();
         var skill = new List<int>();
         score.AddSkillScoreEvent += skill.Add;
@@ -64,7 +64,7 @@ public class ScreensTests
         Assert.Equal(new[] { 10, 4 }, skill);
         Assert.Equal(414, score.Score);
         for (int i = 5; i < 15; i++) s.LevelUp(E_SkillPassive.PerfectBonus);
-        Assert.Equal("Increase perfect score 15% with star power", s.GetSkillDiscript(E_SkillPassive.PerfectBonus, E_Language.English));
+        Assert.Equal("Increase perfect score 15% with star power", s.GetSkillDescription(E_SkillPassive.PerfectBonus, E_Language.English));
     }
 
     [Fact]
