@@ -43,7 +43,7 @@ public class RhytymGameNote : MonoBehaviour
     /// 노트의 판정을 받아 색을 바꾸고 점수를 준다
     /// </summary>
     /// <param name="_e_NoteState">노트의 속성</param>
-    public void Judgement(E_NoteState _e_NoteState, bool _isExturn = false)
+    public void Judgement(E_NoteState _e_NoteState, bool _isFromLink = false)
     {
         // Only a note still in Normal can be judged, so repeated touches and linked echoes are
         // ignored until ResetNote.
@@ -71,9 +71,9 @@ public class RhytymGameNote : MonoBehaviour
                 break;
         }
 
-        // A linked pair forwards the judgement once with _isExturn set, and only the receiving
+        // A linked pair forwards the judgement once with _isFromLink set, and only the receiving
         // call adds score, so a pair scores once.
-        if (linkNote != null && !_isExturn)
+        if (linkNote != null && !_isFromLink)
             linkNote.Judgement(_e_NoteState, true);
         else
         {
@@ -86,7 +86,7 @@ public class RhytymGameNote : MonoBehaviour
     /// <summary>
     /// 노트 미스 처리
     /// </summary>
-    public void Miss(bool _isExturn = false)
+    public void Miss(bool _isFromLink = false)
     {
         // A note already judged Good or Perfect is never turned into a miss.
         if (e_NoteState == E_NoteState.Good || e_NoteState == E_NoteState.Perfect)
