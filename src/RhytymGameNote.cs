@@ -55,7 +55,7 @@ public class RhytymGameNote : MonoBehaviour
         switch (_e_NoteState)
         {
             case E_NoteState.Perfect:
-                noteColorImage.color = new Color(0f, 0.27058825f, 1f);
+                noteColorImage.color = NewNote.PerfectColor;
                 if (PerfectEvent != null) PerfectEvent();
                 break;
 
@@ -104,7 +104,7 @@ public class RhytymGameNote : MonoBehaviour
             // 둘 다 미스 이면서 처음들어온것
             if (e_NoteState == E_NoteState.Miss && linkNote.e_NoteState == E_NoteState.Miss && !isMiss)
             {
-                noteColorImage.color = new Color(1f, 0.34509805f, 0.19215687f);
+                noteColorImage.color = NewNote.MissColor;
                 isMiss = true;
 
                 if (linkNote.isMiss && isMiss)
@@ -127,7 +127,7 @@ public class RhytymGameNote : MonoBehaviour
         {
             // Passing a negative score routes the penalty to MinusScore in the pattern.
             rhytymGamePattern.AddScore(E_RhythmGameJudgement.Miss, -score);
-            noteColorImage.color = new Color(1f, 0.34509805f, 0.19215687f);
+            noteColorImage.color = NewNote.MissColor;
             if (MissEvent != null) MissEvent();
 
         }
