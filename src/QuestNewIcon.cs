@@ -22,7 +22,7 @@ public class QuestNewIcon : MonoBehaviour {
     public void Check()
     {
         bool _canGet = false;
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < QuestDataContainer.NowQuest.Length; ++i)
         {
             if (QuestDataContainer.questDatas_s[QuestDataContainer.NowQuest[i]].questCount <= QuestDataContainer.QuestCount[(int)QuestDataContainer.questDatas_s[QuestDataContainer.NowQuest[i]].questType]
                     && !QuestDataContainer.ClearQuest[i])
