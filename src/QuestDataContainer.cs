@@ -37,11 +37,11 @@ public class QuestDataContainer : MonoBehaviour
         }
     }
 
-    public static void AddQuestCount(E_QuestType _QuestType)
+    public static void AddQuestCount(E_QuestType _questType)
     {
-        Debug.Log(_QuestType.ToString());
+        Debug.Log(_questType.ToString());
         // Indexed by enum value; questCount is sized to the number of E_QuestType names.
-        questCount[(int)_QuestType]++;
+        questCount[(int)_questType]++;
         AddQuestEvent?.Invoke(questCount);
         SaveQuestData();
         CountEvent?.Invoke();
