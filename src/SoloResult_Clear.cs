@@ -104,23 +104,23 @@ public class SoloResult_Clear : MonoBehaviour
             }
             if(_randomNum < 9)
             {
-                int _lastIndex = 0;
-                int _returnIndex = 0;
+                int _totalWeight = 0;
+                int _threshold = 0;
                 for (int j = 0; j < _successRatioArray.Length; j++)
                 {
-                    _lastIndex += _successRatioArray[j];
+                    _totalWeight += _successRatioArray[j];
                 }
                 // Weighted pick: e.g. weights 30, 20, 10 give a roll of 0 to 59; under 30 picks
                 // the first, under 50 the second, otherwise the third.
-                int _random = UnityEngine.Random.Range(0, _lastIndex);
+                int _random = UnityEngine.Random.Range(0, _totalWeight);
                 for (int j = 0; j < _successRatioArray.Length; j++)
                 {
-                    _returnIndex = 0;
+                    _threshold = 0;
                     for (int k = 0; k <= j; k++)
                     {
-                        _returnIndex += _successRatioArray[k];
+                        _threshold += _successRatioArray[k];
                     }
-                    if (_random < _returnIndex)
+                    if (_random < _threshold)
                     {
                         if (!CheckResultIsOver(cardsssss[j]))
                         {
