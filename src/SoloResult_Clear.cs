@@ -155,16 +155,14 @@ public class SoloResult_Clear : MonoBehaviour
     /// </summary>
     public bool CheckResultIsOver(int _value)
     {
-        bool _returnValue = false;
         for (int i = 0; i < result.Length; i++)
         {
            if(result[i] == _value)
             {
-                _returnValue = true;
-                break;
+                return true;
             }
         }
-        return _returnValue;
+        return false;
     }
     /// <summary>
     /// Fills the first zero slot, so zero marks an empty slot; only two outcomes fit.
