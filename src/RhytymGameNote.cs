@@ -43,7 +43,7 @@ public class RhytymGameNote : MonoBehaviour
     /// 노트의 판정을 받아 색을 바꾸고 점수를 준다
     /// </summary>
     /// <param name="_e_NoteState">노트의 속성</param>
-    public void Judgement(E_NoteState _e_NoteState, bool _isExturn = false)
+    public void Judgement(E_NoteState _e_NoteState, bool _isFromLink = false)
     {
         // Only a note still in Normal can be judged, so repeated touches and linked echoes are
         // ignored until ResetNote.
@@ -55,7 +55,7 @@ public class RhytymGameNote : MonoBehaviour
         switch (_e_NoteState)
         {
             case E_NoteState.Perfect:
-                noteColorImage.color = new Color(0f, 0.27058825f, 1f);
+                noteColorImage.color = NewNote.PerfectColor;
                 if (PerfectEvent != null) PerfectEvent();
                 break;
 
@@ -71,9 +71,9 @@ public class RhytymGameNote : MonoBehaviour
                 break;
         }
 
-        // A linked pair forwards the judgement once with _isExturn set, and only the receiving
+        // A linked pair forwards the judgement once with _isFromLink set, and only the receiving
         // call adds score, so a pair scores once.
-        if (linkNote != null && !_isExturn)
+        if (linkNote != null && !_isFromLink)
             linkNote.Judgement(_e_NoteState, true);
         else
         {
@@ -86,7 +86,7 @@ public class RhytymGameNote : MonoBehaviour
     /// <summary>
     /// 노트 미스 처리
     /// </summary>
-    public void Miss(bool _isExturn = false)
+    public void Miss(bool _isFromLink = false)
     {
         // A note already judged Good or Perfect is never turned into a miss.
         if (e_NoteState == E_NoteState.Good || e_NoteState == E_NoteState.Perfect)
@@ -104,7 +104,7 @@ public class RhytymGameNote : MonoBehaviour
             // 둘 다 미스 이면서 처음들어온것
             if (e_NoteState == E_NoteState.Miss && linkNote.e_NoteState == E_NoteState.Miss && !isMiss)
             {
-                noteColorImage.color = new Color(1f, 0.34509805f, 0.19215687f);
+                noteColorImage.color = NewNote.MissColor;
                 isMiss = true;
 
                 if (linkNote.isMiss && isMiss)
@@ -127,7 +127,7 @@ public class RhytymGameNote : MonoBehaviour
         {
             // Passing a negative score routes the penalty to MinusScore in the pattern.
             rhytymGamePattern.AddScore(E_RhythmGameJudgement.Miss, -score);
-            noteColorImage.color = new Color(1f, 0.34509805f, 0.19215687f);
+            noteColorImage.color = NewNote.MissColor;
             if (MissEvent != null) MissEvent();
 
         }

@@ -16,7 +16,7 @@ public class Roulette : MonoBehaviour
 	[SerializeField]
 	private InAppRewardPopup rewardPopup;
 
-	private RouletteElement temp;
+	private RouletteElement stoppedElement;
 
 	private E_RouletteReward e_RouletteReward;
 
@@ -41,7 +41,7 @@ public class Roulette : MonoBehaviour
 	[SerializeField]
 	private int pearCost;
 
-	public E_RouletteType GET_E_RouletteType
+	public E_RouletteType RouletteType
 	{
 		get
 		{
@@ -97,7 +97,7 @@ public class Roulette : MonoBehaviour
 			this.rouletteButtonAnimator[i].SetBool("isActive", false);
 		}
 		this.rouletteAnimator.SetBool("isActive", true);
-		base.StartCoroutine(this.RoulleteRoutine());
+		base.StartCoroutine(this.RouletteRoutine());
 	}
 
 	public void ToButton()
@@ -119,13 +119,13 @@ public class Roulette : MonoBehaviour
 	/// The prize is chosen before the wheel moves, and the wheel stops only when that prize is
 	/// under the pointer. The speed steps are only for show and do not change the result.
 	/// </summary>
-	public IEnumerator RoulleteRoutine()
+	public IEnumerator RouletteRoutine()
 	{
 		SoundControl.SetPitch(E_SoundType.Roulette, 1f);
 		// Clears the highlight left on the previous spin's element.
-		if (this.temp != null)
+		if (this.stoppedElement != null)
 		{
-			this.temp.DeSelect();
+			this.stoppedElement.DeSelect();
 		}
 		this.SetReward();
 		yield return new WaitForSeconds(3f);
@@ -154,25 +154,25 @@ public class Roulette : MonoBehaviour
 		// detection window. If no scroll element has that reward, this loop never ends.
 		for (;;)
 		{
-			this.temp = this.rouletteScroll.GetNowElement();
-			if (this.temp != null && this.temp.E_RouletteReward == this.e_RouletteReward)
+			this.stoppedElement = this.rouletteScroll.GetNowElement();
+			if (this.stoppedElement != null && this.stoppedElement.E_RouletteReward == this.e_RouletteReward)
 			{
 				break;
 			}
 			yield return null;
 		}
 		this.rouletteScroll.Speed = 0f;
-		this.temp.Select();
+		this.stoppedElement.Select();
 		this.rouletteSound.StopLoop();
 		yield return new WaitForSeconds(1f);
 		// Only the ad wheel passes true to the reward popup.
 		if (this.e_RouletteType == E_RouletteType.Roulette_Ads)
 		{
-			this.rewardPopup.GetRouletteReward(this, this.temp, true);
+			this.rewardPopup.GetRouletteReward(this, this.stoppedElement, true);
 		}
 		else
 		{
-			this.rewardPopup.GetRouletteReward(this, this.temp, false);
+			this.rewardPopup.GetRouletteReward(this, this.stoppedElement, false);
 		}
 		yield break;
 	}
@@ -202,79 +202,79 @@ public class Roulette : MonoBehaviour
 	/// </summary>
 	public void SetReward_Ads()
 	{
-		int num = UnityEngine.Random.Range(0, 1000);
-		int num2;
-		if (num < (num2 = 0 + 20))
+		int draw = UnityEngine.Random.Range(0, 1000);
+		int threshold;
+		if (draw < (threshold = 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Shoes;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Cloth;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Acc;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Hat;
 			return;
 		}
-		if (num < (num2 += 120))
+		if (draw < (threshold += 120))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_100;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_300;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_500;
 			return;
 		}
-		if (num < (num2 += 110))
+		if (draw < (threshold += 110))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1000;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1500;
 			return;
 		}
-		if (num < (num2 += 15))
+		if (draw < (threshold += 15))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_3000;
 			return;
 		}
-		if (num < (num2 += 0))
+		if (draw < (threshold += 0))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_5000;
 			return;
 		}
-		if (num < (num2 += 170))
+		if (draw < (threshold += 170))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_1;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_2;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_3;
 			return;
 		}
-		if (num < (num2 += 5))
+		if (draw < (threshold += 5))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_5;
 			return;
@@ -290,79 +290,79 @@ public class Roulette : MonoBehaviour
 	/// </summary>
 	public void SetReward_500()
 	{
-		int num = UnityEngine.Random.Range(0, 1000);
-		int num2;
-		if (num < (num2 = 0 + 30))
+		int draw = UnityEngine.Random.Range(0, 1000);
+		int threshold;
+		if (draw < (threshold = 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Shoes;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Cloth;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Acc;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Hat;
 			return;
 		}
-		if (num < (num2 += 100))
+		if (draw < (threshold += 100))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_100;
 			return;
 		}
-		if (num < (num2 += 120))
+		if (draw < (threshold += 120))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_300;
 			return;
 		}
-		if (num < (num2 += 160))
+		if (draw < (threshold += 160))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_500;
 			return;
 		}
-		if (num < (num2 += 110))
+		if (draw < (threshold += 110))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1000;
 			return;
 		}
-		if (num < (num2 += 30))
+		if (draw < (threshold += 30))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1500;
 			return;
 		}
-		if (num < (num2 += 15))
+		if (draw < (threshold += 15))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_3000;
 			return;
 		}
-		if (num < (num2 += 0))
+		if (draw < (threshold += 0))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_5000;
 			return;
 		}
-		if (num < (num2 += 170))
+		if (draw < (threshold += 170))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_1;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_2;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_3;
 			return;
 		}
-		if (num < (num2 += 5))
+		if (draw < (threshold += 5))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_5;
 			return;
@@ -376,79 +376,79 @@ public class Roulette : MonoBehaviour
 	/// </summary>
 	public void SetReward_1500()
 	{
-		int num = UnityEngine.Random.Range(0, 1000);
-		int num2;
-		if (num < (num2 = 0 + 60))
+		int draw = UnityEngine.Random.Range(0, 1000);
+		int threshold;
+		if (draw < (threshold = 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Shoes;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Cloth;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Acc;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Hat;
 			return;
 		}
-		if (num < (num2 += 0))
+		if (draw < (threshold += 0))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_100;
 			return;
 		}
-		if (num < (num2 += 50))
+		if (draw < (threshold += 50))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_300;
 			return;
 		}
-		if (num < (num2 += 75))
+		if (draw < (threshold += 75))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_500;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1000;
 			return;
 		}
-		if (num < (num2 += 150))
+		if (draw < (threshold += 150))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_1500;
 			return;
 		}
-		if (num < (num2 += 35))
+		if (draw < (threshold += 35))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_3000;
 			return;
 		}
-		if (num < (num2 += 20))
+		if (draw < (threshold += 20))
 		{
 			this.e_RouletteReward = E_RouletteReward.Pear_5000;
 			return;
 		}
-		if (num < (num2 += 60))
+		if (draw < (threshold += 60))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_1;
 			return;
 		}
-		if (num < (num2 += 110))
+		if (draw < (threshold += 110))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_2;
 			return;
 		}
-		if (num < (num2 += 100))
+		if (draw < (threshold += 100))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_3;
 			return;
 		}
-		if (num < (num2 += 10))
+		if (draw < (threshold += 10))
 		{
 			this.e_RouletteReward = E_RouletteReward.Ticket_5;
 			return;

@@ -73,7 +73,7 @@ public class SkillData
     /// <summary>
     /// Per-level cost growth factor.
     /// </summary>
-    public float GetXX(E_SkillPassive e_SkillPassive)
+    public float GetCostFactor(E_SkillPassive e_SkillPassive)
     {
         switch (e_SkillPassive)
         {
@@ -128,7 +128,7 @@ public class SkillData
     /// </summary>
     public float GetPerfectBonus()
     {
-        return skillLevel[0] / 100f;
+        return skillLevel[(int)E_SkillPassive.PerfectBonus] / 100f;
     }
 
     /// <summary>
@@ -138,10 +138,10 @@ public class SkillData
     public int GetCost(E_SkillPassive e_SkillPassive)
     {
         int _cost = GetDefaultCost(e_SkillPassive);
-        float _Xes = Mathf.Pow(GetXX(e_SkillPassive), skillLevel[(int)e_SkillPassive]);
+        float _factor = Mathf.Pow(GetCostFactor(e_SkillPassive), skillLevel[(int)e_SkillPassive]);
         if (skillLevel[(int)e_SkillPassive] > 0)
         {
-            _cost = (int)(_cost * _Xes);
+            _cost = (int)(_cost * _factor);
         }
         else
         {
@@ -157,27 +157,27 @@ public class SkillData
     public int GetCost(E_SkillPassive e_SkillPassive, int _level)
     {
         int _cost = GetDefaultCost(e_SkillPassive);
-        float _Xes = GetXX(e_SkillPassive);
+        float _factor = GetCostFactor(e_SkillPassive);
         for (int a = 0; a < _level; a++)
         {
-            _cost = _cost + (int)(_cost * _Xes);
+            _cost = _cost + (int)(_cost * _factor);
         }
         return _cost;
     }
 
     public float GetGoodBonus()
     {
-        return skillLevel[1] / 100f;
+        return skillLevel[(int)E_SkillPassive.GoodBonus] / 100f;
     }
 
     public float GetDragBonus()
     {
-        return skillLevel[2] / 100f;
+        return skillLevel[(int)E_SkillPassive.DragBonus] / 100f;
     }
 
     public float GetTabBonus()
     {
-        return skillLevel[3] / 100f;
+        return skillLevel[(int)E_SkillPassive.TabBonus] / 100f;
     }
 
     /// <summary>
@@ -185,25 +185,25 @@ public class SkillData
     /// </summary>
     public float GetMissGuardPercent()
     {
-        return skillLevel[4];
+        return skillLevel[(int)E_SkillPassive.MissGuardPercent];
     }
 
     public float GetRespawnPercent()
     {
-        return skillLevel[5];
+        return skillLevel[(int)E_SkillPassive.RespawnPercent];
     }
 
     public float GetStageClearBonus()
     {
-        return skillLevel[6] / 100f;
+        return skillLevel[(int)E_SkillPassive.StageClearBonus] / 100f;
     }
 
     public float GetAllPerfectBonus()
     {
-        return skillLevel[7] / 100f;
+        return skillLevel[(int)E_SkillPassive.AllPerfectBonus] / 100f;
     }
 
-    public string GetSkillDiscript(E_SkillPassive e_SkillPassive, E_Language _e_Language)
+    public string GetSkillDescription(E_SkillPassive e_SkillPassive, E_Language _e_Language)
     {
         // Stays null for any language or skill without a case.
         string _buffText = null;
