@@ -12,19 +12,19 @@ public class UI_LanguageTransText : MonoBehaviour
 
     private void Awake()
     {
-        LanguageContainer.languageChangeEvent += TranslateLaguage;
+        LanguageContainer.languageChangeEvent += TranslateLanguage;
         // Applies the current language immediately, since the event only fires on later changes.
-        TranslateLaguage(LanguageContainer.NowLanguage);
+        TranslateLanguage(LanguageContainer.NowLanguage);
     }
     private void OnDestroy()
     {
-        LanguageContainer.languageChangeEvent -= TranslateLaguage;
+        LanguageContainer.languageChangeEvent -= TranslateLanguage;
     }
 
     /// <summary>
     /// Other languages leave the text unchanged.
     /// </summary>
-    public void TranslateLaguage(E_Language _e_Language)
+    public void TranslateLanguage(E_Language _e_Language)
     {
         switch(_e_Language)
         {
