@@ -82,7 +82,7 @@ public class TutorialSolo : MonoBehaviour
         topAnimator[0].SetTrigger("Appear");
         topAnimator[1].SetTrigger("Appear");
 
-        StartCoroutine(RhythmGameRouatine());
+        StartCoroutine(RhythmGameRoutine());
     }
 
     public void ToHome()
@@ -90,7 +90,7 @@ public class TutorialSolo : MonoBehaviour
         SceneMove.SceneChange_s("TutorialMain_2");
     }
 
-    public IEnumerator RhythmGameRouatine()
+    public IEnumerator RhythmGameRoutine()
     {
         cameraAnimator.SetTrigger("Front");
         ui_notice.SetText("3", 0, 150);
