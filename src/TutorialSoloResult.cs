@@ -25,7 +25,7 @@ public class TutorialSoloResult : MonoBehaviour
     Text pearText;
 
     int nowChoice;
-    bool isChoide;
+    bool isChosen;
     int pearReward;
     int[] result = new int[2];
 
@@ -144,9 +144,9 @@ public class TutorialSoloResult : MonoBehaviour
     public void OpenCard(int _index)
     {
         // Only the first card opened is shown until Remix clears this flag.
-        if (isChoide)
+        if (isChosen)
             return;
-        isChoide = true;
+        isChosen = true;
 
         cards[_index].OpenCard();
         soloClearAnimator.SetTrigger("OpenCard");
@@ -182,7 +182,7 @@ public class TutorialSoloResult : MonoBehaviour
         soloClearAnimator.SetTrigger("Mix");
         cardsAnimator.SetTrigger("Mix");
         canChoice = true;
-        isChoide = false;
+        isChosen = false;
     }
     public void SuffleSound()
     {
