@@ -188,9 +188,9 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
         dragNote[0].Stop();
 	}
 
-	public void EraserMode(bool _isActice)
+	public void EraserMode(bool _isActive)
 	{
-		if (_isActice)
+		if (_isActive)
 		{
             // Skill 1 hides the Mask child's object; any other skill shows it again.
             GetComponentInChildren<Mask>().gameObject.SetActive(false);
@@ -202,9 +202,9 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 	}
 
 
-	public void SmallMode(bool _isActice)
+	public void SmallMode(bool _isActive)
 	{
-		if (_isActice)
+		if (_isActive)
 		{
 			transform.localScale = Vector3.one * 0.8f;
 		}
@@ -217,9 +217,9 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 	/// <summary>
 	/// The rotation is set, not added, so each enable with skill 15 leaves the parent upside down.
 	/// </summary>
-	public void Rotate_180Mode(bool _isActice)
+	public void Rotate_180Mode(bool _isActive)
 	{
-		if (_isActice)
+		if (_isActive)
 		{
             transform.parent.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
         }
