@@ -74,16 +74,14 @@ public class TutorialSoloResult : MonoBehaviour
     /// </summary>
     public bool CheckResultIsOver(int _value)
     {
-        bool tempBool = false;
         for (int i = 0; i < result.Length; i++)
         {
             if (result[i] == _value)
             {
-                tempBool = true;
-                break;
+                return true;
             }
         }
-        return tempBool;
+        return false;
     }
 
     /// <summary>
@@ -115,30 +113,21 @@ public class TutorialSoloResult : MonoBehaviour
     /// </summary>
     public int GetAppearPercentage(int _star)
     {
-        int tempint;
         switch (_star)
         {
             case 1:
-                tempint = 30;
-                break;
+                return 30;
             case 2:
-                tempint = 20;
-                break;
+                return 20;
             case 3:
-                tempint = 10;
-                break;
+                return 10;
             case 4:
-                tempint = 5;
-                break;
+                return 5;
             case 5:
-                tempint = 1;
-                break;
+                return 1;
             default:
-                tempint = 0;
-                break;
+                return 0;
         }
-
-        return tempint;
     }
 
     public void OpenCard(int _index)
