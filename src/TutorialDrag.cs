@@ -70,7 +70,7 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 		isDragging = false;
 		isPop = false;
 		slider.value = 0;
-		backgroundFillImage.color = new Color(0f, 0.27058825f, 1f);
+		backgroundFillImage.color = NewNote.PerfectColor;
 
 		for (int i = 0; i < dragNote.Length; i++)
 		{
@@ -157,7 +157,7 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
             dragNote[i].StopCoroutine("NoteRoutine");
         }
 
-        backgroundFillImage.color = new Color(1, 0.34509805f, 0.19215687f);
+        backgroundFillImage.color = NewNote.MissColor;
 
 		// Only the first note is judged as Miss; the second is marked without a judgement.
 		dragNote[0].Miss();
