@@ -28,7 +28,7 @@ public class StageChoiceControl : MonoBehaviour
 
     [SerializeField] [Header("Stage Ranking")] private StageRankUI[] stageRankUIs;
 
-    private int choiceDance = 1;
+    private int choiceStage = 1;
 
     void Start()
     {
@@ -77,11 +77,11 @@ public class StageChoiceControl : MonoBehaviour
 
     public void SetStageDescript(int _stage)
     {
-        // choiceDance is 1-based, matching stage numbers.
-        choiceDance = _stage + 1;
+        // choiceStage is 1-based, matching stage numbers.
+        choiceStage = _stage + 1;
 
         // Stages past the current one show the locked image.
-        if (choiceDance > StageDataContainer.GetNowStage())
+        if (choiceStage > StageDataContainer.GetNowStage())
         {
             noneStartImage.gameObject.SetActive(true);
         }
@@ -93,18 +93,18 @@ public class StageChoiceControl : MonoBehaviour
         stageText.text = "STAGE " + (_stage + 1);
 
         // Data comes from the element at the scroll's current index, not from _stage.
-        EnemyData tempData = fadeScroll.GetScrollElement<EnemyChoiceData>().Data;
+        EnemyData stageData = fadeScroll.GetScrollElement<EnemyChoiceData>().Data;
         // Static hand-off read by the battle scene.
-        DanceBattle.DanceContestControl.StageData = tempData;
+        DanceBattle.DanceContestControl.StageData = stageData;
 
-        nameTransText = new LanguageTransText(nameText, tempData.stageName, tempData.stageName_e);
+        nameTransText = new LanguageTransText(nameText, stageData.stageName, stageData.stageName_e);
 
         // Needs one icon sprite per stage.
         stageIcon.sprite = stageIconSprites[fadeScroll.NowIndex];
-        stageChoiceIndex.SetIndex(tempData);
+        stageChoiceIndex.SetIndex(stageData);
 
-        SetRewardUIs(tempData);
-        SetStageRank(tempData);
+        SetRewardUIs(stageData);
+        SetStageRank(stageData);
     }
 
     public void SetRewardUIs(EnemyData _enemyData)
@@ -226,7 +226,7 @@ public class StageChoiceControl : MonoBehaviour
     {
         // Uses the stage from the last SetStageDescript. The start button stays disabled while
         // scrolling.
-        DanceBattle.DanceContestControl.Stage = choiceDance;
+        DanceBattle.DanceContestControl.Stage = choiceStage;
         SceneMove.SceneChange_s("DanceBattle");
     }
 
