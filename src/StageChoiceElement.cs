@@ -11,10 +11,10 @@ public class StageChoiceElement : MonoBehaviour
     /// </summary>
     public void SetBackground(int _value, int _material)
     {
-        GameObject temp = Instantiate(backgroundPrefebs[_value], Vector3.zero, Quaternion.identity, transform);
+        GameObject background = Instantiate(backgroundPrefebs[_value], Vector3.zero, Quaternion.identity, transform);
         // The fixed rotation, large scale and offset place the 3D model inside the UI element.
-        temp.transform.Rotate(-100, 0, -150);
-        temp.transform.localScale = Vector3.one * 9000;
-        temp.transform.localPosition = new Vector3(37, -219, 0);
+        background.transform.Rotate(-100, 0, -150);
+        background.transform.localScale = Vector3.one * 9000;
+        background.transform.localPosition = new Vector3(37, -219, 0);
     }
 }
