@@ -7,8 +7,8 @@ public class StageChoiceIndex : MonoBehaviour
     [SerializeField] private Image bonusIcon;
     [SerializeField] private Text bonusEffectText;
 
-    private DressData dressDataTemp;
-    private DanceData danceDataTemp;
+    private DressData dressData;
+    private DanceData danceData;
 
     /// <summary>
     /// A bonus_num of 0 means no bonus and clears the panel.
@@ -33,50 +33,50 @@ public class StageChoiceIndex : MonoBehaviour
         switch (_data.bonus_kind)
         {
             case "Costume":
-                dressDataTemp = DressDataContainer.SearchDress(_data.bonus_num);
+                dressData = DressDataContainer.SearchDress(_data.bonus_num);
 
                 if(LanguageContainer.NowLanguage == 0)
                 {
-                    bonusNameText.text = dressDataTemp.name_k;
+                    bonusNameText.text = dressData.name_k;
                 }
                 else
                 {
-                    bonusNameText.text = dressDataTemp.name_e;
+                    bonusNameText.text = dressData.name_e;
                 }
 
                 // Uses the same slot bands as elsewhere: hat under 250, cloth under 500, shoes
                 // under 750, acc under 1000. A num of 1000 or more keeps the previous icon.
-                if (dressDataTemp.num < 250)
+                if (dressData.num < 250)
                 {
-                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.hat, dressDataTemp.num);
+                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.hat, dressData.num);
                 }
-                else if (dressDataTemp.num < 500)
+                else if (dressData.num < 500)
                 {
-                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.cloth, dressDataTemp.num);
+                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.cloth, dressData.num);
                 }
-                else if (dressDataTemp.num < 750)
+                else if (dressData.num < 750)
                 {
-                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.shoes, dressDataTemp.num);
+                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.shoes, dressData.num);
                 }
-                else if (dressDataTemp.num < 1000)
+                else if (dressData.num < 1000)
                 {
-                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.acc, dressDataTemp.num);
+                    bonusIcon.sprite = IconContainer.GetDressIcon(E_Dress.acc, dressData.num);
                 }
                 break;
             case "Dance":
                 // The bonus number is looked up as a dance id here, not a costume.
-                danceDataTemp = DanceDataContainer.SearchDance(_data.bonus_num);
+                danceData = DanceDataContainer.SearchDance(_data.bonus_num);
 
                 if (LanguageContainer.NowLanguage == 0)
                 {
-                    bonusNameText.text = danceDataTemp.name_k;
+                    bonusNameText.text = danceData.name_k;
                 }
                 else
                 {
-                    bonusNameText.text = danceDataTemp.name_e;
+                    bonusNameText.text = danceData.name_e;
                 }
 
-                bonusIcon.sprite = IconContainer.GetDanceIcon(danceDataTemp.num);
+                bonusIcon.sprite = IconContainer.GetDanceIcon(danceData.num);
                 break;
 
         }
