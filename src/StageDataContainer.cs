@@ -107,29 +107,22 @@ public class StageDataContainer : MonoBehaviour
     {
         int[] integerScore = GetStageScore(_stage);
 
-        int rank = 0;
-
-        int myMax = GetMyMaxScore(_stage);
-
-        EnemyData enemyData = GetStageData(_stage);
-
         if (_score >= integerScore[0])
         {
-            rank = 1;
+            return 1;
         }
         else if (_score >= integerScore[1])
         {
-            rank = 2;
+            return 2;
         }
         else if (_score >= integerScore[2])
         {
-            rank = 3;
+            return 3;
         }
         else
         {
-            rank = 4;
+            return 4;
         }
-        return rank;
     }
 
     /// <summary>
