@@ -132,51 +132,51 @@ public class StageDataContainer : MonoBehaviour
     {
         EnemyData data = GetStageData(_stage);
 
-        int _myMax = GetMyMaxScore(data.stageNum);
+        int myMax = GetMyMaxScore(data.stageNum);
 
-        bool[] isEquals = new bool[3] { false, false, false };
+        bool[] isTaken = new bool[3] { false, false, false };
 
-        int isEqual = -1;
+        int myIndex = -1;
 
         int[] integerScore = new int[3] { 0, 0, 0 };
 
         // Medals the player's best has not yet passed keep their thresholds.
-        if (data.score_gold > _myMax)
+        if (data.score_gold > myMax)
         {
-            isEquals[0] = true;
+            isTaken[0] = true;
             integerScore[0] = data.score_gold;
         }
 
-        if (data.score_silver > _myMax)
+        if (data.score_silver > myMax)
         {
-            isEquals[1] = true;
+            isTaken[1] = true;
             integerScore[1] = data.score_silver;
         }
 
-        if (data.score_bronze > _myMax)
+        if (data.score_bronze > myMax)
         {
-            isEquals[2] = true;
+            isTaken[2] = true;
             integerScore[2] = data.score_bronze;
         }
 
         // The first medal already reached is replaced by the player's best score.
-        for (int i = 0; i < isEquals.Length; i++)
+        for (int i = 0; i < isTaken.Length; i++)
         {
-            if (!isEquals[i])
+            if (!isTaken[i])
             {
-                isEqual = i;
-                isEquals[i] = true;
+                myIndex = i;
+                isTaken[i] = true;
 
                 switch (i)
                 {
                     case 0:
-                        integerScore[0] = _myMax;
+                        integerScore[0] = myMax;
                         break;
                     case 1:
-                        integerScore[1] = _myMax;
+                        integerScore[1] = myMax;
                         break;
                     case 2:
-                        integerScore[2] = _myMax;
+                        integerScore[2] = myMax;
                         break;
                 }
                 break;
@@ -185,14 +185,14 @@ public class StageDataContainer : MonoBehaviour
 
         // When the best beats gold, the thresholds become best, gold, silver. For example, best
         // 900 with 800/600/400 gives 900, 800, 600.
-        if (isEqual == 0)
+        if (myIndex == 0)
         {
             integerScore[1] = data.score_gold;
             integerScore[2] = data.score_silver;
         }
         // When the best is between silver and gold, bronze's slot takes silver: gold, best,
         // silver.
-        if (isEqual == 1)
+        if (myIndex == 1)
         {
             integerScore[2] = data.score_silver;
         }
