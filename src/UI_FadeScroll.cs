@@ -88,7 +88,7 @@ public class UI_FadeScroll : MonoBehaviour
             {
                 // Element i sits at i/(n-1); scale falls from maxSize as the scrollbar moves away.
                 // With n=3, value 0.5 gives element 0 scale maxSize*(1-0.5*sizeInterval).
-                scrollElement[i].transform.localScale = Vector3.one * Mathf.Lerp(maxSize, 0, Mathf.Abs(scroll.horizontalScrollbar.value - ((float)i / (float)(scrollElement.Count - 1))) * sizeInterval);
+                scrollElement[i].transform.localScale = Vector3.one * Mathf.Lerp(maxSize, 0, Mathf.Abs(scroll.horizontalScrollbar.value - ((float)i / (scrollElement.Count - 1))) * sizeInterval);
             }
             // Elements never shrink below 0.6, so far slots stay visible.
             if(scrollElement[i].transform.localScale.x < 0.6f)
@@ -131,7 +131,7 @@ public class UI_FadeScroll : MonoBehaviour
             {
                 for (int i = 0; i < scrollElement.Count; i++)
                 {
-                    scrollElement[i].transform.localScale = Vector3.one * Mathf.Lerp(maxSize, 0, Mathf.Abs(scroll.horizontalScrollbar.value - ((float)i / (float)(scrollElement.Count - 1))) * sizeInterval);
+                    scrollElement[i].transform.localScale = Vector3.one * Mathf.Lerp(maxSize, 0, Mathf.Abs(scroll.horizontalScrollbar.value - ((float)i / (scrollElement.Count - 1))) * sizeInterval);
                     if (scrollElement[i].transform.localScale.x < 0.6f)
                         scrollElement[i].transform.localScale = Vector3.one * 0.6f;
 

@@ -26,7 +26,7 @@ public class UI_XpBar : MonoBehaviour {
     public IEnumerator InitXpBar()
     {
         LepieXP xpInstance = LepieXP.Instance;
-        float goalPercentage = (float)xpInstance.NowXp /(float)xpInstance.MaxXp;
+        float goalPercentage = (float)xpInstance.NowXp /xpInstance.MaxXp;
 
         while(Mathf.Abs(goalPercentage - xpBarImage.fillAmount) > 0.05f)
         {
