@@ -21,7 +21,7 @@ public class TutorialLongTouchNote : NewNote, IPointerDownHandler, IPointerUpHan
 
     /*==========Private==========*/
     private bool isDown;
-    private bool isGG;
+    private bool wasTouched;
 
     /// <summary>
     /// 판정 받을 수 있는 최대 크기
@@ -76,7 +76,7 @@ public class TutorialLongTouchNote : NewNote, IPointerDownHandler, IPointerUpHan
     /// <param name="eventData">포인터 이벤트 데이터</param>
     public void OnPointerDown(PointerEventData eventData)
     {
-        isGG = true;
+        wasTouched = true;
         Debug.Log (">>");
 
         // A touch resumes time that Miss paused.
