@@ -34,9 +34,9 @@ public class UI_PopupSpawner : MonoBehaviour
     /// <summary>
     /// 팝업을 생성함. enum을 통해 팝업을 정함.
     /// </summary>
-    public void SpawnPopup(E_PopupType e_PopupType)
+    public void SpawnPopup(E_PopupType _e_PopupType)
     {
-        GameObject instance = GameObject.Instantiate(popupPrefabs[(int)e_PopupType], gameObject.transform);
+        GameObject instance = GameObject.Instantiate(popupPrefabs[(int)_e_PopupType], gameObject.transform);
         instance.transform.localPosition = Vector3.zero;
     }
     
