@@ -7,7 +7,7 @@ public class UI_ScoreText : MonoBehaviour
 {
     int beforeScore = 0;
     int goalScore = 0;
-    int lerpTempScore = 0;
+    int shownScore = 0;
     [SerializeField] Text scoreText;
 
     bool isRoutine;
@@ -36,14 +36,14 @@ public class UI_ScoreText : MonoBehaviour
     {
         isRoutine = true;
         float t = 0;
-        lerpTempScore = beforeScore;
+        shownScore = beforeScore;
         while (t < routineTime)
         {
             // Covers 60% of the remaining gap per frame; truncation can stall short of the goal,
             // so the timeout and final assignment finish it.
-            lerpTempScore = (int)Mathf.Lerp(lerpTempScore, goalScore, 0.6f);
-            scoreText.text = lerpTempScore.ToString();
-            if(lerpTempScore == goalScore)
+            shownScore = (int)Mathf.Lerp(shownScore, goalScore, 0.6f);
+            scoreText.text = shownScore.ToString();
+            if(shownScore == goalScore)
             {
                 break;
             }
