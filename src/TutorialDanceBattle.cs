@@ -194,7 +194,7 @@ public class TutorialDanceBattle : MonoBehaviour
 
         for (int z = 0; z < 2; z++)
         {
-            // The notice slides in only before the first set, because line 615 brings it back in
+            // The notice slides in only before the first set, because the Move below brings it back in
             // after each set.
             if (z == 0)
                 ui_notice.StartCoroutine(ui_notice.Move(new Vector2(0, -1500f), Vector2.zero));
