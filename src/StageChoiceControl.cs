@@ -136,13 +136,13 @@ public class StageChoiceControl : MonoBehaviour
     public void SetStageRank(EnemyData _enemyData)
     {
         int myScore = StageDataContainer.GetMyMaxScore(_enemyData.stageNum);
-        bool[] hasIns = new bool[3];
-        int insIndex = -1;
+        bool[] isTaken = new bool[3];
+        int myIndex = -1;
 
         //Score, Lepie, Top3.
         if (_enemyData.score_gold > myScore)
         {
-            hasIns[0] = true;
+            isTaken[0] = true;
 
             if (LanguageContainer.NowLanguage == 0)
                 stageRankUIs[0].Init(_enemyData.name_gold, _enemyData.score_gold.ToString(), _enemyData, false);
@@ -152,7 +152,7 @@ public class StageChoiceControl : MonoBehaviour
 
         if (_enemyData.score_silver > myScore)
         {
-            hasIns[1] = true;
+            isTaken[1] = true;
 
             if (LanguageContainer.NowLanguage == 0)
                 stageRankUIs[1].Init(_enemyData.name_silver, _enemyData.score_silver.ToString(), _enemyData, false);
@@ -162,7 +162,7 @@ public class StageChoiceControl : MonoBehaviour
 
         if (_enemyData.score_bronze > myScore)
         {
-            hasIns[2] = true;
+            isTaken[2] = true;
 
             if (LanguageContainer.NowLanguage == 0)
                 stageRankUIs[2].Init(_enemyData.name_bronze, _enemyData.score_bronze.ToString(), _enemyData, false);
@@ -172,12 +172,12 @@ public class StageChoiceControl : MonoBehaviour
 
         // Assumes gold >= silver >= bronze, so the free rows are always the trailing ones. If all
         // three rivals beat the player, the player is not listed.
-        for (int i = 0; i < hasIns.Length; ++i)
+        for (int i = 0; i < isTaken.Length; ++i)
         {
-            if (!hasIns[i])
+            if (!isTaken[i])
             {
-                insIndex = i;
-                hasIns[i] = true;
+                myIndex = i;
+                isTaken[i] = true;
 
                 if (LanguageContainer.NowLanguage == 0)
                 {
@@ -193,7 +193,7 @@ public class StageChoiceControl : MonoBehaviour
         }
 
         // The player is on top, so gold and silver move down and bronze drops off.
-        if (insIndex == 0)
+        if (myIndex == 0)
         {
             if (LanguageContainer.NowLanguage == 0)
             {
@@ -208,7 +208,7 @@ public class StageChoiceControl : MonoBehaviour
         }
 
         // Only silver needs to move down. If the player is in row 2, nothing moves.
-        if (insIndex == 1)
+        if (myIndex == 1)
         {
             if (LanguageContainer.NowLanguage == 0)
             {
