@@ -16,7 +16,7 @@ public class UI_Appear_Disappear : MonoBehaviour
     [SerializeField] float waitTime;
     [SerializeField] float disappearTime;
 
-    bool nowRoutine;
+    bool isFading;
 
     private void OnEnable()
     {
@@ -33,7 +33,7 @@ public class UI_Appear_Disappear : MonoBehaviour
         {
             StartCoroutine(Appear());
             // Waits on the flag Appear clears, so the hold only starts once fully faded in.
-            yield return new WaitWhile(() => { return nowRoutine; });
+            yield return new WaitWhile(() => { return isFading; });
         }
         else
         {
@@ -56,7 +56,7 @@ public class UI_Appear_Disappear : MonoBehaviour
     }
     public IEnumerator Appear()
     {
-        nowRoutine = true;
+        isFading = true;
         float t = 0;
         while (t < appearTime)
         {
@@ -65,11 +65,11 @@ public class UI_Appear_Disappear : MonoBehaviour
             yield return null;
         }
         SetAlpha(1);
-        nowRoutine = false;
+        isFading = false;
     }
     public IEnumerator Disappear()
     {
-        nowRoutine = true;
+        isFading = true;
         float t = 0;
         while (t < disappearTime)
         {
@@ -78,7 +78,7 @@ public class UI_Appear_Disappear : MonoBehaviour
             yield return null;
         }
         SetAlpha(0);
-        nowRoutine = false;
+        isFading = false;
         gameObject.SetActive(false);
     }
     /// <summary>
