@@ -28,7 +28,7 @@ public class StageChoiceControl : MonoBehaviour
 
     [SerializeField] [Header("Stage Ranking")] private StageRankUI[] stageRankUIs;
 
-    private int choiceDance = 1;
+    private int choiceStage = 1;
 
     void Start()
     {
@@ -77,11 +77,11 @@ public class StageChoiceControl : MonoBehaviour
 
     public void SetStageDescript(int _stage)
     {
-        // choiceDance is 1-based, matching stage numbers.
-        choiceDance = _stage + 1;
+        // choiceStage is 1-based, matching stage numbers.
+        choiceStage = _stage + 1;
 
         // Stages past the current one show the locked image.
-        if (choiceDance > StageDataContainer.GetNowStage())
+        if (choiceStage > StageDataContainer.GetNowStage())
         {
             noneStartImage.gameObject.SetActive(true);
         }
@@ -93,18 +93,18 @@ public class StageChoiceControl : MonoBehaviour
         stageText.text = "STAGE " + (_stage + 1);
 
         // Data comes from the element at the scroll's current index, not from _stage.
-        EnemyData tempData = fadeScroll.GetScrollElement<EnemyChoiceData>().Data;
+        EnemyData stageData = fadeScroll.GetScrollElement<EnemyChoiceData>().Data;
         // Static hand-off read by the battle scene.
-        DanceBattle.DanceContestControl.StageData = tempData;
+        DanceBattle.DanceContestControl.StageData = stageData;
 
-        nameTransText = new LanguageTransText(nameText, tempData.stageName, tempData.stageName_e);
+        nameTransText = new LanguageTransText(nameText, stageData.stageName, stageData.stageName_e);
 
         // Needs one icon sprite per stage.
         stageIcon.sprite = stageIconSprites[fadeScroll.NowIndex];
-        stageChoiceIndex.SetIndex(tempData);
+        stageChoiceIndex.SetIndex(stageData);
 
-        SetRewardUIs(tempData);
-        SetStageRank(tempData);
+        SetRewardUIs(stageData);
+        SetStageRank(stageData);
     }
 
     public void SetRewardUIs(EnemyData _enemyData)
@@ -136,13 +136,13 @@ public class StageChoiceControl : MonoBehaviour
     public void SetStageRank(EnemyData _enemyData)
     {
         int myScore = StageDataContainer.GetMyMaxScore(_enemyData.stageNum);
-        bool[] hasIns = new bool[3];
-        int insIndex = -1;
+        bool[] isTaken = new bool[3];
+        int myIndex = -1;
 
         //Score, Lepie, Top3.
         if (_enemyData.score_gold > myScore)
         {
-            hasIns[0] = true;
+            isTaken[0] = true;
 
             if (LanguageContainer.NowLanguage == 0)
                 stageRankUIs[0].Init(_enemyData.name_gold, _enemyData.score_gold.ToString(), _enemyData, false);
@@ -152,7 +152,7 @@ public class StageChoiceControl : MonoBehaviour
 
         if (_enemyData.score_silver > myScore)
         {
-            hasIns[1] = true;
+            isTaken[1] = true;
 
             if (LanguageContainer.NowLanguage == 0)
                 stageRankUIs[1].Init(_enemyData.name_silver, _enemyData.score_silver.ToString(), _enemyData, false);
@@ -162,7 +162,7 @@ public class StageChoiceControl : MonoBehaviour
 
         if (_enemyData.score_bronze > myScore)
         {
-            hasIns[2] = true;
+            isTaken[2] = true;
 
             if (LanguageContainer.NowLanguage == 0)
                 stageRankUIs[2].Init(_enemyData.name_bronze, _enemyData.score_bronze.ToString(), _enemyData, false);
@@ -172,12 +172,12 @@ public class StageChoiceControl : MonoBehaviour
 
         // Assumes gold >= silver >= bronze, so the free rows are always the trailing ones. If all
         // three rivals beat the player, the player is not listed.
-        for (int i = 0; i < hasIns.Length; ++i)
+        for (int i = 0; i < isTaken.Length; ++i)
         {
-            if (!hasIns[i])
+            if (!isTaken[i])
             {
-                insIndex = i;
-                hasIns[i] = true;
+                myIndex = i;
+                isTaken[i] = true;
 
                 if (LanguageContainer.NowLanguage == 0)
                 {
@@ -193,7 +193,7 @@ public class StageChoiceControl : MonoBehaviour
         }
 
         // The player is on top, so gold and silver move down and bronze drops off.
-        if (insIndex == 0)
+        if (myIndex == 0)
         {
             if (LanguageContainer.NowLanguage == 0)
             {
@@ -208,7 +208,7 @@ public class StageChoiceControl : MonoBehaviour
         }
 
         // Only silver needs to move down. If the player is in row 2, nothing moves.
-        if (insIndex == 1)
+        if (myIndex == 1)
         {
             if (LanguageContainer.NowLanguage == 0)
             {
@@ -226,7 +226,7 @@ public class StageChoiceControl : MonoBehaviour
     {
         // Uses the stage from the last SetStageDescript. The start button stays disabled while
         // scrolling.
-        DanceBattle.DanceContestControl.Stage = choiceDance;
+        DanceBattle.DanceContestControl.Stage = choiceStage;
         SceneMove.SceneChange_s("DanceBattle");
     }
 

@@ -70,7 +70,7 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 		isDragging = false;
 		isPop = false;
 		slider.value = 0;
-		backgroundFillImage.color = new Color(0f, 0.27058825f, 1f);
+		backgroundFillImage.color = NewNote.PerfectColor;
 
 		for (int i = 0; i < dragNote.Length; i++)
 		{
@@ -157,7 +157,7 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
             dragNote[i].StopCoroutine("NoteRoutine");
         }
 
-        backgroundFillImage.color = new Color(1, 0.34509805f, 0.19215687f);
+        backgroundFillImage.color = NewNote.MissColor;
 
 		// Only the first note is judged as Miss; the second is marked without a judgement.
 		dragNote[0].Miss();
@@ -188,9 +188,9 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
         dragNote[0].Stop();
 	}
 
-	public void EraserMode(bool _isActice)
+	public void EraserMode(bool _isActive)
 	{
-		if (_isActice)
+		if (_isActive)
 		{
             // Skill 1 hides the Mask child's object; any other skill shows it again.
             GetComponentInChildren<Mask>().gameObject.SetActive(false);
@@ -202,9 +202,9 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 	}
 
 
-	public void SmallMode(bool _isActice)
+	public void SmallMode(bool _isActive)
 	{
-		if (_isActice)
+		if (_isActive)
 		{
 			transform.localScale = Vector3.one * 0.8f;
 		}
@@ -217,9 +217,9 @@ public class TutorialDrag : MonoBehaviour, IEndDragHandler, IBeginDragHandler
 	/// <summary>
 	/// The rotation is set, not added, so each enable with skill 15 leaves the parent upside down.
 	/// </summary>
-	public void Rotate_180Mode(bool _isActice)
+	public void Rotate_180Mode(bool _isActive)
 	{
-		if (_isActice)
+		if (_isActive)
 		{
             transform.parent.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
         }
