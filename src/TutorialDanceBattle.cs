@@ -300,6 +300,7 @@ public class TutorialDanceBattle : MonoBehaviour
     /// </summary>
     public void CheckClear(int _score)
     {
+        EnemyData clearStageData = StageDataContainer.GetStageData(stage);
         // rank is fixed at 1, so the gold quest and win path always run.
         int rank = 1;
 
