@@ -8,7 +8,7 @@ using UnityEngine.U2D;
 public class IconContainer : MonoBehaviour
 {
     private static SpriteAtlas staticDanceIconAtlas;
-    private static SpriteAtlas staticDressIconAltas;
+    private static SpriteAtlas staticDressIconAtlas;
     private static SpriteAtlas staticSkillIconAtlas;
 
     [SerializeField]
@@ -29,9 +29,9 @@ public class IconContainer : MonoBehaviour
                 }
                 break;
             case E_IconType.DressIcon:
-                if (staticDressIconAltas == null)
+                if (staticDressIconAtlas == null)
                 {
-                    staticDressIconAltas = iconAtlas;
+                    staticDressIconAtlas = iconAtlas;
                 }
                 break;
             case E_IconType.SkillIcon:
@@ -55,7 +55,7 @@ public class IconContainer : MonoBehaviour
                 staticDanceIconAtlas = null;
                 break;
             case E_IconType.DressIcon:
-                staticDressIconAltas = null;
+                staticDressIconAtlas = null;
                 break;
             case E_IconType.SkillIcon:
                 staticSkillIconAtlas = null;
@@ -97,7 +97,7 @@ public class IconContainer : MonoBehaviour
     /// </summary>
     public static Sprite GetDressIcon(E_Dress e_Dress, int _num)
     {
-        if (staticDressIconAltas == null)
+        if (staticDressIconAtlas == null)
         {
             Debug.LogError("Static Icon Atlas is Null");
             return null;
@@ -106,13 +106,13 @@ public class IconContainer : MonoBehaviour
         {
             if (_num < 10)
             {
-                return staticDressIconAltas.GetSprite("icon_" + e_Dress.ToString() + "_00" + _num);
+                return staticDressIconAtlas.GetSprite("icon_" + e_Dress.ToString() + "_00" + _num);
             }
             else if (_num < 100)
             {
-                return staticDressIconAltas.GetSprite("icon_" + e_Dress.ToString() + "_0" + _num);
+                return staticDressIconAtlas.GetSprite("icon_" + e_Dress.ToString() + "_0" + _num);
             }
-            return staticDressIconAltas.GetSprite("icon_" + e_Dress.ToString() + "_" + _num);
+            return staticDressIconAtlas.GetSprite("icon_" + e_Dress.ToString() + "_" + _num);
         }
     }
 
@@ -157,14 +157,14 @@ public class IconContainer : MonoBehaviour
                     return staticDanceIconAtlas.GetSprite(_name);
                 }
             case E_IconType.DressIcon:
-                if (staticDressIconAltas == null)
+                if (staticDressIconAtlas == null)
                 {
                     Debug.LogError("Static [Dress] Icon Atlas is Null");
                     return null;
                 }
                 else
                 {
-                    return staticDressIconAltas.GetSprite(_name);
+                    return staticDressIconAtlas.GetSprite(_name);
                 }
             default:
                 return null;
