@@ -18,7 +18,7 @@ public class LepieDanceTest : MonoBehaviour
     private static int homeDance = 0;
 
     [SerializeField] private bool isHome = false;
-    private int reservationtDance = -1;
+    private int reservationDance = -1;
     private bool isPlayClips = false;
     private Coroutine repeatDanceCoroutine = null;
     private bool isRepeat = false;
@@ -29,7 +29,7 @@ public class LepieDanceTest : MonoBehaviour
     public static int GetHomeDanceValue => homeDanceValue;
     public bool IsPlayClips => isPlayClips;
     public bool IsAnimating => animations[0].isPlaying;
-    public Coroutine RePeatDanceCoroutine => repeatDanceCoroutine;
+    public Coroutine RepeatDanceCoroutine => repeatDanceCoroutine;
 
     void Start()
     {
@@ -46,7 +46,7 @@ public class LepieDanceTest : MonoBehaviour
 
     public void SetRepeatReservation_One(int _dance)
     {
-        reservationtDance = _dance;
+        reservationDance = _dance;
         reservationCount++;
     }
 
@@ -171,8 +171,8 @@ public class LepieDanceTest : MonoBehaviour
             if (reservationCount >= 1)
             {
                 // Calls the immediate overload; it does not wait like the coroutine version.
-                PlayAnimation(reservationtDance);
-                SetEmotion(reservationtDance);
+                PlayAnimation(reservationDance);
+                SetEmotion(reservationDance);
                 reservationCount--;
             }
             else
