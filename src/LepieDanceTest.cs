@@ -185,7 +185,7 @@ public class LepieDanceTest : MonoBehaviour
 
     public void PlayAnimation(int _danceValue)
     {
-        List<AnimationClip> clips = GetAnimationClips(_danceValue);
+        List<AnimationClip> animationClipList = GetAnimationClips(_danceValue);
 
         isPlayClips = true;
 
@@ -197,9 +197,9 @@ public class LepieDanceTest : MonoBehaviour
             animations[i] = animationParents[i].GetComponentInChildren<Animation>();
         }
 
-        for (int i = 0; i < clips.Count; i++)
+        for (int i = 0; i < animationClipList.Count; i++)
         {
-            animationClip = clips[i];
+            animationClip = animationClipList[i];
             for (int j = 0; j < animations.Length; j++)
             {
                 if (animations[j] != null)
