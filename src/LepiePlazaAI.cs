@@ -21,23 +21,23 @@ public class LepiePlazaAI : MonoBehaviour
     {
         // Each instance gets its own walking speed, between 2 and 9.
         speed = Random.Range(2.0f, 9.0f);
-        StartCoroutine(ORutine());
+        StartCoroutine(WanderRoutine());
     }
 
-    private IEnumerator ORutine()
+    private IEnumerator WanderRoutine()
     {
         float t = 0;
-        int rand = 0;
+        int walkTime = 0;
         while (true)
         {
-            // Integer Random.Range excludes the maximum, so rand is 6 to 9. The dance pick at 469
+            // Integer Random.Range excludes the maximum, so walkTime is 6 to 9. The dance pick at 469
             // is likewise 201 to 234, and the wait at 471 is 2 or 3 seconds.
-            rand = Random.Range(6, 10);
+            walkTime = Random.Range(6, 10);
             t = 0;
             pied.SetRepeat(3004);
             direction = new Vector3(Random.Range(-1.0f, 1.0f), 0, Random.Range(-1.0f, 1.0f));
             direction.Normalize();
-            while (t < rand)
+            while (t < walkTime)
             {
                 airi.velocity = direction * speed;
                 transform.LookAt(transform.position + direction);
