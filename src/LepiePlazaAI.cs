@@ -30,8 +30,8 @@ public class LepiePlazaAI : MonoBehaviour
         int walkTime = 0;
         while (true)
         {
-            // Integer Random.Range excludes the maximum, so walkTime is 6 to 9. The dance pick at 469
-            // is likewise 201 to 234, and the wait at 471 is 2 or 3 seconds.
+            // Integer Random.Range excludes the maximum, so walkTime is 6 to 9. The dance pick
+            // is likewise 201 to 234, and the wait is 2 or 3 seconds.
             walkTime = Random.Range(6, 10);
             t = 0;
             pied.SetRepeat(3004);
