@@ -23,32 +23,32 @@ namespace Home
 
         public void SetChoiceDanceFage()
         {
-            int i;
+            int star;
             if (LepieDanceTest.GetHomeDanceValue == 0)
             {
-                i = 1;
+                star = 1;
             }
             else
             {
-                i = DanceDataContainer.SearchDance(LepieDanceTest.GetHomeDanceValue).star;
+                star = DanceDataContainer.SearchDance(LepieDanceTest.GetHomeDanceValue).star;
             }
-            uI_ScrollTagList.TagOn(i - 1);
-            switch (i)
+            uI_ScrollTagList.TagOn(star - 1);
+            switch (star)
             {
                 case 1:
-                    danceScroll[0].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((i - 1) * 100)) / 5) / 6f);
+                    danceScroll[0].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((star - 1) * 100)) / 5) / 6f);
                     break;
                 case 2:
-                    danceScroll[1].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((i - 1) * 100)) / 5) / 8f);
+                    danceScroll[1].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((star - 1) * 100)) / 5) / 8f);
                     break;
                 case 3:
-                    danceScroll[2].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((i - 1) * 100)) / 5) / 11f);
+                    danceScroll[2].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((star - 1) * 100)) / 5) / 11f);
                     break;
                 case 4:
-                    danceScroll[3].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((i - 1) * 100)) / 5) / 11f);
+                    danceScroll[3].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((star - 1) * 100)) / 5) / 11f);
                     break;
                 case 5:
-                    danceScroll[4].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((i - 1) * 100)) / 5) / 7f);
+                    danceScroll[4].verticalScrollbar.value = 1f - (((LepieDanceTest.GetHomeDanceValue - ((star - 1) * 100)) / 5) / 7f);
                     break;
             }
         }
