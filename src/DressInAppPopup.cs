@@ -25,11 +25,11 @@ public class DressInAppPopup : AnimationPopup
 	/// A pack uses one id in each category block: hat 1001+, cloth 1251+, shoes 1501+, acc 1751+.
 	/// Example: index 1 gives 1002/1252/1502/1752.
 	/// </summary>
-	public void Init(E_InAppDress _e_InAppDree, float _cost)
+	public void Init(E_InAppDress _e_InAppDress, float _cost)
 	{
 		this.lepieObj.gameObject.SetActive(true);
 		this.lepieObj.SetRepeat(0);
-		this.e_InAppDress = _e_InAppDree;
+		this.e_InAppDress = _e_InAppDress;
 		this.lepie[0].CostumeSpawn(E_Dress.hat, 1001 + (int)this.e_InAppDress);
 		this.lepie[1].CostumeSpawn(E_Dress.cloth, 1251 + (int)this.e_InAppDress);
 		this.lepie[2].CostumeSpawn(E_Dress.shoes, 1501 + (int)this.e_InAppDress);
@@ -45,9 +45,9 @@ public class DressInAppPopup : AnimationPopup
 		}
 	}
 
-	public static string GetDressPackName(E_InAppDress _e_InAppDance)
+	public static string GetDressPackName(E_InAppDress _e_InAppDress)
 	{
-		switch (_e_InAppDance)
+		switch (_e_InAppDress)
 		{
 		case E_InAppDress.Box:
 		{
