@@ -50,70 +50,50 @@ public class DressInAppPopup : AnimationPopup
 		switch (_e_InAppDress)
 		{
 		case E_InAppDress.Box:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "박스는따뜻해";
+				return "박스는따뜻해";
 			}
 			else
 			{
-				result = "box custom pack";
+				return "box custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.Summer:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "여름아부탁해";
+				return "여름아부탁해";
 			}
 			else
 			{
-				result = "summer custom pack";
+				return "summer custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.School:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "공부하기싫어";
+				return "공부하기싫어";
 			}
 			else
 			{
-				result = "school custom pack";
+				return "school custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.Sauna:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "목욕하기싫어";
+				return "목욕하기싫어";
 			}
 			else
 			{
-				result = "sauna custom pack";
+				return "sauna custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.SnowMan:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "눈사람내사랑";
+				return "눈사람내사랑";
 			}
 			else
 			{
-				result = "snowman custom pack";
+				return "snowman custom pack";
 			}
-			return result;
-		}
 		default:
 			return string.Empty;
 		}
