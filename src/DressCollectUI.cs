@@ -95,13 +95,13 @@ public class DressCollectUI : CollectUI
         }
 
         int hadDress = DressBoughtData.GetHadDressCount(_kind);
-        float prog = DressDataContainer.GetData((E_Dress)_kind).Items.Length;
+        float dressTotal = DressDataContainer.GetData((E_Dress)_kind).Items.Length;
 
-        float count = (float)hadDress / prog;
+        float progress = (float)hadDress / dressTotal;
 
-        progressText.text = hadDress + "/" + prog;
+        progressText.text = hadDress + "/" + dressTotal;
 
-        return count;
+        return progress;
     }
 
     public IEnumerator ImageFillRoutine(float _percent)
