@@ -97,7 +97,7 @@ public class DressCollectUI : CollectUI
         int hadDress = DressBoughtData.GetHadDressCount(_kind);
         float dressTotal = DressDataContainer.GetData((E_Dress)_kind).Items.Length;
 
-        float progress = (float)hadDress / dressTotal;
+        float progress = hadDress / dressTotal;
 
         progressText.text = hadDress + "/" + dressTotal;
 
