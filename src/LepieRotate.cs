@@ -15,7 +15,7 @@ public class LepieRotate : MonoBehaviour ,IBeginDragHandler, IDragHandler , IPoi
     private Vector2 realStartVector;
     private Vector2 realEndVector;
 
-    private PointerEventData tempEvent;
+    private PointerEventData lastPointerEvent;
     private bool isClose;
 
     private void OnDisable()
@@ -29,7 +29,7 @@ public class LepieRotate : MonoBehaviour ,IBeginDragHandler, IDragHandler , IPoi
         {
             if (isClose)
             {
-                closeButton.OnPointerClick(tempEvent);
+                closeButton.OnPointerClick(lastPointerEvent);
                 isClose = false;
             }
         }
@@ -50,13 +50,13 @@ public class LepieRotate : MonoBehaviour ,IBeginDragHandler, IDragHandler , IPoi
         {
             isClose = false;
         }
-        tempEvent = eventData;
+        lastPointerEvent = eventData;
         startVector = endVector;
     }
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        tempEvent = eventData;
+        lastPointerEvent = eventData;
         isClose = true;
     }
 }
