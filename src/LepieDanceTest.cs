@@ -271,7 +271,7 @@ public class LepieDanceTest : MonoBehaviour
 
         isPlayClips = true;
 
-        AnimationClip animationClipTemp;
+        AnimationClip animationClip;
 
         for (int playTimeIndex = 0; playTimeIndex < _playTime; playTimeIndex++)
         {
@@ -282,12 +282,12 @@ public class LepieDanceTest : MonoBehaviour
 
             for (int j = 0; j < animationClipList.Count; j++)
             {
-                animationClipTemp = animationClipList[j];
+                animationClip = animationClipList[j];
                 for (int i = 0; i < animations.Length; i++)
                 {
                     if (animations[i] != null)
                     {
-                        animations[i].Blend(animationClipTemp.name, 1);
+                        animations[i].Blend(animationClip.name, 1);
                     }
                 }
 
