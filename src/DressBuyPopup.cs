@@ -8,7 +8,7 @@ public class DressBuyPopup : MonoBehaviour
     [SerializeField] private Text dressNameText = default;
     private LanguageTransText dressNameTransText;
     [SerializeField] private Text dressCostText = default;
-    private LanguageTransText dressCostTranstext;
+    private LanguageTransText dressCostTransText;
     [SerializeField] private Home.ToInApp toInApp = default;
 
     private Home.DressChoiceButton nowDressChoiceButton;
@@ -30,7 +30,7 @@ public class DressBuyPopup : MonoBehaviour
         DressData dressData = DressDataContainer.SearchDress(_dressValue);
         dressCost = dressData.cost;
         dressNameTransText = new LanguageTransText(dressNameText, dressData.name_k, dressData.name_e);
-        dressCostTranstext = new LanguageTransText(dressCostText,
+        dressCostTransText = new LanguageTransText(dressCostText,
             "조개 <color=#0045ff>" + dressCost + "</color>개로 <color=#0045ff>"
              + dressData.name_k + "</color>을 구매하시겠습니까?",
             "Do you want to buy <color=#0045ff>" + dressData.name_e + "</color> for <color=#0045ff>" + dressCost + "</color> shells?");
