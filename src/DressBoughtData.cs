@@ -14,7 +14,7 @@ public class DressBoughtData
     /// </summary>
     public static int GetHadDressCount(int _dress)
     {
-        int _returnValue = 0;
+        int _hadCount = 0;
 
         // These bounds are computed but the count walks the whole category list instead.
         int _dressMin = _dress * 250;
@@ -42,11 +42,11 @@ public class DressBoughtData
         {
             if (GetBoughtDress(_dressArr.Items[i].num))
             {
-                _returnValue++;
+                _hadCount++;
             }
         }
 
-        return _returnValue;
+        return _hadCount;
     }
     public static bool GetBoughtDress(int _dressValue)
     {
