@@ -36,14 +36,14 @@ public class DeckContainer : MonoBehaviour
 
     public void SpawnDeckButton()
     {
-        int[] _deckIndex = new int[10];
+        int[] _deckArray = new int[10];
         for(int i = 1; ; i++)
         {
-            if (!LoadDecks(i, out _deckIndex))
+            if (!LoadDecks(i, out _deckArray))
                 break;
 
             var _deckButton = Instantiate(deckButtonOrigin, content);
-            _deckButton.Init(i, _deckIndex);
+            _deckButton.Init(i, _deckArray);
             deckButtons.Add(_deckButton);
         }
     }
