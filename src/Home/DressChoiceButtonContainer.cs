@@ -31,8 +31,6 @@ namespace Home
 
             nowDressChoiceButtons[(int)_e_Dress] = _button;
 
-            nowDressChoiceButtons[(int)_e_Dress] = _button;
-
             if (nowDressChoiceButtons[(int)_e_Dress] != null)
             {
                 nowDressChoiceButtons[(int)_e_Dress].Choice();
