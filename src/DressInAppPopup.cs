@@ -25,11 +25,11 @@ public class DressInAppPopup : AnimationPopup
 	/// A pack uses one id in each category block: hat 1001+, cloth 1251+, shoes 1501+, acc 1751+.
 	/// Example: index 1 gives 1002/1252/1502/1752.
 	/// </summary>
-	public void Init(E_InAppDress _e_InAppDree, float _cost)
+	public void Init(E_InAppDress _e_InAppDress, float _cost)
 	{
 		this.lepieObj.gameObject.SetActive(true);
 		this.lepieObj.SetRepeat(0);
-		this.e_InAppDress = _e_InAppDree;
+		this.e_InAppDress = _e_InAppDress;
 		this.lepie[0].CostumeSpawn(E_Dress.hat, 1001 + (int)this.e_InAppDress);
 		this.lepie[1].CostumeSpawn(E_Dress.cloth, 1251 + (int)this.e_InAppDress);
 		this.lepie[2].CostumeSpawn(E_Dress.shoes, 1501 + (int)this.e_InAppDress);
@@ -45,75 +45,55 @@ public class DressInAppPopup : AnimationPopup
 		}
 	}
 
-	public static string GetDressPackName(E_InAppDress _e_InAppDance)
+	public static string GetDressPackName(E_InAppDress _e_InAppDress)
 	{
-		switch (_e_InAppDance)
+		switch (_e_InAppDress)
 		{
 		case E_InAppDress.Box:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "박스는따뜻해";
+				return "박스는따뜻해";
 			}
 			else
 			{
-				result = "box custom pack";
+				return "box custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.Summer:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "여름아부탁해";
+				return "여름아부탁해";
 			}
 			else
 			{
-				result = "summer custom pack";
+				return "summer custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.School:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "공부하기싫어";
+				return "공부하기싫어";
 			}
 			else
 			{
-				result = "school custom pack";
+				return "school custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.Sauna:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "목욕하기싫어";
+				return "목욕하기싫어";
 			}
 			else
 			{
-				result = "sauna custom pack";
+				return "sauna custom pack";
 			}
-			return result;
-		}
 		case E_InAppDress.SnowMan:
-		{
-			string result;
 			if (LanguageContainer.IsNowKorea())
 			{
-				result = "눈사람내사랑";
+				return "눈사람내사랑";
 			}
 			else
 			{
-				result = "snowman custom pack";
+				return "snowman custom pack";
 			}
-			return result;
-		}
 		default:
 			return string.Empty;
 		}

@@ -18,7 +18,7 @@ public class LepieDanceTest : MonoBehaviour
     private static int homeDance = 0;
 
     [SerializeField] private bool isHome = false;
-    private int reservationtDance = -1;
+    private int reservationDance = -1;
     private bool isPlayClips = false;
     private Coroutine repeatDanceCoroutine = null;
     private bool isRepeat = false;
@@ -29,7 +29,7 @@ public class LepieDanceTest : MonoBehaviour
     public static int GetHomeDanceValue => homeDanceValue;
     public bool IsPlayClips => isPlayClips;
     public bool IsAnimating => animations[0].isPlaying;
-    public Coroutine RePeatDanceCoroutine => repeatDanceCoroutine;
+    public Coroutine RepeatDanceCoroutine => repeatDanceCoroutine;
 
     void Start()
     {
@@ -46,7 +46,7 @@ public class LepieDanceTest : MonoBehaviour
 
     public void SetRepeatReservation_One(int _dance)
     {
-        reservationtDance = _dance;
+        reservationDance = _dance;
         reservationCount++;
     }
 
@@ -171,8 +171,8 @@ public class LepieDanceTest : MonoBehaviour
             if (reservationCount >= 1)
             {
                 // Calls the immediate overload; it does not wait like the coroutine version.
-                PlayAnimation(reservationtDance);
-                SetEmotion(reservationtDance);
+                PlayAnimation(reservationDance);
+                SetEmotion(reservationDance);
                 reservationCount--;
             }
             else
@@ -185,7 +185,7 @@ public class LepieDanceTest : MonoBehaviour
 
     public void PlayAnimation(int _danceValue)
     {
-        List<AnimationClip> clips = GetAnimationClips(_danceValue);
+        List<AnimationClip> animationClipList = GetAnimationClips(_danceValue);
 
         isPlayClips = true;
 
@@ -197,9 +197,9 @@ public class LepieDanceTest : MonoBehaviour
             animations[i] = animationParents[i].GetComponentInChildren<Animation>();
         }
 
-        for (int i = 0; i < clips.Count; i++)
+        for (int i = 0; i < animationClipList.Count; i++)
         {
-            animationClip = clips[i];
+            animationClip = animationClipList[i];
             for (int j = 0; j < animations.Length; j++)
             {
                 if (animations[j] != null)
@@ -271,7 +271,7 @@ public class LepieDanceTest : MonoBehaviour
 
         isPlayClips = true;
 
-        AnimationClip animationClipTemp;
+        AnimationClip animationClip;
 
         for (int playTimeIndex = 0; playTimeIndex < _playTime; playTimeIndex++)
         {
@@ -282,12 +282,12 @@ public class LepieDanceTest : MonoBehaviour
 
             for (int j = 0; j < animationClipList.Count; j++)
             {
-                animationClipTemp = animationClipList[j];
+                animationClip = animationClipList[j];
                 for (int i = 0; i < animations.Length; i++)
                 {
                     if (animations[i] != null)
                     {
-                        animations[i].Blend(animationClipTemp.name, 1);
+                        animations[i].Blend(animationClip.name, 1);
                     }
                 }
 
