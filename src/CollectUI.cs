@@ -11,7 +11,7 @@ public abstract class CollectUI : MonoBehaviour
     [SerializeField] protected Image progressImage = default;
 
     [SerializeField] protected UI_ScrollTagList uI_ScrollTagList = default;
-    protected float progressImageDefalutWidth = default;
+    protected float progressImageDefaultWidth = default;
     #endregion
 
     public abstract void SetKindText(int _kind);
@@ -26,7 +26,7 @@ public abstract class CollectUI : MonoBehaviour
 
     public virtual void Init()
     {
-        progressImageDefalutWidth = progressImage.rectTransform.rect.width;
+        progressImageDefaultWidth = progressImage.rectTransform.rect.width;
         uI_ScrollTagList.TagOnEvent += SetUI;
     }
 
@@ -45,7 +45,7 @@ public abstract class CollectUI : MonoBehaviour
             return;
         }
         RectTransform rect = progressImage.rectTransform;
-        rect.sizeDelta = new Vector2(progressImageDefalutWidth * _percent, rect.rect.height);
+        rect.sizeDelta = new Vector2(progressImageDefaultWidth * _percent, rect.rect.height);
     }
     public void ImageFill(float _percent)
     {
@@ -57,7 +57,7 @@ public abstract class CollectUI : MonoBehaviour
         RectTransform tempRect = progressImage.rectTransform;
         while (t < 1f)
         {
-            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefalutWidth * _percent, 0.6f), tempRect.rect.height);
+            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefaultWidth * _percent, 0.6f), tempRect.rect.height);
             t += Time.deltaTime;
             yield return null;
         }

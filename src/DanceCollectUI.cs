@@ -11,12 +11,12 @@ public class DanceCollectUI : MonoBehaviour
     [SerializeField] private Image progressImage = default;
 
     [SerializeField] private UI_ScrollTagList uI_ScrollTagList = default;
-    private float progressImageDefalutWidth = default;
+    private float progressImageDefaultWidth = default;
     #endregion
 
     public void Awake()
     {
-        progressImageDefalutWidth = progressImage.rectTransform.rect.width;
+        progressImageDefaultWidth = progressImage.rectTransform.rect.width;
         uI_ScrollTagList.TagOnEvent += SetUI;
     }
 
@@ -41,7 +41,7 @@ public class DanceCollectUI : MonoBehaviour
             return;
         }
         RectTransform rect = progressImage.rectTransform;
-        rect.sizeDelta = new Vector2(progressImageDefalutWidth * _percent, rect.rect.height);
+        rect.sizeDelta = new Vector2(progressImageDefaultWidth * _percent, rect.rect.height);
     }
 
 
@@ -59,7 +59,7 @@ public class DanceCollectUI : MonoBehaviour
         RectTransform tempRect = progressImage.rectTransform;
         while (t < 1f)
         {
-            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefalutWidth * _percent, 0.6f), tempRect.rect.height);
+            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefaultWidth * _percent, 0.6f), tempRect.rect.height);
             t += Time.deltaTime;
             yield return null;
         }

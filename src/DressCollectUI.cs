@@ -110,7 +110,7 @@ public class DressCollectUI : CollectUI
         RectTransform tempRect = progressImage.rectTransform;
         while (t < 1)
         {
-            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefalutWidth * _percent, 0.6f), tempRect.rect.height);
+            tempRect.sizeDelta = new Vector2(Mathf.Lerp(tempRect.rect.width, progressImageDefaultWidth * _percent, 0.6f), tempRect.rect.height);
             t += Time.deltaTime;
             yield return null;
         }
